@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TomatoJuiceManager : ThemaMgr
+{
+    public void Reset_Juice()
+    {
+        // Delegates the juice reset entirely to GameMgr.
+        GameMgr.GetInstance().Restart_Juice();
+    }
+}
