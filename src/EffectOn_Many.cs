@@ -15,7 +15,7 @@ public class EffectOn_Many : MonoBehaviour
             objects[i].OnHint();
             // Collaborating clients also release each object here; the server and single play do
             // not.
-            if (!VRConfig.isServer && VRConfig.playmode == PlayMode.COLLABORATE)
+            if (!VRConfig.isServer && VRConfig.playmode == (int)PlayMode.COLLABORATE)
             {
                 objects[i].ReleaseSilsup();
             }

@@ -59,6 +59,7 @@ public enum SoundEffect
     /// </summary>
     UI_Button,
     GameOver,
+    Crush,
 
     #endregion
     #endregion
@@ -79,17 +80,59 @@ public enum Emotion
     Idle, Walk, Sit, Sit_Idle, Sit_Eat, Sit_Happy, Sit_Angry, SIt_Howl
 }
 
-public enum PlayerStatus
-{
-    Idle, Exit, Order, Cook_Receive, Eat, Wait
-}
-
 public enum PlayMode
 {
-    Single, Online
+    Single, Online, COLLABORATE = Online
 }
 
 public enum ReleaseStyle
 {
     NoChange, GetFromHand, ShortEstimation, AdvancedEstimation
+}
+
+/// <summary>
+/// Values of VRConfig.gamemode, under the names GameMgr and the café scripts use.
+/// </summary>
+public static class GameMode
+{
+    public const int GAMEMODE_SOLO = 0, GAMEMODE_HOST = 1, GAMEMODE_STUDY = 2;
+    public const int Normal = 0, Free = 1, Complete = 2;
+}
+
+/// <summary>
+/// Values of VRConfig.playmode.
+/// </summary>
+public static class Playmode
+{
+    public const int PLAYMODE_HOST = 0, PLAYMODE_CLIENT = 1;
+}
+
+/// <summary>
+/// Values of VRConfig.gametype.
+/// </summary>
+public static class GameType
+{
+    public const int GAMETYPE_TIME = 0;
+}
+
+/// <summary>
+/// Café food numbers follow the theme order: 0 and 1 the juices, 2 the sandwich, 3 the ramen,
+/// 4 the steak.
+/// </summary>
+public enum UsedFood
+{
+    TomatoSandwich = 2, Steak = 4
+}
+
+/// <summary>
+/// Steak lesson step numbers (theme 6).
+/// </summary>
+public enum RecipeSteak
+{
+    Sauce = 8
+}
+
+public enum RecipeSteak_Test
+{
+    Pepper = 6, Salt = 7
 }

@@ -622,7 +622,7 @@ public class GameMgr : MonoBehaviour
 		return soundMgr.Get_PlayOneshotSound(effect);
 	}
 
-	public void PlayTwoSound(SoundEffect first, SoundEffect two, float delayTime)
+	public void PlayTwoSound(SoundEffect first, SoundEffect two, float delayTime = 0.25f)
 	{
 		soundMgr.PlayTwoSound(first, two, delayTime);
 	}

@@ -24,6 +24,24 @@ public static class VRConfig
     public static int nCurrentNode = -1;
 
     /// <summary>
+    /// Values of gamemode: 0 the guided lesson, 1 the café, 2 the timed test.
+    /// </summary>
+    public static class GameMode
+    {
+        public const int PRACTICE = 0, Study = 0;
+        public const int Info = 1;
+        public const int PLAY = 2, Free = 2, FREE = 2;
+    }
+
+    /// <summary>
+    /// Values of playmode: 1 is a client of a multiplayer session.
+    /// </summary>
+    public static class PlayMode
+    {
+        public const int MULTI = 1;
+    }
+
+    /// <summary>
     /// Turns a score into grade 0 to 3 with the ranges above, for example 59 gives 1 and 60 gives
     /// 2. Scores outside 0 to 100 fall into the nearest end.
     /// </summary>

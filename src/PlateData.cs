@@ -1,0 +1,6 @@
+/// <summary>
+/// Plate constants imported by blender_switch (using static).
+/// </summary>
+public static class PlateData
+{
+}
