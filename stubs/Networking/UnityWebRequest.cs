@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace UnityEngine
 {
@@ -45,6 +46,8 @@ namespace UnityEngine.Networking
         internal Task task;
         public UnityWebRequest webRequest { get; internal set; }
         public override bool isDone { get => task.IsCompleted; internal set { } }
+        // While a request is under way, simulated time runs no faster than real time.
+        internal override void WaitFrame() => task.Wait(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
     }
 
     public class UnityWebRequest : IDisposable

@@ -62,6 +62,8 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
+        /// <summary>Lets up to one frame of real time pass for work outside the simulation (network).</summary>
+        internal virtual void WaitFrame() { }
         public float progress => isDone ? 1f : 0f;
     }
 
@@ -312,7 +314,7 @@ namespace UnityEngine.PlayerLoop
                     case WaitForFixedUpdate _: c.phase = 1; c.waiting = null; return;
                     case WaitForEndOfFrame _: c.phase = 2; c.waiting = null; return;
                     case Coroutine other: c.waiting = () => other.done; return;
-                    case AsyncOperation op: c.waiting = () => op.isDone; return;
+                    case AsyncOperation op: c.waiting = () => { op.WaitFrame(); return op.isDone; }; return;
                     case CustomYieldInstruction cy: c.waiting = () => !cy.keepWaiting; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
                     default: c.waiting = null; return;

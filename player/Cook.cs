@@ -1,0 +1,39 @@
+using UnityEngine;
+using static Host.Scene;
+
+namespace Host
+{
+    /// <summary>
+    /// The kitchen prefab "Thema/Cook" that GameMgr.SpawnCook instantiates: the host woman and the
+    /// seven themes' kitchens (each built in Kitchens/), and the prefabs those kitchens load.
+    /// </summary>
+    public static class Cook
+    {
+        public static void Register()
+        {
+            Prefab("Thema/Cook", () =>
+            {
+                GameObject cook = Obj("Cook");
+                GameObject woman = Obj("Woman_Set", cook, 0, 0, 3);
+                Add<Woman>(woman);
+                AnimationClip Idle(string n) => Clip(n, 2f);
+                Add<Animator>(woman, ("runtimeAnimatorController", new AnimatorController()
+                    .State("good", Idle("woman_good"), a => a.GetBool("isGood"))
+                    .State("fail", Idle("woman_fail"), a => a.GetBool("isFail"))
+                    .State("talk", Idle("woman_talk"), a => a.GetBool("isTalk"))
+                    .State("idle", Idle("woman_idle"))));
+                PrepKitchen.Build(cook);
+                JuiceKitchen.Build(cook);
+                SandwichKitchen.Build(cook);
+                RamenKitchen.Build(cook);
+                SteakKitchen.Build(cook);
+                return cook;
+            });
+            PrepKitchen.Prefabs();
+            JuiceKitchen.Prefabs();
+            SandwichKitchen.Prefabs();
+            RamenKitchen.Prefabs();
+            SteakKitchen.Prefabs();
+        }
+    }
+}
