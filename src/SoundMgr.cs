@@ -181,12 +181,15 @@ public class SoundMgr : MonoBehaviour
 
     public void AllStopEffect()
     {
-        // Only these Invoke names are cancelled. ShowHint, OffExplain, StopTalking, StudyResult,
-        // GameResult, Mixer_Ing and DrawPotGauge can still fire after a stop.
+        // Only these Invoke names are cancelled. ShowHint, OffExplain, StopTalking, Mixer_Ing and
+        // DrawPotGauge can still fire after a stop.
         CancelInvoke("NextPlay");
         CancelInvoke("FailRepeatPlay");
         CancelInvoke("RepeatPlay");
         CancelInvoke("SendState");
+        CancelInvoke("SuccessPlay_Interval");
+        CancelInvoke("StudyResult");
+        CancelInvoke("GameResult");
 
         if (audioEffect.isPlaying)
         {

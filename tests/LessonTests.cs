@@ -42,6 +42,18 @@ public class LessonTests
     }
 
     [Fact]
+    public void LeavingALessonRightAfterASuccessLeavesNoNarrationPending()
+    {
+        using var run = new PlayerRun();
+        string o = run.Play(Tomato + TomatoOnBoard + "key System Popup/SystemButton\nclick Pause/ExitAct\nclick Popup_Select(Clone)/Yes\n" +
+                            "wait 15\nshow Voice\n");
+        Assert.Contains("Call SuccessPlay", o);
+        Assert.DoesNotContain("♪", PlayerRun.After(o, "wait 15"));
+        Assert.DoesNotContain("Hello....", PlayerRun.After(o, "wait 15"));
+        Assert.DoesNotContain("StudyFree", o);
+    }
+
+    [Fact]
     public void TomatoLessonEndsInTheTimedTest()
     {
         using var run = new PlayerRun();
