@@ -1,3 +1,4 @@
+using System.Linq;
 using Lorvetix;
 using Oculus.Interaction.HandGrab;
 using Oculus.Interaction.Input;
@@ -47,6 +48,7 @@ namespace Host
             Set(sound, "audioEffect3", Src("Effect3"));
             Set(sound, "audioSourceBGM", Src("BGM"));
             Set(game, "soundMgr", sound);
+            Set(sound, "lstAudioSF", Arr("SF_Success", "SF_Failure", "SF_Result", "SF_Explain", "SF_Try").Select(n => AudioClip.Create(n, 1f)).ToArray());
             Set(game, "imgPot", Add<Image>(Obj("PotGauge", gm, active: false), ("type", Image.Type.Filled)));
 
             GameObject study = Obj("StudyUI", (Transform)null, active: false);
