@@ -1663,10 +1663,10 @@ public class GameMgr : MonoBehaviour
 		case ThemaInfo.Cook_Steak:
 			switch (nCurStepNo)
 			{
-			case 2:
+			case 1:
 				result = "Dish";
 				break;
-			case 4:
+			case 5:
 			case 10:
 				result = "Steak";
 				break;
