@@ -216,9 +216,8 @@ public class Dish_Free_Coll : MonoBehaviour
                     {
                         if (!parent.isSteak && !parent.isGlue)
                         {
-                            parent.isSteak = true;
                             // In complete mode a steak not in the Boil state is a failure and goes
-                            // back to where it started; the dish still counts as having a steak.
+                            // back to where it started.
                             if (steak.nCurBakeState != Steak_State.Boil)
                             {
                                 GameMgr.GetInstance().Fail_Renew();
@@ -233,6 +232,7 @@ public class Dish_Free_Coll : MonoBehaviour
                                     GameMgr.GetInstance().Result();
                                 }
                             }
+                            parent.isSteak = true;
                             parent.isGlue = true;
                             parent.nFoodNum = (int)UsedFood.Steak;
                         }
