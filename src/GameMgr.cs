@@ -1333,6 +1333,11 @@ public class GameMgr : MonoBehaviour
 				obj.SendMessage("NextEffect", SendMessageOptions.DontRequireReceiver);
 				break;
 			case 7:
+				// Once both hands have held the pair, the step has succeeded; a later grab adds nothing.
+				if (objAttchLeft != null && objAttchRight != null)
+				{
+					break;
+				}
 				if (hand == Handedness.Left)
 				{
 					objAttchLeft = obj;
