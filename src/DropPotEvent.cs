@@ -380,12 +380,14 @@ public class DropPotEvent : DropEvent {
                                     RamenLadleEvent re = (RamenLadleEvent)interactable.gameObject.GetComponent<RamenLadleEvent>();
                                     if (re != null) {
                                         if (!re.GetInTheContents()) {
-                                            // Guided mode counts the scoop when the ladle enters,
-                                            // not when it leaves, and sends it on channel 5.
+                                            // Guided mode counts the scoop when the ladle enters and
+                                            // takes soup, not when it leaves, and sends it on channel 5.
                                             if (nMoveCnt != 0) {
+                                                interactable.gameObject.SendMessage("InThePotEvent", SendMessageOptions.DontRequireReceiver);
+                                                if (!re.GetInTheContents())
+                                                    return;
                                                 nMoveCnt--;
                                                 isInTheLadle = true;
-                                                interactable.gameObject.SendMessage("InThePotEvent", SendMessageOptions.DontRequireReceiver);
                                                 if (VRConfig.playmode == 1) {
                                                     GameMgr.GetInstance().SendSwitch(5, 0);
                                                 }
