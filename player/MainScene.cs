@@ -47,6 +47,12 @@ namespace Host
             Set(sound, "audioEffect3", Src("Effect3"));
             Set(sound, "audioSourceBGM", Src("BGM"));
             Set(game, "soundMgr", sound);
+            // The serialized voice lines (in Sound_Judge order) and music (in Sound_BGM order).
+            Set(sound, "lstAudioSF", Arr(AudioClip.Create("Success", 1f), AudioClip.Create("Failure", 1f), AudioClip.Create("Result", 1f),
+                AudioClip.Create("Explain", 1f), AudioClip.Create("Try", 1f)));
+            Set(sound, "lstBgmClip", Arr(AudioClip.Create("Game", 60f), AudioClip.Create("Game2", 60f)));
+            game.objCommonNextEffect = Obj("CommonNextEffect", gm, active: false);
+            game.dishmanager = Add<DishManager>(gm);
             Set(game, "imgPot", Add<Image>(Obj("PotGauge", gm, active: false), ("type", Image.Type.Filled)));
 
             GameObject study = Obj("StudyUI", (Transform)null, active: false);
@@ -66,9 +72,12 @@ namespace Host
 
             GameObject result = Obj("GameResult");
             var res = Add<GameResult>(result);
-            Set(res, "objStar", Obj("Star", result, active: false));
-            Set(res, "anim", Add<Animation>(result));
-            Set(res, "arrAniClip", Arr(Clip("Star1", 1f), Clip("Star2", 1f), Clip("Star3", 1f), Clip("Star4", 1f), Clip("Star5", 1f)));
+            // The star display plays the chosen clip when it is shown, and holds its last frame.
+            GameObject star = Obj("Star", result, active: false);
+            Set(res, "objStar", star);
+            Set(res, "anim", Add<Animation>(star));
+            AnimationClip Stars(int n) { AnimationClip c = Clip("Star" + n, 1f); c.wrapMode = WrapMode.ClampForever; return c; }
+            Set(res, "arrAniClip", Arr(Stars(1), Stars(2), Stars(3), Stars(4), Stars(5)));
 
             // Ranking board
             GameObject rank = Obj("Ranking");

@@ -36,6 +36,7 @@ namespace Host
                     case Text txt when txt.text.Length > 0: sb.Append(" \"").Append(txt.text.Replace("\n", "\\n")).Append('"'); break;
                     case Image img when img.fillAmount < 1f: sb.Append($" [fill {img.fillAmount:F2}]"); break;
                     case Selectable s when !s.interactable: sb.Append(" (disabled)"); break;
+                    case Animation an when an.Playing != null: sb.Append(" ▶").Append(an.Playing.name); break;
                     case Lorvetix.BtnToggle bt: sb.Append(bt.isOn ? " {on}" : " {off}"); break;
                     case AudioSource a when a.isPlaying:
                         foreach (AudioClip clip in a.Sounding()) sb.Append(" ♪").Append(clip.name);

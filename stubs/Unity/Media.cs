@@ -278,6 +278,7 @@ namespace UnityEngine
         [SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
         [NonSerialized] AnimationClip current;
         [NonSerialized] float t;
+        [NonSerialized] bool wasActive;
         [NonSerialized] static readonly List<Animation> all = new List<Animation>();
 
         static Animation() { EngineLoop.AfterUpdate += AdvanceAll; }
@@ -286,6 +287,8 @@ namespace UnityEngine
         public void AddClip(AnimationClip c, string newName) { c.name = newName; clips.Add(c); }
         public AnimationClip GetClip(string n) => clips.FirstOrDefault(c => c.name == n);
         public bool isPlaying => current != null && enabled && gameObject.activeInHierarchy;
+        /// <summary>The clip playing now (or held on its last frame), for the host's display.</summary>
+        public AnimationClip Playing => isPlaying ? current : null;
         public bool IsPlaying(string n) => isPlaying && current.name == n;
         public bool Play() => Start(clip);
         public bool Play(string n) => Start(GetClip(n) ?? (clip?.name == n ? clip : null));
@@ -303,13 +306,17 @@ namespace UnityEngine
             all.RemoveAll(a => a.destroyed);
             foreach (Animation a in all.ToList())
             {
-                if (a.current == null || !a.enabled || !a.gameObject.activeInHierarchy) continue;
+                bool active = a.enabled && a.gameObject.activeInHierarchy;
+                if (active && !a.wasActive && a.playAutomatically && a.current == null) a.Play();
+                a.wasActive = active;
+                if (a.current == null || !active) continue;
                 float before = a.t;
                 a.t += Time.deltaTime;
                 a.current.Fire(a.gameObject, before, a.t);
                 if (a.current != null && a.t >= a.current.length)
                 {
-                    if (a.current.isLooping) a.t = 0; else a.current = null;
+                    if (a.current.isLooping) a.t = 0;
+                    else if (a.current.wrapMode != WrapMode.ClampForever) a.current = null;
                 }
             }
         }
