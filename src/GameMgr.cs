@@ -1643,7 +1643,7 @@ public class GameMgr : MonoBehaviour
 				result = "Dish";
 				break;
 			case 3:
-			case 8:
+			case 7:
 				result = "bread";
 				break;
 			case 4:

@@ -59,8 +59,7 @@ public class make_sandwich : MonoBehaviour
 
 	public void AddProp()
 	{
-		// Post-increment shows the layer for the current step and then advances; a prop after the
-		// last layer would index past the array.
+		// Post-increment shows the layer for the current step and then advances.
 		objProp[curStep++].SetActive(true);
 		if (objProp.Length == curStep)
 		{
@@ -100,6 +99,11 @@ public class make_sandwich : MonoBehaviour
 			// Study and free modes check the order; Info mode only snaps props into place.
 			if (VRConfig.gamemode != VRConfig.GameMode.Info)
 			{
+				// Once the last layer is on, further props are ignored.
+				if (isFinish)
+				{
+					return;
+				}
 				// A prop whose name does not match the expected layer fails and stays in the
 				// scene.
 				if (!gameObject.name.Contains(arrStrProp[curStep]))

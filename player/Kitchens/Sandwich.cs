@@ -1,24 +1,94 @@
+using Oculus.Interaction;
 using UnityEngine;
 using static Host.Scene;
 
 namespace Host
 {
-    /// <summary>The kitchen of Cook_Sandwich (theme 4) in the Cook prefab.</summary>
+    /// <summary>
+    /// The kitchen of Cook_Sandwich (theme 4) in the Cook prefab: the shelf of props (bread,
+    /// cabbage, tomato slices, ham, pineapple), the dish and the serving zone dish_trigger.
+    /// Lesson: the dish served on dish_trigger turns into Thema/completed_dish, on which
+    /// make_sandwich stacks the layers in order. Timed test: the props are stacked on the dish
+    /// itself (Dish_Free_Coll, Sandwich_Free) and the dish is served on dish_trigger.
+    /// </summary>
     public static class SandwichKitchen
     {
         public static void Build(GameObject cook)
         {
-            GameObject sandwich = Obj("Cook_Sandwich", cook);
-            Add<SandwichManager>(sandwich);
-            GameObject props = Obj("Props", sandwich);
-            Obj("Tomato", props);
-            Obj("Pineapple", props);
-            Obj("bread", Obj("Bread", props));
+            GameObject sandwich = Obj("Cook_Sandwich", cook, 10, 0, 0);
+            GameObject props = Obj("Props", sandwich, 0, 1, 1);
+            GameObject breads = Obj("Bread", props);
+            Prop("bread", breads, 0, Cook_Sandwich.Bread);
+            ThrowObject cabbage = Prop("Cabbage", props, 0.3f, Cook_Sandwich.Cabbage);
+            GameObject tomatoes = Obj("Tomato", props, 0.6f);
+            var slices = new ThrowObject[3];
+            for (int i = 0; i < 3; i++) slices[i] = Prop("tomato_slice" + i, tomatoes, 0, Cook_Sandwich.Tomato, i * 0.15f);
+            ThrowObject ham = Prop("Ham", props, 0.9f, Cook_Sandwich.Ham);
+            Prop("pineapple_slice", Obj("Pineapple", props, 1.2f), 0, Cook_Sandwich.Idle);
+
+            // The serving zone; its Effect is the props' target highlight (found 2 s after their Start).
+            GameObject zone = Obj("dish_trigger", sandwich, 1, 1, -0.8f);
+            Box(zone, 0.4f, 0.2f, 0.4f, true);
+            GameObject zoneEffect = Obj("Effect", zone);
+            Add<dish_trigger>(zone, ("dish_trans", Obj("DishTrans", zone).transform));
+
+            // The layers Sandwich_Free draws on the dish in the timed test.
+            GameObject layers = Obj("Layers", sandwich, active: false);
+            GameObject Layer(string n, Cook_Sandwich p) { GameObject l = Obj(n, layers); Add<stroage_props>(l, ("prop", p)); return l; }
+            GameObject[] materials = { Layer("BreadLayer", Cook_Sandwich.Bread), Layer("CabbageLayer", Cook_Sandwich.Cabbage),
+                                       Layer("HamLayer", Cook_Sandwich.Ham), Layer("TomatoLayer", Cook_Sandwich.Tomato) };
+
+            GameObject dish = Obj("Dish", sandwich, 0, 1, 0);
+            Box(dish, 0.3f, 0.02f, 0.3f);
+            Add<Rigidbody>(dish, ("isKinematic", true));
+            Add<Grabbable>(dish);
+            Obj("Effect", dish, active: false);
+            var dishFree = Add<Dish_Free>(dish, ("objDishEffect", Obj("DishEffect", dish, active: false)),
+                ("transMaterial", Obj("Material", dish).transform), ("objNextEffect", zoneEffect));
+            Add<Interactive_Hover>(dish, ("grabObj", dishFree), ("outline", Add<Outline>(dish)));
+            GameObject coll = Obj("Sandwich", Obj("Coll", dish));
+            Box(coll, 0.3f, 0.1f, 0.3f, true);
+            Add<Sandwich_Free>(coll, ("objMaterial", materials));
+            Add<Dish_Free_Coll>(coll, ("parent", dishFree), ("objParticleEffect", Obj("Particle", coll, active: false)));
+
+            Add<SandwichManager>(sandwich, ("spawn_trans", breads.transform),
+                ("objTEvent", Arr<ThrowObject>(dishFree, null, cabbage, null, ham, null, null)));
+            Add<EffectOn_Many>(sandwich, ("objects", slices));
+        }
+
+        /// <summary>A prop on the shelf: grabbable, tagged "Prop", a storage prop of its kind, with a hint child.</summary>
+        static ThrowObject Prop(string name, GameObject parent, float x, Cook_Sandwich kind, float z = 0)
+        {
+            GameObject go = Obj(name, parent, x, 0, z);
+            go.tag = "Prop";
+            Box(go, 0.1f, 0.02f, 0.1f);
+            Add<Rigidbody>(go);
+            Add<Grabbable>(go);
+            Obj("Effect", go, active: false);
+            var prop = Add<stroage_props>(go, ("prop", kind));
+            Add<Interactive_Hover>(go, ("grabObj", prop), ("outline", Add<Outline>(go)));
+            Add<SoundAssistance>(go);
+            return prop;
         }
 
         /// <summary>The prefabs this kitchen's scripts load.</summary>
         public static void Prefabs()
         {
+            Prefab("Thema/bread", () => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject);
+
+            // The dish set on the serving spot in the lesson: make_sandwich shows one layer per accepted prop.
+            Prefab("Thema/completed_dish", () =>
+            {
+                GameObject dish = Obj("completed_dish");
+                Add<Rigidbody>(dish, ("isKinematic", true));
+                var thrown = Add<dish_throw>(dish);
+                GameObject stack = Obj("Sandwich", dish);
+                Box(stack, 0.3f, 0.1f, 0.3f, true);
+                GameObject[] shown = { Obj("BreadLayer", stack), Obj("CabbageLayer", stack), Obj("TomatoLayer", stack),
+                                       Obj("HamLayer", stack), Obj("TopBreadLayer", stack) };
+                Add<make_sandwich>(stack, ("objProp", shown), ("objParticleEffect", Obj("Particle", stack, active: false)), ("dish", thrown));
+                return dish;
+            });
         }
     }
 }
