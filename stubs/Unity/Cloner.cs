@@ -65,6 +65,8 @@ namespace UnityEngine
 
         static Object CloneAsset(Object original)
         {
+            // a material's properties live in a table the field copy does not reach
+            if (original is Material m) return new Material(m) { name = m.name + "(Clone)" };
             var copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
             original.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(copy, null);
             CopyFields(original, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));

@@ -205,6 +205,7 @@ namespace UnityEngine.PlayerLoop
             foreach (GameObject g in go.transform.Walk().ToList())
                 foreach (Component c in g.components.ToList())
                     if (c is MonoBehaviour mb) RefreshBehaviour(mb);
+                    else if (c is Animator a && !g.activeInHierarchy) a.Rebind();   // back to its default state, as Unity resets a deactivated Animator
         }
 
         internal static void RefreshBehaviour(MonoBehaviour mb)
