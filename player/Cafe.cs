@@ -128,18 +128,18 @@ namespace Host
             player.objDeliveryParent = parents;
             player.objDeliveryEffect = effects;
 
-            GameObject tray = Obj("Tray", (Transform)null, -2f, 1f, -0.6f);
+            GameObject counter = Obj("Counter");
+            GameObject tray = Obj("Tray", counter, -2f, 1f, -0.6f);
             Box(tray, 0.6f, 0.2f, 0.4f, true);
             Add<Tray_Free>(tray);
             Set(player, "objTrayEffect", Obj("TrayEffect", tray, active: false));
-            game.objBoom = Obj("Boom", (Transform)null, -2f, 1.2f, -0.6f, active: false);
+            game.objBoom = Obj("Boom", counter, -2f, 1.2f, -0.6f, active: false);
             game.dishmanager = Add<DishManager>(Obj("DishManager"));
 
             GameObject particle = UnityEngine.PlayerLoop.EngineLoop.BuildAsset(() => Obj("BellParticle"));
-            GameObject bells = Obj("Bells");
             for (int i = 0; i < 3; i++)
             {
-                GameObject b = Obj("Bell" + i, bells, ChairX[i], 1f, -0.9f);
+                GameObject b = Obj("Bell" + i, counter, ChairX[i], 1f, -0.9f);
                 Box(b, 0.1f, 0.1f, 0.1f);
                 b.AddComponent<Rigidbody>().isKinematic = true;
                 var grab = Add<Grabbable>(b);

@@ -10,7 +10,7 @@ public class CafeTests
 {
     const string ToCafe = "click Start\nwait 3\nclick Menu/Game\n";
     // Both juices on the tray: whichever a level-0 guest ordered (food 0 or 1) is kept and paid.
-    const string ServeJuice = "put Pass/Tomato/glass_cup Tray\nput Pass/Pineapple/glass_cup Tray\n";
+    const string ServeJuice = "put Pass/Tomato/glass_cup Counter/Tray\nput Pass/Pineapple/glass_cup Counter/Tray\n";
     static string Ring(string bell, int times = 1) => string.Concat(Enumerable.Repeat("grab " + bell + "\n", times));
 
     static int Hearts(string shown) => Regex.Matches(shown, @"Heart\d").Count;
@@ -21,12 +21,12 @@ public class CafeTests
         using var run = new PlayerRun();
         string countdown = string.Concat(Enumerable.Repeat("wait 1\nshow OneShot\n", 6));
         string o = run.Play(ToCafe + "wait 3\nshow GameUI\n" + countdown +
-            "wait 14\nshow Guests\n" + ServeJuice + Ring("Bell0") + "wait 8\nshow GameUI/Score\n" +
+            "wait 14\nshow Guests\n" + ServeJuice + Ring("Counter/Bell0") + "wait 8\nshow GameUI/Score\n" +
             // the second guest (chair 1) has ordered: a thrown glass hits it, then the empty glass is served
             "wait 17\nput Pass/Empty/glass_cup Guests/Guest(Clone)\nwait 0.3\nshow GameManager/OneShot\n" +
-            "wait 2\nput Pass/Empty/glass_cup Tray\n" + Ring("Bell1") + "wait 1\nshow GameManager\nshow Hearts\n" +
+            "wait 2\nput Pass/Empty/glass_cup Counter/Tray\n" + Ring("Counter/Bell1") + "wait 1\nshow GameManager\nshow Hearts\n" +
             // chair 2 is empty: each ring costs a heart
-            Ring("Bell2", 4) + "wait 1\nshow RankScreen\nclick RankScreen/Menu\nwait 6\nshow Menu Canvas\n");
+            Ring("Counter/Bell2", 4) + "wait 1\nshow RankScreen\nclick RankScreen/Menu\nwait 6\nshow Menu Canvas\n");
 
         string hud = PlayerRun.After(o, "show GameUI");
         Assert.Contains("Score \"0\"", hud);
@@ -59,10 +59,10 @@ public class CafeTests
     public void PlayAgainKeepsTheSavedBoardAndABetterRoundPushesTheOldRowDown()
     {
         using var run = new PlayerRun();
-        string o = run.Play(ToCafe + "wait 23\n" + ServeJuice + Ring("Bell0") + "wait 8\n" + Ring("Bell2", 5) +
+        string o = run.Play(ToCafe + "wait 23\n" + ServeJuice + Ring("Counter/Bell0") + "wait 8\n" + Ring("Counter/Bell2", 5) +
             "wait 1\nshow RankScreen\nclick RankScreen/Regame\nwait 4\nshow GameUI\n" +
             // round 2: the first guest orders at chair 0, the second at chair 1
-            "wait 32\n" + ServeJuice + Ring("Bell0") + "wait 26\n" + ServeJuice + Ring("Bell1") + "wait 8\n" + Ring("Bell2", 5) +
+            "wait 32\n" + ServeJuice + Ring("Counter/Bell0") + "wait 26\n" + ServeJuice + Ring("Counter/Bell1") + "wait 8\n" + Ring("Counter/Bell2", 5) +
             "wait 1\nshow Ranking\n");
 
         Assert.Matches("Row1\\n\\s+Order \"1\"\\n\\s+Score \"1\"", PlayerRun.After(o, "show RankScreen"));
