@@ -12,7 +12,7 @@ public class RamenTests
     const string ToStep7 = Lesson + Knob + "wait 9\n" + Noodles + "wait 8\n" + Knob + "wait 6\n";
     const string ToStep8 = ToStep7 + "grab Ladle left\ngrab Bowl right\nwait 5.5\n";
     // The served lesson: the test round starts 10 s later.
-    const string ToTest = ToStep8 + "put Ladle Pot\nput Ladle Bowl\nput Ladle Pot\nput Ladle Bowl\nput Ladle Pot\nput Ladle Bowl\nput Bowl Tray\nwait 10\n";
+    const string ToTest = ToStep8 + "put Ladle Pot\nput Ladle Bowl\nput Ladle Pot\nput Ladle Bowl\nput Ladle Pot\nput Ladle Bowl\nput Bowl Cook_Ramen/Tray\nwait 10\n";
 
     /// <summary>A held ladle into the pot and into the bowl, over the counter between them.</summary>
     static string Scoops(int n) =>
@@ -31,7 +31,7 @@ public class RamenTests
         string o = run.Play(Lesson + Knob + "wait 7.5\nshow GameManager/PotGauge\nwait 1.5\nshow Cook_Ramen/Pot\nshow Cook_Ramen/noodle\n" + Noodles +
                             "wait 1\nshow Cook_Ramen/Pot\nwait 8\n" + Knob + "wait 6\ngrab Ladle left\ngrab Bowl right\nwait 5.5\nshow Voice\n" +
                             "put Ladle Pot\nput Ladle Bowl\nshow Cook_Ramen/Bowl/UI\nput Ladle Pot\nput Ladle Bowl\nshow Cook_Ramen/Bowl/UI\n" +
-                            "put Ladle Pot\nput Ladle Bowl\nshow Cook_Ramen/Bowl\nput Bowl Tray\nshow Cook_Ramen/Tray\nwait 10\nshow StudyUI\nshow Cook_Ramen\n");
+                            "put Ladle Pot\nput Ladle Bowl\nshow Cook_Ramen/Bowl\nput Bowl Cook_Ramen/Tray\nshow Cook_Ramen/Tray\nwait 10\nshow StudyUI\nshow Cook_Ramen\n");
         Assert.Contains("Call SuccessPlay", PlayerRun.After(o, "grab Gasrange_Switch"));             // step 3: gas on
         Assert.Contains("PotGauge [fill 0.", PlayerRun.After(o, "show GameManager/PotGauge"));        // step 4: the pot gauge fills
         string boiling = PlayerRun.After(o, "show Cook_Ramen/Pot");
@@ -49,7 +49,7 @@ public class RamenTests
         string full = PlayerRun.After(o, "show Cook_Ramen/Bowl\n");
         Assert.Contains("\"3/3\"", full);
         Assert.Contains("Ramen", full);
-        Assert.Contains("here studyresult", PlayerRun.After(o, "put Bowl Tray"));                    // served: the lesson ends
+        Assert.Contains("here studyresult", PlayerRun.After(o, "put Bowl Cook_Ramen/Tray"));                    // served: the lesson ends
         Assert.Contains("Ramen", PlayerRun.After(o, "show Cook_Ramen/Tray"));
         Assert.Contains("Timer \"02:5", PlayerRun.After(o, "show StudyUI"));                         // the timed test runs
         Assert.Contains("Count \"0/3\"", PlayerRun.After(o, "show Cook_Ramen\n"));                   // in a fresh kitchen
@@ -65,10 +65,10 @@ public class RamenTests
         for (int i = 0; i < wrong; i++)
         {
             string what = i % 2 == 0 ? "noodle" : "Ladle";
-            script += $"grab {what}\nput {what} Tray\nrelease {what}\nwait 1.2\n";
+            script += $"grab {what}\nput {what} Cook_Ramen/Tray\nrelease {what}\nwait 1.2\n";
         }
         string o = run.Play(script + "show Cook_Ramen\n" + Knob + "wait 1.5\n" + Noodles + "wait 3.5\n" + Scoops(3) + "show Cook_Ramen/Bowl/UI\n" +
-                            "grab Bowl right\nput Bowl Tray\nwait 0.5\nshow GameResult\nshow Cook_Ramen/Tray\nwait 6\nshow Menu Canvas\n");
+                            "grab Bowl right\nput Bowl Cook_Ramen/Tray\nwait 0.5\nshow GameResult\nshow Cook_Ramen/Tray\nwait 6\nshow Menu Canvas\n");
         Assert.Equal(wrong, Count(o, "Call Fail\n"));
         Assert.Contains("noodle", PlayerRun.After(o, "show Cook_Ramen\n"));                          // sent back, not kept
         Assert.Contains("\"3/3\"", PlayerRun.After(o, "show Cook_Ramen/Bowl/UI"));
