@@ -47,6 +47,7 @@ namespace Host
             Set(sound, "audioEffect3", Src("Effect3"));
             Set(sound, "audioSourceBGM", Src("BGM"));
             Set(game, "soundMgr", sound);
+            Set(sound, "lstAudioSF", Arr(AudioClip.Create("Success", 1f), AudioClip.Create("Failure", 1f), AudioClip.Create("Result", 1f), AudioClip.Create("Explain", 1f), AudioClip.Create("Try", 1f)));
             Set(game, "imgPot", Add<Image>(Obj("PotGauge", gm, active: false), ("type", Image.Type.Filled)));
 
             GameObject study = Obj("StudyUI", (Transform)null, active: false);
