@@ -51,7 +51,12 @@ namespace Host
             Transform t = g != null ? g.transform : go.transform;
             if (g != null && g.Holder != null) g.Holder.position += position - go.transform.position;
             t.position += position - go.transform.position;
-            if (rotation.HasValue) go.transform.rotation = rotation.Value;
+            if (rotation.HasValue)
+            {
+                // A held object turns with its hand, or it would follow the hand back next frame.
+                if (g != null && g.Holder != null) g.Holder.rotation = rotation.Value * Quaternion.Inverse(go.transform.rotation) * g.Holder.rotation;
+                go.transform.rotation = rotation.Value;
+            }
             if (g != null && g.Holder != null)
                 g.ProcessPointerEvent(Event(g.Holder.GetComponent<HandGrabInteractor>(), PointerEventType.Move));
         }
