@@ -70,12 +70,11 @@ namespace Host
             Add<Interactive_Hover>(cupGo, ("grabObj", cup));
             Add<RayCast_Cup>(cupGo, ("objParticle", pour), ("cup", cup));
 
-            // The dial: locked (not grabbable, collider off) until the third piece is in.
+            // The dial (nothing locks it at start; a mix locks it).
             GameObject dialGo = Obj("blender_dial", blender, 0.15f, 0.05f, 0.12f);
-            var grab = Add<Grabbable>(dialGo);
-            grab.enabled = false;
+            Add<Grabbable>(dialGo);
             Add<Rigidbody>(dialGo, ("isKinematic", true));
-            Box(dialGo, 0.05f, 0.05f, 0.05f).enabled = false;
+            Box(dialGo, 0.05f, 0.05f, 0.05f);
             Obj("Effect_dial", blender, 0.15f, 0.1f, 0.12f, false);
             var blades = Add<blender_blade>(blade, ("rotate_speed", 720f), ("tomato_juice", tomatoJuice), ("pineapple_juice", pineappleJuice),
                 ("cover", cover), ("cup", cup), ("trigger", trigger), ("juice_trans", Obj("juice_trans", blender, 0, 0.15f, 0).transform));
