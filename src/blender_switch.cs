@@ -136,10 +136,6 @@ public class blender_switch : ThrowObject
                     Invoke("Switch_Off", 0.5f);
                     cup.EarnComponent();
                 }
-
-                // The flag is cleared at once in this mode, even while mixing; in that case
-                // Switch_Off finds it false and does nothing.
-                is_switch_on = false;
             }
 
             else
