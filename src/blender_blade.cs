@@ -94,6 +94,9 @@ public class blender_blade : MonoBehaviour
     {
         switch_on = false;
 
+        // The cover shows only while fruit is mixed: without a mix there is no juice.
+        if (!cover.activeSelf) return;
+
         if (VRConfig.gamemode == 1)
         {
             cover.SetActive(false);
