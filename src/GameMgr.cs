@@ -965,6 +965,7 @@ public class GameMgr : MonoBehaviour
 	{
 		VRConfig.gamemode = GameMode.GAMEMODE_STUDY;
 		isResult = false;
+		isEventExplain = false;
 		Object.Destroy(GameObject.Find("Cook"));
 		Invoke("SpawnCook", 1f);
 		Invoke("Init_Food_ingredients", 2f);

@@ -42,6 +42,18 @@ public class JuiceTests
     }
 
     [Fact]
+    public void WrongFruitInTheTimedTestCountsAFailureEachFiveSeconds()
+    {
+        using var run = new PlayerRun();
+        string wrong = "";
+        for (int i = 0; i < 4; i++) wrong += Bounce("pineapple_on_stroage_0") + "wait 5\n";
+        string o = run.Play(Lesson(2) + LessonSteps("tomato") + "show StudyUI\n" + Glass + "wait 1\n" + wrong + Fruit("tomato") +
+            "grab blender_dial\nrelease blender_dial\nwait 4\n" + Pour + "show GameResult\n");
+        Assert.Equal(4, Regex.Matches(o.Substring(o.IndexOf("> show StudyUI")), "Call FailPlay").Count);
+        Assert.Contains("Star ▶Star4", PlayerRun.After(o, "show GameResult"));   // 100 - 4 x 3 = 88
+    }
+
+    [Fact]
     public void TheBlenderMakesJuiceOnlyFromThreePiecesOfTheLessonsFruitAtItsStep()
     {
         using var run = new PlayerRun();
