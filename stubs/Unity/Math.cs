@@ -221,10 +221,14 @@ namespace UnityEngine
         public static float MoveTowards(float a, float b, float d) => MathF.Abs(b - a) <= d ? b : a + MathF.Sign(b - a) * d;
     }
 
-    /// <summary>Unity's Random: a seedable generator (InitState) shared by the whole program.</summary>
+    /// <summary>
+    /// Unity's Random: a seedable generator (InitState) shared by the whole program; the setting
+    /// UNITY_RANDOM_SEED gives it a fixed seed at start, so that a run can be repeated.
+    /// </summary>
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static System.Random rng = int.TryParse(Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out int seed)
+            ? new System.Random(seed) : new System.Random();
         public static void InitState(int seed) => rng = new System.Random(seed);
         /// <summary>Integer range: max exclusive, as Unity's.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
