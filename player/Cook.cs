@@ -22,6 +22,10 @@ namespace Host
                     .State("fail", Idle("woman_fail"), a => a.GetBool("isFail"))
                     .State("talk", Idle("woman_talk"), a => a.GetBool("isTalk"))
                     .State("idle", Idle("woman_idle"))));
+                // The floor under every kitchen: a dropped prop goes back, or away, by its tag.
+                GameObject floor = Obj("Floor", cook, 0, -0.5f, 0);
+                Box(floor, 200f, 0.2f, 200f, trigger: true);
+                Add<RespawnZone>(floor);
                 PrepKitchen.Build(cook);
                 JuiceKitchen.Build(cook);
                 SandwichKitchen.Build(cook);

@@ -29,6 +29,11 @@ namespace Host
         public static string Describe(GameObject go)
         {
             var sb = new StringBuilder();
+            if (go.GetComponent<Oculus.Interaction.Grabbable>() != null)
+            {
+                Vector3 p = go.transform.position;
+                sb.Append(System.FormattableString.Invariant($" @({p.x:F1}, {p.y:F1}, {p.z:F1})"));
+            }
             foreach (Component c in go.GetComponents<Component>())
                 switch (c)
                 {

@@ -49,7 +49,7 @@ namespace Host
             TManager manager = Add<TManager>(theme);
             Obj("Shelf_Effect", theme, fx, 1.5f, storeZ);
             ThrowObject shelfFruit = Prop<ThrowObject>(fruit, theme, fx, 1f, 0.5f, tag: "fruit");
-            ThrowObject knife = Prop<ThrowObject>("knife", theme, fx + 0.6f, 1f, 0.2f, 0.05f);
+            ThrowObject knife = Prop<ThrowObject>("knife", theme, fx + 0.6f, 1f, 0.2f, 0.05f, "ToolProp");
             Add<play_effect_knife>(knife.gameObject, ("select_effect", SoundEffect.Knife));
             Set(manager, "knife", knife);
             manager.objTEvent = Arr(shelfFruit, knife);
@@ -66,8 +66,8 @@ namespace Host
             GameObject knifeEffect = Prefab("Thema/knife_effect", () => Obj("knife_effect"));
             Prefab("Thema/tomato_on_shelf", () => Prop<ThrowObject>("tomato_on_shelf", null, 0, 0, 0, tag: "fruit").gameObject);
             Prefab("Thema/pineapple_on_shelf", () => Prop<ThrowObject>("pineapple_on_shelf", null, 0, 0, 0, tag: "fruit").gameObject);
-            Prefab("Thema/tomato_on_stroage", () => Prop<stroage_props>("tomato_on_stroage", null, 0, 0, 0, 0.05f).gameObject);
-            Prefab("Thema/pineapple_on_stroage", () => Prop<stroage_props>("pineapple_on_stroage", null, 0, 0, 0, 0.05f).gameObject);
+            Prefab("Thema/tomato_on_stroage", () => Prop<stroage_props>("tomato_on_stroage", null, 0, 0, 0, 0.05f, "Prop").gameObject);
+            Prefab("Thema/pineapple_on_stroage", () => Prop<stroage_props>("pineapple_on_stroage", null, 0, 0, 0, 0.05f, "Prop").gameObject);
 
             Prefab("Thema/tomato_on_board", () =>
             {
