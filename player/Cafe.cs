@@ -11,9 +11,9 @@ namespace Host
 {
     /// <summary>
     /// The café game's part of the main scene: the guest prefab, chairs and the "Stop"/"Finish"
-    /// spots, tables, tray, bells, a pass of ready-made glasses, the HUD, the countdown, the coins
-    /// and the ranking board. Guests come in at the door (z = -8) and sit at the three chairs of
-    /// Guest.vecGoal; the counter with tray and bells lies between them and the kitchen.
+    /// spots, tables, tray, bells, the HUD, the countdown, the coins and the ranking board; the food is
+    /// made in the kitchens of Thema/Cook. Guests come in at the door (z = -8) and sit at the three
+    /// chairs of Guest.vecGoal; the counter with tray and bells lies between them and the kitchen.
     /// </summary>
     public static class Cafe
     {
@@ -110,7 +110,7 @@ namespace Host
             };
         }
 
-        // ---- counter: tables, tray, bells, the pass ----------------------------------------
+        // ---- counter: tables, tray, bells --------------------------------------------------
 
         static void BuildCounter(GameMgr game, Game_Player player)
         {
@@ -147,37 +147,20 @@ namespace Host
                     ("gamePlayer", player), ("meshRender", Add<MeshRenderer>(b)));
                 Add<Interactive_Hover>(b, ("_pointable", grab), ("grabObj", bell));
             }
-
-            // The pass: ready-made glasses, kept in supply by RespawnCheck in the café, to serve
-            // without a kitchen: tomato juice (food 0), pineapple juice (food 1), an empty glass.
-            GameObject pass = Obj("Pass", (Transform)null, -3.5f, 1f, -0.6f);
-            (string name, int food, bool full)[] glasses = { ("Tomato", 0, true), ("Pineapple", 1, true), ("Empty", -1, false) };
-            for (int i = 0; i < glasses.Length; i++)
-            {
-                GameObject spot = Obj(glasses[i].name, pass, (i - 1) * 0.5f, 0, 0);
-                Box(spot, 0.3f, 0.3f, 0.3f, true);
-                var g = glasses[i];
-                GameObject model = UnityEngine.PlayerLoop.EngineLoop.BuildAsset(() => Glass(g.food, g.full));
-                Add<RespawnCheck>(spot, ("prop_type", Respawn_Cook.Glass), ("pfbModel", model), ("transPos", spot.transform), ("parentPos", spot.transform));
-            }
         }
 
-        /// <summary>A juice glass as the tray reads it: named "glass_cup", tagged "FoodProp".</summary>
-        static GameObject Glass(int food, bool full)
+        /// <summary>
+        /// A spot in a kitchen that keeps an item in supply in the café (RespawnCheck, gamemode 1): an
+        /// item taken away is put out again from the model (named as the item) at the spot, under the
+        /// item's parent.
+        /// </summary>
+        public static void Keep(GameObject item, Respawn_Cook type, float size, GameObject model)
         {
-            GameObject g = Obj("glass_cup");
-            g.tag = "FoodProp";
-            Box(g, 0.1f, 0.15f, 0.1f);
-            g.AddComponent<Rigidbody>();
-            var grab = Add<Grabbable>(g);
-            Obj("ParticleEffect", g, active: false);
-            GameObject juice = Obj("Juice", g, active: full);
-            var cup = Add<GlassCup>(g, ("objFillJuice", juice), ("t_juice", Obj("TomatoJuice", g, active: false)),
-                ("p_juice", Obj("PineappleJuice", g, active: false)), ("meshRender", Add<MeshRenderer>(g)),
-                ("matColor", Arr(new Material((Shader)null), new Material((Shader)null), new Material((Shader)null))));
-            cup.nFoodNum = food;
-            Add<Interactive_Hover>(g, ("_pointable", grab), ("grabObj", cup));
-            return g;
+            Vector3 at = item.transform.localPosition;
+            GameObject spot = Obj(item.name + "_spot", item.transform.parent, at.x, at.y, at.z);
+            Box(spot, size, size, size, true);
+            Add<RespawnCheck>(spot, ("prop_type", type), ("instanceObj", item), ("pfbModel", model),
+                ("transPos", spot.transform), ("parentPos", item.transform.parent));
         }
 
         // ---- HUD, countdown, coins, music --------------------------------------------------

@@ -1,6 +1,7 @@
 using Oculus.Interaction;
 using TMPro;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using static Host.Scene;
 
 namespace Host
@@ -9,7 +10,8 @@ namespace Host
     /// The kitchen of Cook_Tomato_Juice, Cook_Pineapple_Juice and Cook_Juice (themes 2, 3) in the Cook
     /// prefab: the tray (glass_trigger on glass_trans) and the glass, the blender (fruit zone with the
     /// jar models and the "n/3" count, blade, dial, cup with its water and pour particle, reposit zone),
-    /// the stored tomato and pineapple pieces, and the floor that the tipped cup's ray must hit.
+    /// the stored tomato and pineapple pieces, and the floor that the tipped cup's ray must hit. In the café
+    /// the glass and each piece are kept in supply at their spots (Cafe.Keep).
     /// Table top at y 1; the cup, dial and pieces start apart so that only what is put together overlaps.
     /// </summary>
     public static class JuiceKitchen
@@ -31,7 +33,8 @@ namespace Host
             Add<glass_trigger>(tray, ("glass_trans", glassTrans));
             GameObject trayEffect = Obj("Effect", tray, 0, 0.05f, 0);
 
-            Glass("glass_cup", juice, -0.6f, 1, 0, trayEffect, false);
+            GlassCup glass = Glass("glass_cup", juice, -0.6f, 1, 0, trayEffect, false);
+            Cafe.Keep(glass.gameObject, Respawn_Cook.Glass, 0.15f, EngineLoop.BuildAsset(() => Glass("glass_cup", null, 0, 0, 0, null, false).gameObject));
 
             // The blender: fruit zone above the seated cup, blade, cover, jar juice, dial, cup.
             GameObject blender = Obj("blender", juice, 0, 1, 0);
@@ -84,23 +87,23 @@ namespace Host
             Set(trigger, "dial", dial);
             Set(trigger, "cup", cup);
 
-            // The stored pieces (four of each; the blender takes three).
+            // The stored pieces (four of each; the blender takes three), each kept in supply in the café
+            // (Respawn_Cook names no fruit; only Dish is told apart).
             GameObject store = Obj("Props", juice, 0, 1, -0.6f);
             ThrowObject[] Pieces(string fruit, float z)
             {
                 var list = new ThrowObject[4];
                 for (int i = 0; i < 4; i++)
                 {
-                    GameObject p = Obj(fruit + "_on_stroage_" + i, store, -0.45f + 0.3f * i, 0, z);
-                    p.tag = "Prop";
-                    list[i] = Prop<stroage_props>(p, 0.06f);
+                    string name = fruit + "_on_stroage_" + i;
+                    list[i] = Piece(name, store, -0.45f + 0.3f * i, z);
+                    Cafe.Keep(list[i].gameObject, Respawn_Cook.Idle, 0.15f, EngineLoop.BuildAsset(() => Piece(name, null, 0, 0).gameObject));
                 }
                 return list;
             }
             ThrowObject[] tomatoes = Pieces("tomato", 0), pineapples = Pieces("pineapple", -0.3f);
 
             Add<JuiceManager>(juice, ("glass_trans", glassTrans), ("objBlender", blender));
-            GlassCup glass = juice.transform.Find("glass_cup").GetComponent<GlassCup>();
             Set(juice.GetComponent<JuiceManager>(), "objGlassCup", glass.gameObject);
             ThrowObject[] events = Arr<ThrowObject>(glass, null, dial, cup);
             Add<TomatoJuiceManager>(Obj("Cook_Tomato_Juice", cook), ("objTEvent", events));
@@ -110,6 +113,13 @@ namespace Host
         }
 
         static Material Mat(string name) => new Material((Shader)null) { name = name };
+
+        static stroage_props Piece(string name, GameObject parent, float x, float z)
+        {
+            GameObject p = Obj(name, parent, x, 0, z);
+            p.tag = "Prop";
+            return Prop<stroage_props>(p, 0.06f);
+        }
 
         /// <summary>A grabbable prop: Grabbable, Rigidbody, a box, the script, Interactive_Hover, a hint "Effect".</summary>
         static T Prop<T>(GameObject go, float size, params (string, object)[] fields) where T : ThrowObject
@@ -127,7 +137,7 @@ namespace Host
         static GlassCup Glass(string name, GameObject parent, float x, float y, float z, GameObject next, bool onTray)
         {
             GameObject go = Obj(name, parent, x, y, z);
-            go.tag = "Prop";
+            go.tag = "FoodProp";   // a café tray takes a glass as food
             GameObject Fill(string n)
             {
                 GameObject f = Obj(n, go, 0, 0.01f, 0, false);

@@ -1,5 +1,6 @@
 using Oculus.Interaction;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using UnityEngine.UI;
 using static Host.Scene;
 
@@ -8,7 +9,8 @@ namespace Host
     /// <summary>
     /// The kitchen of Cook_Ramen (theme 5) in the Cook prefab: the burner knob, the pot (water, steam
     /// and bubbles, contents, cook gauge), the noodles, the ladle, the bowl (three fill levels and a
-    /// counter), the tray, and the powder shaker over the floor base (layer 9).
+    /// counter), the tray, and the powder shaker over the floor base (layer 9). In the café the bowl and
+    /// the noodles are kept in supply at their spots (Cafe.Keep).
     /// </summary>
     public static class RamenKitchen
     {
@@ -46,20 +48,13 @@ namespace Host
             GameObject trayEffect = Obj("Effect", trayGo, active: false);
             Add<DropBowlEvent>(trayGo, ("objRamen", Obj("Ramen", trayGo, active: false)));
 
-            GameObject bowlGo = Prop("Bowl", ramen, 0.6f, 1, 0.5f, "FoodProp", 0.25f, true);
-            Obj("Effect", bowlGo, active: false);
-            Obj("ParticleEffect", bowlGo, active: false);
-            var count = Label(Obj("UI", bowlGo).transform, "Count", "0/3");
-            var bowl = Add<BowlEvent>(bowlGo, ("objComplete", Obj("Ramen", bowlGo, active: false)),
-                ("objComplete_Free", Arr(Obj("Soup1", bowlGo, active: false), Obj("Soup2", bowlGo, active: false), Obj("Soup3", bowlGo, active: false))),
-                ("textMsg", count), ("objNextEffect", trayEffect));
-            Grip(bowlGo, bowl, SoundAssistance.PropType.Props);
+            BowlEvent bowl = Bowl(ramen, 0.6f, 1, 0.5f, trayEffect);
+            GameObject bowlGo = bowl.gameObject;
+            Cafe.Keep(bowlGo, Respawn_Cook.Bowl, 0.3f, EngineLoop.BuildAsset(() => Bowl(null, 0, 0, 0, null).gameObject));
 
             // The noodles and the ladle: each held one points at the pot, a full ladle at the bowl.
-            GameObject noodleGo = Prop("noodle", ramen, -0.6f, 1, 0, "Prop");
-            Obj("Effect", noodleGo, active: false);
-            var noodle = Add<NoodleEvent>(noodleGo, ("objNextEffect", potEffect));
-            Grip(noodleGo, noodle, SoundAssistance.PropType.Material);
+            NoodleEvent noodle = Noodle(ramen, -0.6f, 1, 0, potEffect);
+            Cafe.Keep(noodle.gameObject, Respawn_Cook.Noodle, 0.15f, EngineLoop.BuildAsset(() => Noodle(null, 0, 0, 0, null).gameObject));
 
             GameObject ladleGo = Prop("Ladle", ramen, -0.6f, 1, 0.5f, "ToolProp");
             Obj("Effect", ladleGo, active: false);
@@ -79,6 +74,29 @@ namespace Host
 
             Add<CookRamen>(ramen, ("objTEvent", Arr<ThrowObject>(gas, noodle, ladle, bowl)), ("objPot", pot),
                 ("objBowl", bowlGo), ("transTray", trayGo.transform));
+        }
+
+        /// <summary>The bowl: three fill levels, a counter, the finished ramen; its hint points at the tray.</summary>
+        static BowlEvent Bowl(GameObject parent, float x, float y, float z, GameObject next)
+        {
+            GameObject bowlGo = Prop("Bowl", parent, x, y, z, "FoodProp", 0.25f, true);
+            Obj("Effect", bowlGo, active: false);
+            Obj("ParticleEffect", bowlGo, active: false);
+            var count = Label(Obj("UI", bowlGo).transform, "Count", "0/3");
+            var bowl = Add<BowlEvent>(bowlGo, ("objComplete", Obj("Ramen", bowlGo, active: false)),
+                ("objComplete_Free", Arr(Obj("Soup1", bowlGo, active: false), Obj("Soup2", bowlGo, active: false), Obj("Soup3", bowlGo, active: false))),
+                ("textMsg", count), ("objNextEffect", next));
+            Grip(bowlGo, bowl, SoundAssistance.PropType.Props);
+            return bowl;
+        }
+
+        static NoodleEvent Noodle(GameObject parent, float x, float y, float z, GameObject next)
+        {
+            GameObject noodleGo = Prop("noodle", parent, x, y, z, "Prop");
+            Obj("Effect", noodleGo, active: false);
+            var noodle = Add<NoodleEvent>(noodleGo, ("objNextEffect", next));
+            Grip(noodleGo, noodle, SoundAssistance.PropType.Material);
+            return noodle;
         }
 
         /// <summary>A prop a hand can take: a collider, a body and the grab point.</summary>
