@@ -13,9 +13,9 @@ public class CafeTests
     static string Ring(string bell, int times = 1) => string.Concat(Enumerable.Repeat("grab " + bell + "\n", times));
     static string Put(string what, string where) => $"grab {what}\nput {what} {where}\n";
 
-    /// <summary>Tomato juice made in the juice kitchen: three stored pieces, the dial, the cup tipped over the glass.</summary>
-    static readonly string TomatoJuice = Put("tomato_on_stroage_0", "blender_trigger") + Put("tomato_on_stroage_1", "blender_trigger") +
-        Put("tomato_on_stroage_2", "blender_trigger") + "grab blender_dial\nrelease blender_dial\nwait 4.5\n" +
+    /// <summary>Juice made in the juice kitchen: three stored pieces, the dial, the cup tipped over the glass.</summary>
+    static string Juice(string fruit) => Put(fruit + "_on_stroage_0", "blender_trigger") + Put(fruit + "_on_stroage_1", "blender_trigger") +
+        Put(fruit + "_on_stroage_2", "blender_trigger") + "grab blender_dial\nrelease blender_dial\nwait 4.5\n" +
         Put("blender_cup", "rim") + "turn blender_cup 90 0 0\nwait 0.5\nrelease blender_cup\n";
 
     /// <summary>A ramen bowl made in the ramen kitchen: gas on, noodles in, three scoops from the pot into the bowl.</summary>
@@ -30,7 +30,7 @@ public class CafeTests
         using var run = new PlayerRun();
         run.Env["UNITY_RANDOM_SEED"] = "5";   // the first guest orders tomato juice
         string countdown = string.Concat(Enumerable.Repeat("wait 1\nshow OneShot\n", 6));
-        string o = run.Play(ToCafe + "wait 3\nshow GameUI\n" + countdown + TomatoJuice + "show Cook/Cook_Juice/glass_cup\n" +
+        string o = run.Play(ToCafe + "wait 3\nshow GameUI\n" + countdown + Juice("tomato") + "show Cook/Cook_Juice/glass_cup\n" +
             Put("glass_cup", "Counter/Tray") + "release glass_cup\nwait 8\nshow Guests\nshow Cook/Cook_Juice\n" +
             Ring("Counter/Bell0") + "wait 2\nshow Tables\nwait 6\nshow GameUI/Score\n" +
             // the second guest (chair 1) has ordered: a thrown glass hits it, then an empty glass is served
@@ -103,6 +103,20 @@ public class CafeTests
         RankData[] saved = Serializer.Deserialize<RankData[]>(run.ReadPrefs().GetProperty("RankingScore").GetString());
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, saved.Select(r => r.order));
         Assert.Equal(new[] { 3, 0, 0, 0, 0 }, saved.Select(r => r.score));
+    }
+
+    [Theory]
+    [InlineData("pineapple", "1", 5)]
+    [InlineData("tomato", "0", 4)]
+    public void TheFirstGuestPaysOnlyForJuiceOfTheFruitItOrdered(string fruit, string score, int hearts)
+    {
+        using var run = new PlayerRun();
+        run.Env["UNITY_RANDOM_SEED"] = "3";   // the first guest orders pineapple juice
+        string o = run.Play(ToCafe + "wait 9\n" + Juice(fruit) + Put("glass_cup", "Counter/Tray") + "release glass_cup\nwait 10\n" +
+            Ring("Counter/Bell0") + "wait 8\nshow GameUI\n");
+        string hud = PlayerRun.After(o, "show GameUI");
+        Assert.Contains($"Score \"{score}\"", hud);
+        Assert.Equal(hearts, Hearts(hud));
     }
 
     static object Call(object target, string method, params object[] args) =>
