@@ -114,4 +114,31 @@ public class SandwichTests
         }
         Assert.DoesNotContain("[Exception]", o);
     }
+
+    /// <summary>Takes a prop from the café kitchen's shelf and drops it on the dish.</summary>
+    static string Stack(string prop) =>
+        $"grab Cook_Sandwich/Props/{prop}\nrelease Cook_Sandwich/Props/{prop}\nput Cook_Sandwich/Props/{prop} Cook_Sandwich/Dish\n";
+
+    [Theory]
+    [InlineData(true, "Score \"2\"", 4)]    // bread, cabbage, tomato, ham, bread: a sandwich, paid two coins
+    [InlineData(false, "Score \"0\"", 3)]   // no ham: thrown away at the bell, the guest is angry
+    public void InTheCafeASandwichServedToTheGuestWhoOrderedItIsPaid(bool ham, string score, int hearts)
+    {
+        // Seed 4: the first three guests order juice and leave unserved; chair 0's next guest orders a sandwich at 263 s.
+        using var run = new PlayerRun();
+        run.Env["UNITY_RANDOM_SEED"] = "4";
+        string o = run.Play("click Start\nwait 3\nclick Menu/Game\nwait 252\n" + Stack("Bread/bread") + Stack("Cabbage") +
+            Stack("Tomato/tomato_slice0") + (ham ? Stack("Ham") : "") + "wait 2\nshow Cook_Sandwich/Props/Bread\n" + Stack("Bread/bread") +
+            "wait 8\nshow Cook_Sandwich/Dish\ngrab Cook_Sandwich/Dish\nput Cook_Sandwich/Dish Counter/Tray\nrelease Cook_Sandwich/Dish\n" +
+            "grab Counter/Bell0\nwait 2\nshow Tables/Table0\nshow Hearts\nwait 10\nshow GameUI/Score\nshow Cook_Sandwich\n");
+        Assert.Contains("bread", PlayerRun.After(o, "show Cook_Sandwich/Props/Bread"));   // the keeper put out the second bread
+        string dish = PlayerRun.After(o, "show Cook_Sandwich/Dish");
+        Assert.Equal(2, Count(dish, "bread"));
+        Assert.Contains("Particle", dish);                                                  // the top bread closed it
+        Assert.Equal(ham, PlayerRun.After(o, "show Tables/Table0").Contains("DeliveryFood"));
+        Assert.Equal(hearts, Regex.Matches(PlayerRun.After(o, "show Hearts"), @"Heart\d").Count);
+        Assert.Contains(score, PlayerRun.After(o, "show GameUI/Score"));
+        Assert.Contains("  Dish", PlayerRun.After(o, "show Cook_Sandwich\n"));            // a new dish is put out
+        Assert.DoesNotContain("[Exception]", o);
+    }
 }

@@ -9,7 +9,9 @@ namespace Host
     /// cabbage, tomato slices, ham, pineapple), the dish and the serving zone dish_trigger.
     /// Lesson: the dish served on dish_trigger turns into Thema/completed_dish, on which
     /// make_sandwich stacks the layers in order. Timed test: the props are stacked on the dish
-    /// itself (Dish_Free_Coll, Sandwich_Free) and the dish is served on dish_trigger.
+    /// itself (Dish_Free_Coll, Sandwich_Free) and the dish is served on dish_trigger. Café: the
+    /// props stack on the dish (Dish_Free_Coll's free branch), which goes to the counter's tray;
+    /// RespawnCheck spots put out what was taken.
     /// </summary>
     public static class SandwichKitchen
     {
@@ -18,7 +20,7 @@ namespace Host
             GameObject sandwich = Obj("Cook_Sandwich", cook, 10, 0, 0);
             GameObject props = Obj("Props", sandwich, 0, 1, 1);
             GameObject breads = Obj("Bread", props);
-            Prop("bread", breads, 0, Cook_Sandwich.Bread);
+            ThrowObject bread = Prop("bread", breads, 0, Cook_Sandwich.Bread);
             ThrowObject cabbage = Prop("Cabbage", props, 0.3f, Cook_Sandwich.Cabbage);
             GameObject tomatoes = Obj("Tomato", props, 0.6f);
             var slices = new ThrowObject[3];
@@ -38,22 +40,54 @@ namespace Host
             GameObject[] materials = { Layer("BreadLayer", Cook_Sandwich.Bread), Layer("CabbageLayer", Cook_Sandwich.Cabbage),
                                        Layer("HamLayer", Cook_Sandwich.Ham), Layer("TomatoLayer", Cook_Sandwich.Tomato) };
 
-            GameObject dish = Obj("Dish", sandwich, 0, 1, 0);
+            Dish_Free dishFree = Dish(sandwich, materials, zoneEffect);
+
+            Add<SandwichManager>(sandwich, ("spawn_trans", breads.transform),
+                ("objTEvent", Arr<ThrowObject>(dishFree, null, cabbage, null, ham, null, null)));
+            Add<EffectOn_Many>(sandwich, ("objects", slices));
+
+            // The café's keepers: a dish, bread, cabbage or ham taken away is put out again.
+            GameObject spots = Obj("Spots", sandwich);
+            Keep(spots, dishFree.gameObject, Respawn_Cook.Dish, () => Dish(null, materials, null).gameObject);
+            Keep(spots, bread.gameObject, Respawn_Cook.Bread, () => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject);
+            Keep(spots, cabbage.gameObject, Respawn_Cook.Cabbage, () => Prop("Cabbage", null, 0, Cook_Sandwich.Cabbage).gameObject);
+            Keep(spots, ham.gameObject, Respawn_Cook.Ham, () => Prop("Ham", null, 0, Cook_Sandwich.Ham).gameObject);
+        }
+
+        /// <summary>
+        /// The dish (tagged "FoodProp" for the café tray) with its trigger "Coll/Sandwich": in the
+        /// café the props stack on it (Dish_Free_Coll), in the timed test its layers (Sandwich_Free).
+        /// </summary>
+        static Dish_Free Dish(GameObject parent, GameObject[] materials, GameObject next)
+        {
+            GameObject dish = Obj("Dish", parent, 0, 1, 0);
+            dish.tag = "FoodProp";
             Box(dish, 0.3f, 0.02f, 0.3f);
             Add<Rigidbody>(dish, ("isKinematic", true));
             Add<Grabbable>(dish);
             Obj("Effect", dish, active: false);
             var dishFree = Add<Dish_Free>(dish, ("objDishEffect", Obj("DishEffect", dish, active: false)),
-                ("transMaterial", Obj("Material", dish).transform), ("objNextEffect", zoneEffect));
+                ("transMaterial", Obj("Material", dish).transform), ("objNextEffect", next));
             Add<Interactive_Hover>(dish, ("grabObj", dishFree), ("outline", Add<Outline>(dish)));
             GameObject coll = Obj("Sandwich", Obj("Coll", dish));
             Box(coll, 0.3f, 0.1f, 0.3f, true);
             Add<Sandwich_Free>(coll, ("objMaterial", materials));
             Add<Dish_Free_Coll>(coll, ("parent", dishFree), ("objParticleEffect", Obj("Particle", coll, active: false)));
+            return dishFree;
+        }
 
-            Add<SandwichManager>(sandwich, ("spawn_trans", breads.transform),
-                ("objTEvent", Arr<ThrowObject>(dishFree, null, cabbage, null, ham, null, null)));
-            Add<EffectOn_Many>(sandwich, ("objects", slices));
+        /// <summary>
+        /// A café keeper (RespawnCheck, gamemode 1): a trigger spot where the prop lies; when the
+        /// prop is taken away or destroyed, a copy of the model (a prefab of the prop's name) is put
+        /// there under the prop's parent.
+        /// </summary>
+        public static void Keep(GameObject spots, GameObject prop, Respawn_Cook type, System.Func<GameObject> model)
+        {
+            GameObject spot = Obj(prop.name + "Spot", spots);
+            spot.transform.position = prop.transform.position;
+            Box(spot, 0.2f, 0.2f, 0.2f, true);
+            Add<RespawnCheck>(spot, ("prop_type", type), ("instanceObj", prop), ("pfbModel", UnityEngine.PlayerLoop.EngineLoop.BuildAsset(model)),
+                ("transPos", spot.transform), ("parentPos", prop.transform.parent));
         }
 
         /// <summary>A prop on the shelf: grabbable, tagged "Prop", a storage prop of its kind, with a hint child.</summary>
