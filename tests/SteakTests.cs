@@ -174,4 +174,28 @@ public class SteakTests
         Assert.StartsWith("! nothing active", PlayerRun.After(o, "show GameResult/Star"));
         Assert.Contains("Star", result[1]);
     }
+
+    [Theory]
+    [InlineData(true, "Score \"4\"", 4)]    // baked, peppered and salted: paid four coins
+    [InlineData(false, "Score \"0\"", 3)]   // baked but not seasoned: the guest is angry
+    public void InTheCafeASteakServedToTheGuestWhoOrderedItIsPaid(bool seasoned, string score, int hearts)
+    {
+        // Seed 7: the first three guests order juice and leave unserved; chair 0's next guest orders a steak at 263 s.
+        using var run = new PlayerRun();
+        run.Env["UNITY_RANDOM_SEED"] = "7";
+        string o = run.Play("click Start\nwait 3\nclick Menu/Game\nwait 252\n" + Knob + Drop("Cook_Steak/Steak", "Cook_Steak/Pan") +
+            "wait 5\n" + (seasoned ? Shake("Pepper", "Cook_Steak/Pan/Over") + Shake("Salt", "Cook_Steak/Pan/Over") : "") +
+            Drop("Cook_Steak/Steak", "Cook_Steak/Dish/DishColl") + Knob + "wait 5\nshow Cook_Steak\n" +
+            "grab Cook_Steak/Dish\nput Cook_Steak/Dish Counter/Tray\nrelease Cook_Steak/Dish\n" +
+            "grab Counter/Bell0\nwait 2\nshow Tables/Table0\nshow Hearts\nwait 10\nshow GameUI/Score\n");
+        string kitchen = PlayerRun.After(o, "show Cook_Steak");
+        Assert.Contains("  Dish\n    Material\n    DishColl\n    Steak\n", kitchen);   // the steak lies on the dish...
+        Assert.Contains("Boil", kitchen);                                            // ...baked
+        Assert.Equal(seasoned, kitchen.Contains("objPepper") && kitchen.Contains("objSalt"));
+        Assert.Contains("\n  Steak\n    Raw", kitchen);                               // the keeper put out a new steak
+        Assert.Equal(seasoned, PlayerRun.After(o, "show Tables/Table0").Contains("DeliveryFood"));
+        Assert.Equal(hearts, System.Text.RegularExpressions.Regex.Matches(PlayerRun.After(o, "show Hearts"), @"Heart\d").Count);
+        Assert.Contains(score, PlayerRun.After(o, "show GameUI/Score"));
+        Assert.DoesNotContain("[Exception]", o);
+    }
 }

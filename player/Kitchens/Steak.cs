@@ -10,7 +10,9 @@ namespace Host
     /// The kitchen of Cook_Steak (theme 6) in the Cook prefab: dish and plate, pan on its burner
     /// with the gas knob, steak, pepper and salt shakers over the counter's floor_base, tongs with
     /// the board steak, and the sauce bottle. Each object has its own place on the counter, so
-    /// only what the player puts together touches.
+    /// only what the player puts together touches. Café: the steak bakes while the gas is on,
+    /// is seasoned in the pan and laid on the dish for the counter's tray; RespawnCheck spots put
+    /// out a new dish and steak.
     /// </summary>
     public static class SteakKitchen
     {
@@ -68,27 +70,8 @@ namespace Host
                 ("img", Add<Image>(Obj("Gauge", pan, 0, 0.4f, 0, active: false), ("type", Image.Type.Filled))),
                 ("MAX_TIME", 3), ("transPanSteak", snap), ("gas", gas));
 
-            // Dish, with the trigger that takes the steak in the test.
-            GameObject dishGo = Obj("Dish", k, -1f, 1f, 0.3f);
-            Obj("DishEffect", dishGo, active: false);
-            Hint(dishGo);
-            Dish_Free dish = Prop<Dish_Free>(dishGo, 0.25f, 0.02f, 0.25f, SoundAssistance.PropType.Props, true,
-                ("objDishEffect", dishGo.transform.Find("DishEffect").gameObject), ("transMaterial", Obj("Material", dishGo).transform),
-                ("objNextEffect", dishEffect));
-            GameObject dishColl = Obj("DishColl", dishGo, 0, 0.08f, 0);
-            Box(dishColl, 0.2f, 0.04f, 0.2f, trigger: true);
-            Add<Dish_Free_Coll>(dishColl, ("parent", dish), ("objParticleEffect", Obj("Particle", dishColl, active: false)));
-
-            // Steak: raw, cooked and burnt models, each with its outline.
-            GameObject steakGo = Obj("Steak", k, -0.5f, 1f, 0.3f);
-            Hint(steakGo);
-            foreach (string n in new[] { "objPepper", "objSalt", "objSauce", "ParticleEffect" }) Obj(n, steakGo, active: false);
-            GameObject[] models = { Obj("Raw", steakGo), Obj("Boil", steakGo, active: false), Obj("Burn", steakGo, active: false) };
-            Steak_Free steak = Prop<Steak_Free>(steakGo, 0.15f, 0.03f, 0.1f, SoundAssistance.PropType.Material, true,
-                ("objSmoke", Obj("Smoke", steakGo, 0, 0.1f, 0, active: false)), ("objModel", models),
-                ("arrOutlines", System.Array.ConvertAll(models, m => Add<Outline>(m))),
-                ("objNextEffect", panNext), ("objNextEffect2", steakEffect));
-            steak.hoverEvent = steakGo.GetComponent<Interactive_Hover>();
+            Dish_Free dish = Dish(k, dishEffect);
+            Steak_Free steak = Steak(k, panNext, steakEffect);
 
             // Pepper and salt shakers: tilted down over floor_base, they pour their particles.
             ThrowObject Shaker(string name, float x)
@@ -139,6 +122,42 @@ namespace Host
             Set(mgr, "objTEvent", Arr<ThrowObject>(dish, steak, gas, pepper, salt, stick, sauce));
             Set(mgr, "objDrop", Arr<DropEvent>(trayDrop, pan2));
             Set(mgr, "dish_steak", dishSteak);
+
+            // The café's keepers: a dish or steak taken away is put out again.
+            GameObject spots = Obj("Spots", k);
+            SandwichKitchen.Keep(spots, dish.gameObject, Respawn_Cook.Dish, () => Dish(null, null).gameObject);
+            SandwichKitchen.Keep(spots, steak.gameObject, Respawn_Cook.Steak, () => Steak(null, null, null).gameObject);
+        }
+
+        /// <summary>The dish (tagged "FoodProp" for the café tray), with the trigger that takes the steak.</summary>
+        static Dish_Free Dish(GameObject parent, GameObject next)
+        {
+            GameObject dishGo = Obj("Dish", parent, -1f, 1f, 0.3f);
+            dishGo.tag = "FoodProp";
+            Obj("DishEffect", dishGo, active: false);
+            Hint(dishGo);
+            Dish_Free dish = Prop<Dish_Free>(dishGo, 0.25f, 0.02f, 0.25f, SoundAssistance.PropType.Props, true,
+                ("objDishEffect", dishGo.transform.Find("DishEffect").gameObject), ("transMaterial", Obj("Material", dishGo).transform),
+                ("objNextEffect", next));
+            GameObject dishColl = Obj("DishColl", dishGo, 0, 0.08f, 0);
+            Box(dishColl, 0.2f, 0.04f, 0.2f, trigger: true);
+            Add<Dish_Free_Coll>(dishColl, ("parent", dish), ("objParticleEffect", Obj("Particle", dishColl, active: false)));
+            return dish;
+        }
+
+        /// <summary>The steak: raw, cooked and burnt models, each with its outline.</summary>
+        static Steak_Free Steak(GameObject parent, GameObject next, GameObject next2)
+        {
+            GameObject steakGo = Obj("Steak", parent, -0.5f, 1f, 0.3f);
+            Hint(steakGo);
+            foreach (string n in new[] { "objPepper", "objSalt", "objSauce", "ParticleEffect" }) Obj(n, steakGo, active: false);
+            GameObject[] models = { Obj("Raw", steakGo), Obj("Boil", steakGo, active: false), Obj("Burn", steakGo, active: false) };
+            Steak_Free steak = Prop<Steak_Free>(steakGo, 0.15f, 0.03f, 0.1f, SoundAssistance.PropType.Material, true,
+                ("objSmoke", Obj("Smoke", steakGo, 0, 0.1f, 0, active: false)), ("objModel", models),
+                ("arrOutlines", System.Array.ConvertAll(models, m => Add<Outline>(m))),
+                ("objNextEffect", next), ("objNextEffect2", next2));
+            steak.hoverEvent = steakGo.GetComponent<Interactive_Hover>();
+            return steak;
         }
 
         /// <summary>The hint child "Effect" that ThrowObject and DropEvent find by name.</summary>
