@@ -138,7 +138,7 @@ public class SandwichTests
         Assert.Equal(ham, PlayerRun.After(o, "show Tables/Table0").Contains("DeliveryFood"));
         Assert.Equal(hearts, Regex.Matches(PlayerRun.After(o, "show Hearts"), @"Heart\d").Count);
         Assert.Contains(score, PlayerRun.After(o, "show GameUI/Score"));
-        Assert.Contains("  Dish", PlayerRun.After(o, "show Cook_Sandwich\n"));            // a new dish is put out
+        Assert.Contains("\n  Dish\n", PlayerRun.After(o, "show Cook_Sandwich\n"));        // a new dish is put out
         Assert.DoesNotContain("[Exception]", o);
     }
 }
