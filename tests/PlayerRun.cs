@@ -60,14 +60,18 @@ public sealed class PlayerRun : IDisposable
         return server;
     }
 
-    /// <summary>The lines that `show` printed after the command that contains marker (up to the next command).</summary>
-    public static string After(string output, string marker)
+    /// <summary>
+    /// The lines printed after the command that contains marker (up to the next command); the places
+    /// of grabbable props (" @(x, y, z)") are left out unless asked for.
+    /// </summary>
+    public static string After(string output, string marker, bool places = false)
     {
         int i = output.IndexOf("> " + marker, StringComparison.Ordinal);
         if (i < 0) return "";
         int start = output.IndexOf('\n', i) + 1;
         int end = output.IndexOf("\n> ", start, StringComparison.Ordinal);
-        return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+        string text = end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+        return places ? text : System.Text.RegularExpressions.Regex.Replace(text, @" @\([^)]*\)", "");
     }
 
     public void Dispose() => File.Delete(Prefs);
