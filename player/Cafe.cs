@@ -127,6 +127,10 @@ namespace Host
             }
             player.objDeliveryParent = parents;
             player.objDeliveryEffect = effects;
+            // Over the guests' side of the tables: a prop thrown there goes back to its place.
+            GameObject guestSide = Obj("DeliveryZone", (Transform)null, 0, 0.8f, -2.3f);
+            Box(guestSide, 8f, 1.6f, 2.4f, true);
+            Add<RespawnDeliveryZone>(guestSide);
 
             GameObject counter = Obj("Counter");
             GameObject tray = Obj("Tray", counter, -2f, 1f, -0.6f);

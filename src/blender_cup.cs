@@ -60,6 +60,13 @@ public class blender_cup : ThrowObject
         base.OnDetachHand(hand);
     }
 
+    // RestartZone sends this for the cup brought to it at step 6: the cup is emptied and goes back.
+    public void Restart()
+    {
+        SetEmpty(true);
+        Reposit();
+    }
+
     public override void ImmediatelyReposit()
     {
         if (!objWater.activeSelf)

@@ -17,7 +17,7 @@ public class SandwichTests
 
     /// <summary>The whole lesson, ending in the timed test with a fresh kitchen.</summary>
     const string ToTimedTest = Lesson + Serve + "grab Cook_Sandwich/Props/Bread/bread\nput Cook_Sandwich/Props/Bread/bread Cook_Sandwich/dish_trigger\nwait 7\n" +
-        "grab Cook_Sandwich/Props/Cabbage\nput Cook_Sandwich/Props/Cabbage Cook_Sandwich/dish_trigger\nwait 7\n" +
+        "grab Cook_Sandwich/Props/Cabbage_leaves\nput Cook_Sandwich/Props/Cabbage_leaves Cook_Sandwich/dish_trigger\nwait 7\n" +
         "grab Cook_Sandwich/Props/Tomato/tomato_slice1\nput Cook_Sandwich/Props/Tomato/tomato_slice1 Cook_Sandwich/dish_trigger\nwait 7\n" +
         "grab Cook_Sandwich/Props/Ham\nput Cook_Sandwich/Props/Ham Cook_Sandwich/dish_trigger\nwait 7\n" +
         "grab Cook_Sandwich/Props/Bread/bread\nput Cook_Sandwich/Props/Bread/bread Cook_Sandwich/dish_trigger\nwait 18\n";
@@ -29,7 +29,7 @@ public class SandwichTests
     {
         using var run = new PlayerRun();
         string o = run.Play(Lesson + "show Cook_Sandwich/Dish\n" + Serve + "show Cook/Cook_Sandwich/Dish\nshow Cook\nshow Cook_Sandwich/Props/Bread\n" +
-                            Layer("Bread/bread") + "show Cook_Sandwich/Props/Cabbage\n" + Layer("Cabbage") + "show Props/Tomato\n" +
+                            Layer("Bread/bread") + "show Cook_Sandwich/Props/Cabbage_leaves\n" + Layer("Cabbage_leaves") + "show Props/Tomato\n" +
                             Layer("Tomato/tomato_slice1") + "show Props/Tomato/tomato_slice0\nshow Props/Ham\n" + Layer("Ham") +
                             "show Props/Bread/bread\ngrab Cook_Sandwich/Props/Bread/bread\n" +
                             "put Cook_Sandwich/Props/Bread/bread Cook_Sandwich/dish_trigger\nshow completed_dish(Clone)\nwait 18\nshow StudyUI\nshow Cook_Sandwich\n");
@@ -37,7 +37,7 @@ public class SandwichTests
         Assert.Contains("nothing active", PlayerRun.After(o, "show Cook/Cook_Sandwich/Dish")); // served: the dish is gone...
         Assert.Contains("completed_dish(Clone)", PlayerRun.After(o, "show Cook\n"));               // ...and the sandwich dish stands there
         Assert.Contains("Effect", PlayerRun.After(o, "show Cook_Sandwich/Props/Bread"));              // step 3: bread
-        Assert.Contains("Effect", PlayerRun.After(o, "show Cook_Sandwich/Props/Cabbage"));            // step 4: cabbage
+        Assert.Contains("Effect", PlayerRun.After(o, "show Cook_Sandwich/Props/Cabbage_leaves"));            // step 4: cabbage
         Assert.Equal(3, Count(PlayerRun.After(o, "show Props/Tomato\n"), "Effect"));                  // step 5: every tomato slice
         Assert.DoesNotContain("Effect", PlayerRun.After(o, "show Props/Tomato/tomato_slice0"));       // the group hint is off once one is on
         Assert.Contains("Effect", PlayerRun.After(o, "show Props/Ham"));                              // step 6: ham
@@ -57,9 +57,9 @@ public class SandwichTests
     {
         using var run = new PlayerRun();
         string o = run.Play(Lesson + Serve +
-                            "grab Cook_Sandwich/Props/Cabbage\nshow Voice\nput Cook_Sandwich/Props/Cabbage Cook_Sandwich/dish_trigger\n" +
-                            "show completed_dish(Clone)\nput Cook_Sandwich/Props/Cabbage Cook_Sandwich/Props\nrelease Cook_Sandwich/Props/Cabbage\nwait 4\n" +
-                            Layer("Bread/bread") + Layer("Cabbage") + Layer("Tomato/tomato_slice1") + Layer("Ham") +
+                            "grab Cook_Sandwich/Props/Cabbage_leaves\nshow Voice\nput Cook_Sandwich/Props/Cabbage_leaves Cook_Sandwich/dish_trigger\n" +
+                            "show completed_dish(Clone)\nput Cook_Sandwich/Props/Cabbage_leaves Cook_Sandwich/Props\nrelease Cook_Sandwich/Props/Cabbage_leaves\nwait 4\n" +
+                            Layer("Bread/bread") + Layer("Cabbage_leaves") + Layer("Tomato/tomato_slice1") + Layer("Ham") +
                             "grab Cook_Sandwich/Props/Tomato/tomato_slice0\nshow GameManager/Voice\n" +
                             "put Cook_Sandwich/Props/Tomato/tomato_slice0 Cook_Sandwich/dish_trigger\nshow Cook/completed_dish(Clone)\n" +
                             "put Cook_Sandwich/Props/Tomato/tomato_slice0 Cook_Sandwich/Props\n" +
@@ -67,7 +67,7 @@ public class SandwichTests
                             "put Cook_Sandwich/Props/Tomato/tomato_slice0 Cook_Sandwich/dish_trigger\nshow completed_dish(Clone)/Sandwich\n");
         // Step 3 wants bread: the cabbage plays the fail voice when taken and again on the dish, where no layer shows.
         Assert.Contains("♪Failure", PlayerRun.After(o, "show Voice"));
-        Assert.Contains("Call FailPlay", PlayerRun.After(o, "put Cook_Sandwich/Props/Cabbage Cook_Sandwich/dish_trigger"));
+        Assert.Contains("Call FailPlay", PlayerRun.After(o, "put Cook_Sandwich/Props/Cabbage_leaves Cook_Sandwich/dish_trigger"));
         Assert.DoesNotContain("Layer", PlayerRun.After(o, "show completed_dish(Clone)\n"));
         // Step 7 wants the top bread: a tomato slice is the wrong item in the hand and on the dish.
         Assert.Contains("♪Failure", PlayerRun.After(o, "show GameManager/Voice"));
@@ -89,9 +89,9 @@ public class SandwichTests
         string test = wrong
             ? "grab Cook_Sandwich/Dish\nput Cook_Sandwich/Dish " + Zone + "\nrelease Cook/Dish\nwait 1\nshow GameResult\n" +
               Drop("Tomato/tomato_slice0", Zone) + "show Voice\n" + Drop("Bread/bread", Zone) + Drop("Pineapple/pineapple_slice", Zone) +
-              Drop("Cabbage", Zone) + "wait 1\n" + Drop("Bread/bread", Zone) + Drop("Pineapple/pineapple_slice", Zone) +
+              Drop("Cabbage_leaves", Zone) + "wait 1\n" + Drop("Bread/bread", Zone) + Drop("Pineapple/pineapple_slice", Zone) +
               "show Cook/Dish/Material\n" + Drop("Tomato/tomato_slice0", Zone) + Drop("Ham", Zone) + Drop("Bread/bread", Zone) + "wait 1\n"
-            : Drop("Bread/bread", "Cook_Sandwich/Dish") + "wait 1\n" + Drop("Cabbage", "Cook_Sandwich/Dish") +
+            : Drop("Bread/bread", "Cook_Sandwich/Dish") + "wait 1\n" + Drop("Cabbage_leaves", "Cook_Sandwich/Dish") +
               Drop("Tomato/tomato_slice2", "Cook_Sandwich/Dish") + Drop("Ham", "Cook_Sandwich/Dish") + Drop("Bread/bread", "Cook_Sandwich/Dish") +
               "wait 1\nshow GameResult\ngrab Cook_Sandwich/Dish\nput Cook_Sandwich/Dish " + Zone + "\nwait 1\n";
         using var run = new PlayerRun();
@@ -127,7 +127,7 @@ public class SandwichTests
         // Seed 4: the first three guests order juice and leave unserved; chair 0's next guest orders a sandwich at 263 s.
         using var run = new PlayerRun();
         run.Env["UNITY_RANDOM_SEED"] = "4";
-        string o = run.Play("click Start\nwait 3\nclick Menu/Game\nwait 252\n" + Stack("Bread/bread") + Stack("Cabbage") +
+        string o = run.Play("click Start\nwait 3\nclick Menu/Game\nwait 252\n" + Stack("Bread/bread") + Stack("Cabbage_leaves") +
             Stack("Tomato/tomato_slice0") + (ham ? Stack("Ham") : "") + "wait 2\nshow Cook_Sandwich/Props/Bread\n" + Stack("Bread/bread") +
             "wait 8\nshow Cook_Sandwich/Dish\ngrab Cook_Sandwich/Dish\nput Cook_Sandwich/Dish Counter/Tray\nrelease Cook_Sandwich/Dish\n" +
             "grab Counter/Bell0\nwait 2\nshow Tables/Table0\nshow Hearts\nwait 10\nshow GameUI/Score\nshow Cook_Sandwich\n");

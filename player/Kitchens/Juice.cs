@@ -51,6 +51,11 @@ namespace Host
             GameObject[] Jar(string fruit) => Arr(Obj(fruit + "_0", zone, active: false), Obj(fruit + "_1", zone, active: false), Obj(fruit + "_2", zone, active: false));
             var trigger = Add<blender_trigger_new>(zone, ("in_tomatos", Jar("in_tomato")), ("in_pineapples", Jar("in_pineapple")), ("count_text", count));
 
+            // Beside the blender: the cup brought here at step 6 starts the station over.
+            GameObject restart = Obj("RestartZone", juice, 0.3f, 1, 0.4f);
+            Box(restart, 0.15f, 0.15f, 0.15f, true);
+            Add<RestartZone>(restart);
+
             GameObject seat = Obj("blender_reposit", blender, 0, 0.15f, 0);
             Box(seat, 0.2f, 0.2f, 0.2f, true);
             Add<blender_reposit>(seat);
@@ -58,6 +63,7 @@ namespace Host
             // The cup: its water (shown full after mixing) and its pour particle, tagged Prop, named
             // Juice, a direct child, on when the tipped cup's forward or +X ray meets the floor.
             GameObject cupGo = Obj("blender_cup", blender, 0, 0.05f, 0);
+            cupGo.tag = "ToolProp";
             cupGo.layer = 11;
             Add<Grabbable>(cupGo);
             Add<Rigidbody>(cupGo);

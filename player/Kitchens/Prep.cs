@@ -30,6 +30,8 @@ namespace Host
         public static void Build(GameObject cook)
         {
             // The board takes either fruit: it spawns the fruit on the board and a new shelf fruit.
+            // The cutting board itself, solid, just under its zone: the knife sounds on it.
+            Box(Obj("Board", cook, -2f, 0.93f, 1f), 0.4f, 0.02f, 0.3f);
             GameObject board = Obj("board_trigger", cook, -2f, 1f, 1f);
             Box(board, 0.4f, 0.1f, 0.3f, trigger: true);
             Add<board_trigger>(board,

@@ -21,7 +21,7 @@ namespace Host
             GameObject props = Obj("Props", sandwich, 0, 1, 1);
             GameObject breads = Obj("Bread", props);
             ThrowObject bread = Prop("bread", breads, 0, Cook_Sandwich.Bread);
-            ThrowObject cabbage = Prop("Cabbage", props, 0.3f, Cook_Sandwich.Cabbage);
+            ThrowObject cabbage = Prop("Cabbage_leaves", props, 0.3f, Cook_Sandwich.Cabbage);
             GameObject tomatoes = Obj("Tomato", props, 0.6f);
             var slices = new ThrowObject[3];
             for (int i = 0; i < 3; i++) slices[i] = Prop("tomato_slice" + i, tomatoes, 0, Cook_Sandwich.Tomato, i * 0.15f);
@@ -50,7 +50,7 @@ namespace Host
             GameObject spots = Obj("Spots", sandwich);
             Keep(spots, dishFree.gameObject, Respawn_Cook.Dish, () => Dish(null, materials, null).gameObject);
             Keep(spots, bread.gameObject, Respawn_Cook.Bread, () => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject);
-            Keep(spots, cabbage.gameObject, Respawn_Cook.Cabbage, () => Prop("Cabbage", null, 0, Cook_Sandwich.Cabbage).gameObject);
+            Keep(spots, cabbage.gameObject, Respawn_Cook.Cabbage, () => Prop("Cabbage_leaves", null, 0, Cook_Sandwich.Cabbage).gameObject);
             Keep(spots, ham.gameObject, Respawn_Cook.Ham, () => Prop("Ham", null, 0, Cook_Sandwich.Ham).gameObject);
         }
 

@@ -77,6 +77,7 @@ namespace Host
             ThrowObject Shaker(string name, float x)
             {
                 GameObject s = Obj(name, k, x, 1.05f, 0.4f);
+                s.tag = "ToolProp";
                 Hint(s);
                 GameObject particle = Obj(name + "Particle", s, 0, 0, 0.08f, active: false);
                 particle.tag = "Prop";
@@ -94,6 +95,7 @@ namespace Host
             Hint(boardSteak);
             Add<GetSteakEvent>(boardSteak, ("objSteak", Obj("Raw", boardSteak)));
             GameObject tongs = Obj("Tongs", k, 0.4f, 1f, -0.4f);
+            tongs.tag = "ToolProp";
             Hint(tongs);
             StickEvent stick = Prop<StickEvent>(tongs, 0.3f, 0.03f, 0.05f, SoundAssistance.PropType.Props, true,
                 ("objStickType", Arr(Obj("Idle", tongs), Obj("Press", tongs, active: false))),
@@ -108,6 +110,7 @@ namespace Host
 
             // Sauce bottle: upside down, its emitter pours "SauceParticle" on what is below.
             GameObject bottle = Obj("Sauce", k, 1.2f, 1.08f, 0.4f);
+            bottle.tag = "ToolProp";
             Hint(bottle);
             GameObject emitter = Obj("steak_sauce_emitter", bottle, 0, 0.1f, 0, active: false);
             Add<ParticleSystem>(Obj("SauceParticle", emitter));
@@ -149,6 +152,7 @@ namespace Host
         static Steak_Free Steak(GameObject parent, GameObject next, GameObject next2)
         {
             GameObject steakGo = Obj("Steak", parent, -0.5f, 1f, 0.3f);
+            steakGo.tag = "Prop";
             Hint(steakGo);
             foreach (string n in new[] { "objPepper", "objSalt", "objSauce", "ParticleEffect" }) Obj(n, steakGo, active: false);
             GameObject[] models = { Obj("Raw", steakGo), Obj("Boil", steakGo, active: false), Obj("Burn", steakGo, active: false) };
