@@ -1,5 +1,6 @@
 using Oculus.Interaction;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using static Host.Scene;
 
 namespace Host
@@ -47,11 +48,10 @@ namespace Host
             Add<EffectOn_Many>(sandwich, ("objects", slices));
 
             // The café's keepers: a dish, bread, cabbage or ham taken away is put out again.
-            GameObject spots = Obj("Spots", sandwich);
-            Keep(spots, dishFree.gameObject, Respawn_Cook.Dish, () => Dish(null, materials, null).gameObject);
-            Keep(spots, bread.gameObject, Respawn_Cook.Bread, () => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject);
-            Keep(spots, cabbage.gameObject, Respawn_Cook.Cabbage, () => Prop("Cabbage_leaves", null, 0, Cook_Sandwich.Cabbage).gameObject);
-            Keep(spots, ham.gameObject, Respawn_Cook.Ham, () => Prop("Ham", null, 0, Cook_Sandwich.Ham).gameObject);
+            Cafe.Keep(dishFree.gameObject, Respawn_Cook.Dish, 0.2f, EngineLoop.BuildAsset(() => Dish(null, materials, null).gameObject));
+            Cafe.Keep(bread.gameObject, Respawn_Cook.Bread, 0.2f, EngineLoop.BuildAsset(() => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject));
+            Cafe.Keep(cabbage.gameObject, Respawn_Cook.Cabbage, 0.2f, EngineLoop.BuildAsset(() => Prop("Cabbage_leaves", null, 0, Cook_Sandwich.Cabbage).gameObject));
+            Cafe.Keep(ham.gameObject, Respawn_Cook.Ham, 0.2f, EngineLoop.BuildAsset(() => Prop("Ham", null, 0, Cook_Sandwich.Ham).gameObject));
         }
 
         /// <summary>
@@ -74,20 +74,6 @@ namespace Host
             Add<Sandwich_Free>(coll, ("objMaterial", materials));
             Add<Dish_Free_Coll>(coll, ("parent", dishFree), ("objParticleEffect", Obj("Particle", coll, active: false)));
             return dishFree;
-        }
-
-        /// <summary>
-        /// A café keeper (RespawnCheck, gamemode 1): a trigger spot where the prop lies; when the
-        /// prop is taken away or destroyed, a copy of the model (a prefab of the prop's name) is put
-        /// there under the prop's parent.
-        /// </summary>
-        public static void Keep(GameObject spots, GameObject prop, Respawn_Cook type, System.Func<GameObject> model)
-        {
-            GameObject spot = Obj(prop.name + "Spot", spots);
-            spot.transform.position = prop.transform.position;
-            Box(spot, 0.2f, 0.2f, 0.2f, true);
-            Add<RespawnCheck>(spot, ("prop_type", type), ("instanceObj", prop), ("pfbModel", UnityEngine.PlayerLoop.EngineLoop.BuildAsset(model)),
-                ("transPos", spot.transform), ("parentPos", prop.transform.parent));
         }
 
         /// <summary>A prop on the shelf: grabbable, tagged "Prop", a storage prop of its kind, with a hint child.</summary>

@@ -1,5 +1,6 @@
 using Oculus.Interaction;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using static Host.Scene;
@@ -127,9 +128,8 @@ namespace Host
             Set(mgr, "dish_steak", dishSteak);
 
             // The café's keepers: a dish or steak taken away is put out again.
-            GameObject spots = Obj("Spots", k);
-            SandwichKitchen.Keep(spots, dish.gameObject, Respawn_Cook.Dish, () => Dish(null, null).gameObject);
-            SandwichKitchen.Keep(spots, steak.gameObject, Respawn_Cook.Steak, () => Steak(null, null, null).gameObject);
+            Cafe.Keep(dish.gameObject, Respawn_Cook.Dish, 0.2f, EngineLoop.BuildAsset(() => Dish(null, null).gameObject));
+            Cafe.Keep(steak.gameObject, Respawn_Cook.Steak, 0.2f, EngineLoop.BuildAsset(() => Steak(null, null, null).gameObject));
         }
 
         /// <summary>The dish (tagged "FoodProp" for the café tray), with the trigger that takes the steak.</summary>
