@@ -57,7 +57,6 @@ namespace Oculus.Interaction
         [NonSerialized] Vector3 offsetPos;
         [NonSerialized] Quaternion offsetRot;
         public Transform Holder => holder;
-        public int SelectingPointsCount => holder != null ? 1 : 0;
 
         public void ProcessPointerEvent(PointerEvent evt)
         {
@@ -101,7 +100,6 @@ namespace Oculus.Interaction
         public UnityEvent<PointerEvent> WhenUnselect => _whenUnselect;
         public UnityEvent<PointerEvent> WhenMove => _whenMove;
 
-        public void InjectPointable(MonoBehaviour pointable) => _pointable = pointable;
         IPointable Pointable => _pointable as IPointable ?? GetComponentInParent<IPointable>();
 
         protected virtual void Start() { started = true; Subscribe(); }
@@ -140,7 +138,6 @@ namespace Oculus.Interaction
         public InteractorState State { get; set; }
         public RayInteractable Interactable { get; set; }
     }
-    public class PokeInteractable : MonoBehaviour { }
 }
 
 namespace Oculus.Interaction.HandGrab
@@ -154,7 +151,6 @@ namespace Oculus.Interaction.HandGrab
     {
         [SerializeField] Hand _hand;
         public IHand Hand { get => _hand != null ? _hand : GetComponentInParent<Hand>(); }
-        public void InjectHand(Hand hand) => _hand = hand;
     }
 }
 

@@ -27,7 +27,6 @@ namespace UnityEngine.Networking
     public class UploadHandler : IDisposable
     {
         internal byte[] payload;
-        public string contentType { get; set; }
         public byte[] data => payload;
         public void Dispose() { }
     }

@@ -13,7 +13,6 @@ namespace TMPro
         public void SetText(string t) => text = t;
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     public class TMP_Dropdown : Selectable
     {

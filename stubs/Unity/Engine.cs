@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine services: Debug (to standard output), Application, PlayerPrefs (kept
 // in one JSON file named by the UNITY_PLAYERPREFS setting), Resources (files under Resources/ and
-// prefabs registered by the host, paths case-insensitive), and the asset types (textures, sprites,
-// materials, shaders, meshes, renderers, cameras).
+// prefabs registered by the host, paths case-insensitive), and the asset types (textures,
+// materials, shaders, meshes, renderers).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,27 +25,19 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color color) { }
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
-        public static int targetFrameRate { get; set; } = 60;
         /// <summary>True once Quit was called; the host ends at the end of that frame.</summary>
         public static bool quitRequested { get; private set; }
         public static event Action quitting;
@@ -94,7 +86,6 @@ namespace UnityEngine
             Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true }));
         /// <summary>Forgets the in-memory copy, so the next read comes from the file (a restart).</summary>
         public static void Reload() => values = null;
@@ -178,18 +169,11 @@ namespace UnityEngine
                 o = ext == ".wav" ? AudioClip.FromWav(file) : ext == ".png" ? new Texture2D(1, 1) { name = Path.GetFileNameWithoutExtension(file) } : null;
                 loaded[key] = o;
             }
-            if (o is Texture2D tex && type == typeof(Sprite)) return Sprite.Create(tex, new Rect(0, 0, 1, 1), Vector2.zero);
             return o != null && type.IsInstanceOfType(o) ? o : null;
         }
 
-        public static void UnloadUnusedAssets() { }
     }
 
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-    }
 
     public class Texture : Object
     {
@@ -199,12 +183,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-    public class RenderTexture : Texture { }
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D tex, Rect rect, Vector2 pivot) => new Sprite { texture = tex, name = tex.name };
     }
 
     public class Shader : Object
@@ -233,9 +211,6 @@ namespace UnityEngine
         public void SetInt(string prop, int i) => props[prop] = (float)i;
         public void SetTexture(string prop, Texture t) => props[prop] = t;
         public Texture GetTexture(string prop) => props.TryGetValue(prop, out object v) ? v as Texture : null;
-        public bool HasProperty(string prop) => props.ContainsKey(prop);
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
     }
 
     public class Mesh : Object
@@ -245,8 +220,6 @@ namespace UnityEngine
         public Vector3[] normals { get; set; }
         public Vector2[] uv { get; set; }
         public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 
     public class MeshFilter : Component
@@ -261,14 +234,8 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         [SerializeField] Material[] m_Materials = new Material[0];
         [NonSerialized] bool instanced;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
-        public Material sharedMaterial
-        {
-            get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set { m_Materials = new[] { value }; instanced = false; }
-        }
         public Material[] sharedMaterials { get => m_Materials; set { m_Materials = value; instanced = false; } }
         public Material material
         {
@@ -292,27 +259,12 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
     }
-    public class LineRenderer : Renderer
-    {
-        public int positionCount { get; set; }
-        public void SetPosition(int index, Vector3 p) { }
-    }
-    public class TrailRenderer : Renderer { }
 
-    public class Camera : Behaviour
-    {
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
-        public float fieldOfView { get; set; } = 60f;
-    }
-    public class Light : Behaviour { public float intensity { get; set; } = 1f; }
-    public class Canvas : Behaviour { public Camera worldCamera { get; set; } }
+    public class Canvas : Behaviour { }
     public class CanvasGroup : Component
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
-    public class GUIStyle { }
-    public class GUIContent { public GUIContent(string text) { } }
 }

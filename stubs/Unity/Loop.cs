@@ -16,12 +16,8 @@ namespace UnityEngine
         internal const float Frame = 1f / 60f;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - PlayerLoop.EngineLoop.levelLoadTime;
         public static float deltaTime { get; internal set; } = Frame;
         public static float unscaledDeltaTime => Frame;
-        public static float fixedDeltaTime { get; set; } = Frame;
-        public static float fixedTime => time;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
@@ -40,12 +36,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-        public override bool keepWaiting => Time.unscaledTime < until;
     }
     public sealed class WaitUntil : CustomYieldInstruction
     {
@@ -162,7 +152,6 @@ namespace UnityEngine.PlayerLoop
     {
         internal static int buildingAssets;
         static int loading;
-        internal static float levelLoadTime;
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -406,7 +395,6 @@ namespace UnityEngine.PlayerLoop
         internal static void UnloadScene()
         {
             foreach (GameObject r in Roots().Where(r => !r.dontDestroyOnLoad).ToList()) DestroyNow(r);
-            levelLoadTime = Time.time;
         }
     }
 }
@@ -417,10 +405,8 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
 
     /// <summary>Scenes are built in code: the host registers a builder for each scene name.</summary>
     public static class SceneManager
@@ -430,14 +416,12 @@ namespace UnityEngine.SceneManagement
         static string pending;
         static Scene active;
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static void Register(string name, Action build) { builders[name] = build; if (!order.Contains(name)) order.Add(name); }
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(string name) => pending = name;
         public static void LoadScene(int buildIndex) => pending = order[buildIndex];
-        public static AsyncOperation LoadSceneAsync(string name) { pending = name; return new AsyncOperation { isDone = true }; }
 
         /// <summary>Loads a scene now (the host's first scene, or a LoadScene at the end of a frame).</summary>
         public static void Load(string name)
@@ -450,7 +434,6 @@ namespace UnityEngine.SceneManagement
             PlayerLoop.EngineLoop.UnloadScene();
             active = new Scene { name = name, buildIndex = order.IndexOf(name) };
             PlayerLoop.EngineLoop.Load(build);
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
         internal static void LoadPending()

@@ -15,7 +15,6 @@ namespace UnityEngine
         public float length { get; private set; }
         public int frequency { get; private set; } = 44100;
         public int channels { get; private set; } = 1;
-        public int samples => (int)(length * frequency);
 
         public static AudioClip Create(string name, float length) => new AudioClip { name = name, length = length };
 
@@ -56,9 +55,7 @@ namespace UnityEngine
         public bool playOnAwake { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool ignoreListenerPause { get; set; }
-        public float spatialBlend { get; set; }
 
         [NonSerialized] internal AudioClip playing;
         [NonSerialized] internal float position;
@@ -73,13 +70,10 @@ namespace UnityEngine
         public float time { get => position; set => position = value; }
 
         public void Play() { playing = clip; position = 0; paused = false; }
-        public void PlayDelayed(float delay) => Play();
         public void Stop() { playing = null; oneShots.Clear(); paused = false; }
         public void Pause() => paused = true;
-        public void UnPause() => paused = false;
         public void PlayOneShot(AudioClip c) { if (c != null) oneShots.Add((c, c.length)); }
         public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
 
         /// <summary>The clips this source is sounding now (for the host's display).</summary>
         public IEnumerable<AudioClip> Sounding() => (playing != null ? new[] { playing } : new AudioClip[0]).Concat(oneShots.Select(o => o.clip));
@@ -128,7 +122,6 @@ namespace UnityEngine
         public bool isLooping => wrapMode == WrapMode.Loop;
         public WrapMode wrapMode { get; set; } = WrapMode.Once;
         [NonSerialized] internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
-        public AnimationEvent[] animationEvents => events.ToArray();
         public void AddEvent(AnimationEvent e) { events.Add(e); events.Sort((a, b) => a.time.CompareTo(b.time)); }
 
         /// <summary>Sends the events whose time lies in (from, to] to the object, by SendMessage.</summary>
@@ -145,7 +138,6 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
         internal string stateName;
-        public bool IsName(string name) => stateName == name;
         public bool loop { get; internal set; }
     }
 
@@ -160,13 +152,11 @@ namespace UnityEngine
         public virtual AnimationClip[] animationClips => new AnimationClip[0];
     }
 
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         [NonSerialized] internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         [NonSerialized] internal string state;
         [NonSerialized] internal AnimationClip current;
@@ -183,7 +173,6 @@ namespace UnityEngine
         public void SetFloat(string n, float v) => parameters[n] = v;
         public float GetFloat(string n) => parameters.TryGetValue(n, out object v) && v is float f ? f : 0f;
         public void SetTrigger(string n) => parameters[n] = true;
-        public void ResetTrigger(string n) => parameters.Remove(n);
         public void Play(string stateName) => Play(stateName, 0, 0f);
         public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
         public void Play(string stateName, int layer, float normalizedTime)
@@ -289,7 +278,6 @@ namespace UnityEngine
         public bool isPlaying => current != null && enabled && gameObject.activeInHierarchy;
         /// <summary>The clip playing now (or held on its last frame), for the host's display.</summary>
         public AnimationClip Playing => isPlaying ? current : null;
-        public bool IsPlaying(string n) => isPlaying && current.name == n;
         public bool Play() => Start(clip);
         public bool Play(string n) => Start(GetClip(n) ?? (clip?.name == n ? clip : null));
         public void Stop() => current = null;

@@ -11,43 +11,27 @@ using UnityEngine.PlayerLoop;
 namespace UnityEngine
 {
     public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1 }
-    public enum RigidbodyInterpolation { None = 0, Interpolate = 1 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; }
         public Vector3 linearVelocity { get; set; }
         public Vector3 velocity { get => linearVelocity; set => linearVelocity = value; }
         public Vector3 angularVelocity { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
         [NonSerialized] bool sleeping;
         public void Sleep() { sleeping = true; linearVelocity = Vector3.zero; angularVelocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { }
-        public void AddTorque(Vector3 f, ForceMode mode = ForceMode.Force) { }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
     }
 
-    public class PhysicsMaterial : Object { }
 
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicsMaterial material { get; set; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
         /// <summary>World-space axis-aligned bounds of the collider.</summary>
         public Bounds bounds => WorldBounds(LocalCenter(), LocalSize());
@@ -64,7 +48,6 @@ namespace UnityEngine
                                   Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
             return new Bounds(center, ext * 2f);
         }
-        public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(bounds.min, Vector3.Min(bounds.max, p));
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default;
@@ -107,16 +90,10 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         protected override Vector3 LocalCenter() => sharedMesh?.bounds.center ?? Vector3.zero;
         protected override Vector3 LocalSize() => sharedMesh?.bounds.size ?? Vector3.one;
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-    }
 
     public class Collision
     {
@@ -124,10 +101,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
         public Transform transform => gameObject.transform;
-        public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public int contactCount => contacts.Length;
-        public ContactPoint GetContact(int i) => contacts[i];
     }
 
     public struct RaycastHit
@@ -145,8 +118,6 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int GetMask(params string[] names) => 0;
-        public static int NameToLayer(string name) => -1;
     }
 
     public static class Physics
@@ -178,8 +149,7 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask,
-            QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
         {
             hit = RaycastAll(origin, direction, maxDistance, layerMask).OrderBy(h => h.distance).FirstOrDefault();
             return hit.collider != null;
@@ -192,8 +162,6 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out RaycastHit h, maxDistance)) hits.Add(h);
             return hits.ToArray();
         }
-        public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask = AllLayers) =>
-            LiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(new Bounds(p, Vector3.one * r * 2))).ToArray();
 
         static bool IsTriggerPair(Collider a, Collider b) => a.isTrigger || b.isTrigger;
         static bool IsCollisionPair(Collider a, Collider b)
@@ -263,11 +231,7 @@ namespace UnityEngine
     /// </summary>
     public class ParticleSystem : Component
     {
-        public struct MainModule { public bool loop { get; set; } public float duration { get; set; } }
-        public struct EmissionModule { public bool enabled { get; set; } }
         public bool playOnAwake { get; set; } = true;
-        public MainModule main { get; set; }
-        public EmissionModule emission { get; set; }
         [NonSerialized] bool playing, stopped;
         [NonSerialized] float nextHit;
         public bool isPlaying => Object.Alive(this) && gameObject.activeInHierarchy && (playing || playOnAwake && !stopped);
@@ -278,7 +242,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) => Stop();
         public void Clear() { }
         public void Pause() => Stop();
-        public void Emit(int count) => Hit();
 
         internal static void Step()
         {
@@ -312,7 +275,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
         public bool updateRotation { get; set; } = true;
@@ -323,12 +285,7 @@ namespace UnityEngine.AI
         internal override void OnAttached() => all.Add(this);
 
         public Vector3 velocity { get => vel; set => vel = value; }
-        public bool hasPath => destination.HasValue;
-        public bool pathPending => false;
-        public float remainingDistance => destination.HasValue ? Vector3.Distance(transform.position, destination.Value) : 0f;
         public bool SetDestination(Vector3 target) { destination = target; return true; }
-        public void ResetPath() { destination = null; vel = Vector3.zero; }
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
 
         static void MoveAll()
         {

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI packages (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI):
 // UnityEvent with runtime and persistent (scene-wired) listeners, pointer-event interfaces and the
 // event system, and the uGUI components as data holders: Button (click runs onClick), Toggle,
-// Image (fill, sprite, colour), Text, Slider.
+// Image (fill, colour), Text.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +22,6 @@ namespace UnityEngine.Events
         /// <summary>A scene's wiring: calls target's public method by name, with or without an argument.</summary>
         public void AddPersistentListener(Object target, string method) => persistent.Add((target, method, null, false));
         public void AddPersistentListener(Object target, string method, object arg) => persistent.Add((target, method, arg, true));
-        public int GetPersistentEventCount() => persistent.Count;
         public void RemoveAllListeners() => runtime.Clear();
 
         internal UnityEventBase CopyFor(Func<object, object> remap)
@@ -78,15 +77,12 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     public class BaseEventData { public GameObject selectedObject { get; set; } }
-    public enum PointerEventButton { Left = 0, Right = 1, Middle = 2 }
     public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
         public GameObject pointerPress { get; set; }
-        public GameObject pointerEnter { get; set; }
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
-        public int clickCount { get; set; } = 1;
         public PointerEventData(EventSystem es) { }
     }
 
@@ -96,7 +92,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
     public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }
 
@@ -156,20 +151,16 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
     }
     public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public Sprite sprite { get; set; }
         public Type type { get; set; }
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
         [SerializeField] float fill = 1f;
     }
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
@@ -179,12 +170,11 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
         public bool IsInteractable() => interactable && enabled;
     }
 
     /// <summary>A click runs onClick when the button is interactable and enabled.</summary>
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
@@ -192,7 +182,6 @@ namespace UnityEngine.UI
         void Press() { if (IsActive() && IsInteractable()) m_OnClick.Invoke(); }
         bool IsActive() => gameObject.activeInHierarchy;
         public virtual void OnPointerClick(PointerEventData eventData) => Press();
-        public virtual void OnSubmit(BaseEventData eventData) => Press();
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -200,24 +189,9 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group { get; set; }
         public bool isOn { get => m_IsOn; set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
-        public void SetIsOnWithoutNotify(bool v) => m_IsOn = v;
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable() && gameObject.activeInHierarchy) isOn = !isOn; }
     }
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff { get; set; } }
 
-    public class Slider : Selectable
-    {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        float v;
-        public float value { get => v; set { float n = Mathf.Clamp(value, minValue, maxValue); if (n == v) return; v = n; onValueChanged.Invoke(n); } }
-    }
 
-    public class ScrollRect : UIBehaviour { }
-    public class LayoutGroup : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
 }
