@@ -127,16 +127,11 @@ namespace Host
             return Prop<stroage_props>(p, 0.06f);
         }
 
-        /// <summary>A grabbable prop: Grabbable, Rigidbody, a box, the script, Interactive_Hover, a hint "Effect".</summary>
+        /// <summary>A grabbable prop with a hint "Effect" above it.</summary>
         static T Prop<T>(GameObject go, float size, params (string, object)[] fields) where T : ThrowObject
         {
-            Add<Grabbable>(go);
-            Add<Rigidbody>(go);
-            Box(go, size, size, size);
             Obj("Effect", go, 0, size, 0, false);
-            T t = Add<T>(go, fields);
-            Add<Interactive_Hover>(go, ("grabObj", t));
-            return t;
+            return GrabProp<T>(go, size, size, size, true, fields);
         }
 
         /// <summary>A juice glass: tomato and pineapple juice (grown when shown), the café fill, "ParticleEffect", a rim.</summary>

@@ -12,19 +12,14 @@ namespace Host
     /// </summary>
     public static class PrepKitchen
     {
-        /// <summary>A grabbable prop: Grabbable, the hover/grab wrapper, collider, Rigidbody, a hint child "Effect".</summary>
-        public static T Prop<T>(string name, GameObject parent, float x, float y, float z, float size = 0.1f, string tag = "Untagged") where T : ThrowObject
+        /// <summary>A grabbable prop with a renderer and a hint child "Effect".</summary>
+        static T Prop<T>(string name, GameObject parent, float x, float y, float z, float size = 0.1f, string tag = "Untagged") where T : ThrowObject
         {
             GameObject go = Obj(name, parent, x, y, z);
             go.tag = tag;
-            Box(go, size, size, size);
-            go.AddComponent<Rigidbody>();
             go.AddComponent<MeshRenderer>();
-            Grabbable grab = go.AddComponent<Grabbable>();
-            T prop = go.AddComponent<T>();
-            Add<Interactive_Hover>(go, ("grabObj", prop), ("_pointable", grab));
             Obj("Effect", go, active: false);
-            return prop;
+            return GrabProp<T>(go, size, size, size);
         }
 
         public static void Build(GameObject cook)

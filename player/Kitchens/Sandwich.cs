@@ -81,12 +81,9 @@ namespace Host
         {
             GameObject go = Obj(name, parent, x, 0, z);
             go.tag = "Prop";
-            Box(go, 0.1f, 0.02f, 0.1f);
-            Add<Rigidbody>(go);
-            Add<Grabbable>(go);
             Obj("Effect", go, active: false);
-            var prop = Add<stroage_props>(go, ("prop", kind));
-            Add<Interactive_Hover>(go, ("grabObj", prop), ("outline", Add<Outline>(go)));
+            var prop = GrabProp<stroage_props>(go, 0.1f, 0.02f, 0.1f, true, ("prop", kind));
+            Set(go.GetComponent<Interactive_Hover>(), "outline", Add<Outline>(go));
             Add<SoundAssistance>(go);
             return prop;
         }

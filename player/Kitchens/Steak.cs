@@ -167,15 +167,12 @@ namespace Host
         /// <summary>The hint child "Effect" that ThrowObject and DropEvent find by name.</summary>
         static void Hint(GameObject go) => Obj("Effect", go, 0, 0.1f, 0, active: false);
 
-        /// <summary>A prop a hand can grab: collider, Rigidbody, Grabbable, the script, its hover wrapper and pickup sound.</summary>
+        /// <summary>A prop a hand can grab, with an outline and its pickup sound.</summary>
         static T Prop<T>(GameObject go, float sx, float sy, float sz, SoundAssistance.PropType sound, bool body,
             params (string field, object value)[] fields) where T : ThrowObject
         {
-            Box(go, sx, sy, sz);
-            if (body) Add<Rigidbody>(go);
-            var g = Add<Grabbable>(go);
-            T t = Add<T>(go, fields);
-            Add<Interactive_Hover>(go, ("grabObj", t), ("outline", Add<Outline>(go)), ("_pointable", g));
+            T t = GrabProp<T>(go, sx, sy, sz, body, fields);
+            Set(go.GetComponent<Interactive_Hover>(), "outline", Add<Outline>(go));
             Add<SoundAssistance>(go, ("type", sound));
             return t;
         }
