@@ -10,7 +10,7 @@ namespace Host
 {
     /// <summary>
     /// The main scene: the player rig, the GameManager (GameMgr, SoundMgr, Guest_Manager), the menu
-    /// UI, settings, the popup system, the café upgrade, the study UI and result, the ranking board.
+    /// UI, settings, the popup system, the café upgrade, the study UI, the ranking board.
     /// </summary>
     public static class MainScene
     {
@@ -69,15 +69,6 @@ namespace Host
             GameObject cafe = Obj("CafeUpgrade");
             var upgrade = Add<UI_CafeUpgrade>(cafe);
             Set(upgrade, "objCafe", Arr(Obj("Cafe0", cafe), Obj("Cafe1", cafe, active: false), Obj("Cafe2", cafe, active: false), Obj("Cafe3", cafe, active: false)));
-
-            GameObject result = Obj("GameResult");
-            var res = Add<GameResult>(result);
-            // The star display plays the chosen clip when it is shown, and holds its last frame.
-            GameObject star = Obj("Star", result, active: false);
-            Set(res, "objStar", star);
-            Set(res, "anim", Add<Animation>(star));
-            AnimationClip Stars(int n) { AnimationClip c = Clip("Star" + n, 1f); c.wrapMode = WrapMode.ClampForever; return c; }
-            Set(res, "arrAniClip", Arr(Stars(1), Stars(2), Stars(3), Stars(4), Stars(5)));
 
             // Ranking board
             GameObject rank = Obj("Ranking");

@@ -93,7 +93,7 @@ public class JuiceTests
             Fruit("pineapple") + "grab blender_dial\nrelease blender_dial\nwait 4\n" +
             "grab blender_cup\nput blender_cup rim\nwait 1\nshow Cook_Juice/blender/blender_cup\nshow Cook_Juice/glass_cup\n" +
             "turn blender_cup 90 0 0\nwait 0.5\nshow Cook/Cook_Juice/blender/blender_cup\nshow Cook/Cook_Juice/glass_cup\nshow GameResult\n" +
-            "release blender_cup\n" + Glass + "wait 0.5\nshow /GameResult\n");
+            "release blender_cup\n" + Glass + "wait 0.5\nshow Cook/GameResult\n");
         Assert.DoesNotContain("Exception", o);
         Assert.DoesNotContain("MixerIng", PlayerRun.After(o, "show /GameManager"));
         Assert.Contains("water", PlayerRun.After(o, "show Cook_Juice/blender/blender_cup"));
@@ -101,6 +101,6 @@ public class JuiceTests
         Assert.DoesNotContain("water", PlayerRun.After(o, "show Cook/Cook_Juice/blender/blender_cup"));
         Assert.Contains("p_juice", PlayerRun.After(o, "show Cook/Cook_Juice/glass_cup"));
         Assert.DoesNotContain("Star", PlayerRun.After(o, "show GameResult"));
-        Assert.Contains("Star", PlayerRun.After(o, "show /GameResult"));
+        Assert.Contains("Star", PlayerRun.After(o, "show Cook/GameResult"));
     }
 }

@@ -112,6 +112,15 @@ public class LessonTests
     }
 
     [Fact]
+    public void ASecondTimedTestInOneRunShowsTheStarsOfItsOwnScore()
+    {
+        using var run = new PlayerRun();
+        string o = run.Play(TimedTest(0) + "wait 6\n" + TimedTest(4).Substring(Tomato.IndexOf("click Solo")));
+        string second = o.Substring(o.IndexOf("> show Menu Canvas"));
+        Assert.Contains("Star ▶Star4", PlayerRun.After(second, "show GameResult"));   // 88, not the first test's five stars
+    }
+
+    [Fact]
     public void LessonFailuresCountOncePerFiveSecondsIntoTheTimedTestScore()
     {
         // Four wrong grabs in the lesson, two of them inside one 5 s window: three failures, 91 → five stars;
