@@ -62,7 +62,7 @@ public class JuiceTests
             "grab blender_dial\nwait 1.5\nshow GameManager\nshow blender/blender_trigger\nrelease blender_dial\n" +
             "grab blender_dial\nwait 1\nrelease blender_dial\nshow /GameManager\nshow blender/blender_cup\n" +
             Bounce("pineapple_on_stroage_0") + "show Cook_Juice/blender\n" +
-            Piece("tomato_on_stroage_2") + Bounce("tomato_on_stroage_3") + "wait 1\nshow Cook_Juice/Props\n" +
+            Piece("tomato_on_stroage_2") + "wait 1\n" +
             "wait 5\ngrab blender_dial\nwait 1\nshow Cook/Cook_Juice/blender\n");
         Assert.DoesNotContain("Exception", o);
         string early = PlayerRun.After(o, "show blender");
@@ -77,7 +77,6 @@ public class JuiceTests
         Assert.Contains("count \"2/3\"", wrong);
         Assert.DoesNotContain("tomato_juice", wrong);
         Assert.Contains("In blender trigger failed in", o);
-        Assert.Contains("tomato_on_stroage_3", PlayerRun.After(o, "show Cook_Juice/Props"));
         string mixing = PlayerRun.After(o, "show Cook/Cook_Juice/blender");
         Assert.Contains("count \"3/3\"", mixing);
         Assert.Contains("tomato_juice", mixing);

@@ -58,6 +58,21 @@ public class RespawnTests
     }
 
     [Fact]
+    public void InTheCafeAFullCupDroppedOnTheFloorComesBackEmpty()
+    {
+        string fruit = "";
+        for (int i = 0; i < 3; i++) fruit += $"grab tomato_on_stroage_{i}\nput tomato_on_stroage_{i} blender_trigger\n";
+        using var run = new PlayerRun();
+        string o = run.Play(Cafe + "wait 6\n" + fruit + "grab blender_dial\nrelease blender_dial\nwait 4.5\nshow blender_cup\n" +
+                            "grab blender_cup\nput blender_cup Cook/Floor\nrelease blender_cup\nwait 1.5\nshow Cook/Cook_Juice/blender/blender_cup\n");
+        string full = PlayerRun.After(o, "show blender_cup", places: true);
+        Assert.Contains("water", full);
+        string back = PlayerRun.After(o, "show Cook/Cook_Juice/blender/blender_cup", places: true);
+        Assert.Equal(Place(full), Place(back));
+        Assert.DoesNotContain("water", back);
+    }
+
+    [Fact]
     public void TheKnifeSoundsOncePerContactWithTheBoard()
     {
         using var run = new PlayerRun();

@@ -67,15 +67,18 @@ namespace Host
             cupGo.layer = 11;
             Add<Grabbable>(cupGo);
             Add<Rigidbody>(cupGo);
+            // The cup's own collider stays on; meshcoll, the inner one, is switched off while it is full.
             BoxCollider cupColl = Box(cupGo, 0.12f, 0.2f, 0.12f);
             cupColl.center = new Vector3(0, 0.1f, 0);
+            BoxCollider innerColl = Box(cupGo, 0.1f, 0.18f, 0.1f);
+            innerColl.center = cupColl.center;
             GameObject water = Obj("water", cupGo, 0, 0.02f, 0, false);
             water.transform.localScale = new Vector3(1, 1, 0);
             GameObject pour = Obj("Juice_Particle", cupGo, 0, 0, 0.08f, false);
             pour.tag = "Prop";
             Add<ParticleSystem>(pour);
             var cup = Add<blender_cup>(cupGo, ("objWater", water), ("waterRenderer", Add<MeshRenderer>(water)),
-                ("matColor", Arr(Mat("tomato_juice"), Mat("pineapple_juice"))), ("objParticle", pour), ("trigger", trigger), ("meshcoll", cupColl));
+                ("matColor", Arr(Mat("tomato_juice"), Mat("pineapple_juice"))), ("objParticle", pour), ("trigger", trigger), ("meshcoll", innerColl));
             Add<Interactive_Hover>(cupGo, ("grabObj", cup));
             Add<RayCast_Cup>(cupGo, ("objParticle", pour), ("cup", cup));
 
@@ -93,13 +96,13 @@ namespace Host
             Set(trigger, "dial", dial);
             Set(trigger, "cup", cup);
 
-            // The stored pieces (four of each; the blender takes three), each kept in supply in the café
-            // (Respawn_Cook names no fruit; only Dish is told apart).
+            // The stored pieces (three of each, as many as the blender takes), each kept in supply in the
+            // café (Respawn_Cook names no fruit; only Dish is told apart).
             GameObject store = Obj("Props", juice, 0, 1, -0.6f);
             ThrowObject[] Pieces(string fruit, float z)
             {
-                var list = new ThrowObject[4];
-                for (int i = 0; i < 4; i++)
+                var list = new ThrowObject[3];
+                for (int i = 0; i < 3; i++)
                 {
                     string name = fruit + "_on_stroage_" + i;
                     list[i] = Piece(name, store, -0.45f + 0.3f * i, z);
