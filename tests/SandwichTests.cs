@@ -139,6 +139,7 @@ public class SandwichTests
         Assert.Equal(hearts, Regex.Matches(PlayerRun.After(o, "show Hearts"), @"Heart\d").Count);
         Assert.Contains(score, PlayerRun.After(o, "show GameUI/Score"));
         Assert.Contains("\n  Dish\n", PlayerRun.After(o, "show Cook_Sandwich\n"));        // a new dish is put out
+        Assert.Matches("tomato_slice0\\n", PlayerRun.After(o, "show Cook_Sandwich\n"));       // and a new tomato slice
         Assert.DoesNotContain("[Exception]", o);
     }
 }

@@ -25,7 +25,13 @@ namespace Host
             ThrowObject cabbage = Prop("Cabbage_leaves", props, 0.3f, Cook_Sandwich.Cabbage);
             GameObject tomatoes = Obj("Tomato", props, 0.6f);
             var slices = new ThrowObject[3];
-            for (int i = 0; i < 3; i++) slices[i] = Prop("tomato_slice" + i, tomatoes, 0, Cook_Sandwich.Tomato, i * 0.15f);
+            for (int i = 0; i < 3; i++)
+            {
+                string name = "tomato_slice" + i;
+                slices[i] = Prop(name, tomatoes, 0, Cook_Sandwich.Tomato, i * 0.15f);
+                // Kept in supply in the café (Respawn_Cook names no tomato).
+                Cafe.Keep(slices[i].gameObject, Respawn_Cook.Idle, 0.15f, EngineLoop.BuildAsset(() => Prop(name, null, 0, Cook_Sandwich.Tomato).gameObject));
+            }
             ThrowObject ham = Prop("Ham", props, 0.9f, Cook_Sandwich.Ham);
             Prop("pineapple_slice", Obj("Pineapple", props, 1.2f), 0, Cook_Sandwich.Idle);
 
@@ -47,7 +53,7 @@ namespace Host
                 ("objTEvent", Arr<ThrowObject>(dishFree, null, cabbage, null, ham, null, null)));
             Add<EffectOn_Many>(sandwich, ("objects", slices));
 
-            // The café's keepers: a dish, bread, cabbage or ham taken away is put out again.
+            // The café's keepers: a dish, bread, cabbage or ham taken away is put out again (the slices above too).
             Cafe.Keep(dishFree.gameObject, Respawn_Cook.Dish, 0.2f, EngineLoop.BuildAsset(() => Dish(null, materials, null).gameObject));
             Cafe.Keep(bread.gameObject, Respawn_Cook.Bread, 0.2f, EngineLoop.BuildAsset(() => Prop("bread", null, 0, Cook_Sandwich.Bread).gameObject));
             Cafe.Keep(cabbage.gameObject, Respawn_Cook.Cabbage, 0.2f, EngineLoop.BuildAsset(() => Prop("Cabbage_leaves", null, 0, Cook_Sandwich.Cabbage).gameObject));
