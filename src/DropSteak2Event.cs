@@ -155,6 +155,7 @@ public class DropSteak2Event : DropEvent
                         isBake = false;
                         isBaked = false;
                         curTime = 0f;
+                        img.gameObject.SetActive(false);
                         GameMgr.GetInstance().PlayBake(false);
                         grabbable.gameObject.SendMessage("SetInThePan", false, SendMessageOptions.DontRequireReceiver);
                     }

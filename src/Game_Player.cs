@@ -309,7 +309,7 @@ public class Game_Player : MonoBehaviour
     }
     public void ClearFood_Interval(float time)
     {
-        Invoke("ClearFood", time);
+        Invoke("ClearAllFood", time);
     }
     public void ClearFood(int num)
     {

@@ -195,7 +195,7 @@ public class OVRScreenFadeCustom : MonoBehaviour
     private void SetMaterialAlpha()
     {
         Color color = fadeColor;
-        color.a = animatedFadeAlpha;
+        color.a = currentAlpha;
         isFading = (color.a > 0.0f);
 
         if (fadeMaterial != null)

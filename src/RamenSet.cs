@@ -70,6 +70,9 @@ public class RamenSet : MonoBehaviour
         if(!ladle.GetInTheContents())
         {
             ladle.InThePotEvent();
+            // A client's ladle that is not held takes nothing.
+            if (!ladle.GetInTheContents())
+                return false;
             objContents[--curContentsIdx].SetActive(false);
             // Taking a scoop resets the step count, so the next scoop needs the steps repeated.
             curStep = 0;

@@ -361,8 +361,7 @@ public class SoundMgr : MonoBehaviour
     public void MixerOn()
     {
         PlayOneshotSound(SoundEffect.MixerOn);
-        // The mixer loop starts once the start-up clip (index 8) ends. MixerOff does not cancel
-        // this Invoke, so turning off during start-up still starts the loop.
+        // The mixer loop starts once the start-up clip (index 8) ends; MixerOff cancels it.
         Invoke("Mixer_Ing", lstEffectClip[8].length);
     }
 
@@ -373,6 +372,7 @@ public class SoundMgr : MonoBehaviour
 
     public void MixerOff()
     {
+        CancelInvoke("Mixer_Ing");
         PlayOneshotSound(SoundEffect.MixerOff);
         PlayMixer(false);
     }

@@ -135,7 +135,7 @@ public class StickEvent : ThrowObject
                         InitType();
                         SetType(TongsType.Press);
                         curState = 4;
-                        // state picks the meat model; the one-argument overload passes -1.
+                        // state picks the meat model; the one-argument overload passes -1, which draws none.
                         curMeatState = state;
                         isAttachMeat = true;
                         DrawMeat();
@@ -215,8 +215,8 @@ public class StickEvent : ThrowObject
    
     public void DrawMeat()
     {
-        // Draws only when meat is attached.
-        if (isAttachMeat)
+        // Draws only when meat is attached and its state is known.
+        if (isAttachMeat && curMeatState >= 0)
         {
             objMeat[curMeatState].SetActive(true);
         }

@@ -166,8 +166,8 @@ public class ThrowObject : MonoBehaviour
 
     public virtual void SetHoldCollider_Interval(bool state)
     {
-        // Always shows the hold collider 0.5 s later, whatever state is passed.
-        Invoke("ShowHoldCollider", 0.5f);
+        // Shows (true) or hides (false) the hold collider 0.5 s later.
+        Invoke(state ? "ShowHoldCollider" : "HideHoldCollider", 0.5f);
     }
 
     public virtual void RemoveAllComponent_Interval()
@@ -183,6 +183,11 @@ public class ThrowObject : MonoBehaviour
     public virtual void ShowHoldCollider()
     {
         SetHoldCollider(true);
+    }
+
+    public virtual void HideHoldCollider()
+    {
+        SetHoldCollider(false);
     }
 
     public virtual void RemoveAllComponent_NoColiider()
@@ -572,7 +577,7 @@ public class ThrowObject : MonoBehaviour
     {
 
         // The flag stops repeated calls during the 1 s delay from starting more coroutines. It is
-        // cleared only when the move finishes.
+        // cleared only when the move finishes or is dropped for a held item.
         if (isReposit == false)
         {
             isReposit = true;
@@ -617,6 +622,12 @@ public class ThrowObject : MonoBehaviour
         {
             yield return new WaitForSeconds(1f);
 
+            // An item taken in a hand again during the delay stays there.
+            if (isAttach)
+            {
+                isReposit = false;
+                yield break;
+            }
 
             rigid.linearVelocity = Vector3.zero;// 물리적 속도 제거
             rigid.angularVelocity = Vector3.zero;// 물리적 회전 속도 제거

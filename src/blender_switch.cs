@@ -113,10 +113,10 @@ public class blender_switch : ThrowObject
                 }
 
                 // Only a non-server client in playmode 1 reports the new switch state (1 = on, 0 =
-                // off).
+                // off, also while a Switch_Off is pending).
                 if(VRConfig.isServer == false && VRConfig.playmode == 1)
                 {
-                    GameMgr.GetInstance().SendSwitch(1, is_switch_on ? 1 : 0);
+                    GameMgr.GetInstance().SendSwitch(1, is_switch_on && !IsInvoking("Switch_Off") ? 1 : 0);
                 }
 
             }
@@ -153,7 +153,7 @@ public class blender_switch : ThrowObject
 
             if (VRConfig.isServer == false && VRConfig.playmode == 1)
             {
-                GameMgr.GetInstance().SendSwitch(1, is_switch_on ? 1 : 0);
+                GameMgr.GetInstance().SendSwitch(1, is_switch_on && !IsInvoking("Switch_Off") ? 1 : 0);
             }
         }
     }
@@ -192,7 +192,7 @@ public class blender_switch : ThrowObject
 
                 if (VRConfig.isServer == false && VRConfig.playmode == 1)
                 {
-                    GameMgr.GetInstance().SendSwitch(1, is_switch_on ? 1 : 0);
+                    GameMgr.GetInstance().SendSwitch(1, is_switch_on && !IsInvoking("Switch_Off") ? 1 : 0);
                 }
 
             }
@@ -210,8 +210,6 @@ public class blender_switch : ThrowObject
                     Invoke("Switch_Off", 0.5f);
                     cup.EarnComponent();
                 }
-
-                is_switch_on = false;
             }
 
             else
@@ -281,7 +279,6 @@ public class blender_switch : ThrowObject
                     GameMgr.GetInstance().PlayEffect(SoundEffect.Button);
                     Invoke("Switch_Off", 0.5f);
                 }
-                is_switch_on = false;
             }
 
             else

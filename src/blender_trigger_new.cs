@@ -198,9 +198,10 @@ public class blender_trigger_new : MonoBehaviour
 
             else if (VRConfig.gamemode == 2)
             {
+                // A fourth piece of the right fruit is refused like a wrong one, as in the lessons.
                 if (GameMgr.GetInstance().nCurThemaNo == 2)
                 {
-                    if (target.name.Contains("tomato") && target.name.Contains("stroage"))
+                    if (fruit_count < 3 && target.name.Contains("tomato") && target.name.Contains("stroage"))
                     {
                         //1분할 조각들은 확인하지 않고 넣어버린다.
                         Add_fruit();
@@ -219,7 +220,7 @@ public class blender_trigger_new : MonoBehaviour
 
                 else if (GameMgr.GetInstance().nCurThemaNo == 3)
                 {
-                    if (target.name.Contains("pineapple") && target.name.Contains("stroage"))
+                    if (fruit_count < 3 && target.name.Contains("pineapple") && target.name.Contains("stroage"))
                     {
                         //1분할 조각들은 확인하지 않고 넣어버린다.
                         Add_fruit();

@@ -44,8 +44,9 @@ public class UIMiniPopup : MonoBehaviour
         if (actButtonTwo != null)
         {
             this.actButtonTwo += actButtonTwo;
-            this.actButtonTwo += HideUI;
         }
+        // Without an action of its own the second button still closes the popup.
+        this.actButtonTwo += HideUI;
 
         arrButton[0].onClick.AddListener(() =>
         {           

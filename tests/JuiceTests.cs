@@ -84,6 +84,14 @@ public class JuiceTests
     }
 
     [Fact]
+    public void TurningTheBlenderOffWhileItStartsUpLeavesNoMixerRunning()
+    {
+        using var run = new PlayerRun();
+        string o = run.Play(Lesson(2) + "grab blender_dial\nrelease blender_dial\ngrab blender_dial\nrelease blender_dial\nwait 2\nshow GameManager\n");
+        Assert.DoesNotContain("MixerIng", PlayerRun.After(o, "show GameManager"));
+    }
+
+    [Fact]
     public void ATippedCupFillsTheGlassAndAFilledGlassOnTheTrayEndsTheTimedTest()
     {
         using var run = new PlayerRun();

@@ -175,6 +175,17 @@ public class SteakTests
         Assert.Contains("Star", result[1]);
     }
 
+    [Fact]
+    public void InTheCafeASteakLiftedOutOfThePanMidBakeBakesWhenPutBack()
+    {
+        using var run = new PlayerRun();
+        string o = run.Play("click Start\nwait 3\nclick Menu/Game\nwait 8\n" + Knob + Drop("Cook_Steak/Steak", "Cook_Steak/Pan") +
+            "wait 1.5\ngrab Cook_Steak/Steak\nput Cook_Steak/Steak Cook_Steak/Board\nrelease Cook_Steak/Steak\nwait 1\nshow Cook_Steak/Pan\n" +
+            Drop("Cook_Steak/Steak", "Cook_Steak/Pan") + "wait 5\nshow Cook_Steak/Steak\n");
+        Assert.DoesNotContain("Gauge", PlayerRun.After(o, "show Cook_Steak/Pan"));   // the gauge goes with the steak
+        Assert.Contains("Boil", PlayerRun.After(o, "show Cook_Steak/Steak"));
+    }
+
     [Theory]
     [InlineData(true, "Score \"4\"", 4)]    // baked, peppered and salted: paid four coins
     [InlineData(false, "Score \"0\"", 3)]   // baked but not seasoned: the guest is angry

@@ -45,8 +45,10 @@ namespace PhantoUtils
 
         protected virtual void OnDestroy()
         {
-            // The next Instance access will search the scene again.
-            _instance = null;
+            // The next Instance access will search the scene again; a rejected duplicate leaves the
+            // registered instance in place.
+            if (_instance == this)
+                _instance = null;
         }
 
         private static void InitializeSingleton()
