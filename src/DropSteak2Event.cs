@@ -166,9 +166,8 @@ public class DropSteak2Event : DropEvent
 
     public void DrawGauge()
     {
-        // Sets the countdown to 3 s, which the fill formula assumes equals MAX_TIME for an empty
-        // gauge.
-        curTime = 3;
+        // Sets the countdown to MAX_TIME, so the gauge starts empty.
+        curTime = MAX_TIME;
         img.gameObject.SetActive(true);
     }
 
@@ -178,8 +177,8 @@ public class DropSteak2Event : DropEvent
         {
             if (!isBaked)
             {
-                // isBake latches once the gas is on, so the gauge is only shown or started on the
-                // first frame.
+                // isBake latches while the gas is on, so the gauge is only shown or started on the
+                // first frame; it is cleared when the gas turns off.
                 if (GameMgr.GetInstance().IsGasrange("Pan") && !isBake)
                 {
                     isBake = true;
@@ -194,7 +193,7 @@ public class DropSteak2Event : DropEvent
                         DrawGauge();
                     }
                 }
-                else if (GameMgr.GetInstance().IsGasrange("Pan"))
+                else if (!GameMgr.GetInstance().IsGasrange("Pan"))
                 {
                     isBake = false;
                 }

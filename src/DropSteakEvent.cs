@@ -60,6 +60,9 @@ public class DropSteakEvent : DropEvent
 
         if (grabbable != null)
         {
+            // Contacts within enterTime of a handled drop are the same drop.
+            if (isProcessing)
+                return;
             Debug.Log("gamemode : " + VRConfig.gamemode.ToString());
             if (VRConfig.gamemode == 0)
             {

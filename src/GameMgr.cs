@@ -729,6 +729,7 @@ public class GameMgr : MonoBehaviour
 		float nIndex = 0f;
 		int nGuestIndex = 0;
 		isResult = false;
+		isFirst = true;
 		int nGuestCount = 0;
 		guestManager = GetComponent<Guest_Manager>();
 		guestManager.enabled = true;

@@ -163,10 +163,10 @@ public class Guest : MonoBehaviour {
         Material[] charMat = meshChar.materials;
 
 
-        // The textures are cloned so each guest gets its own look. Clothes are drawn from 0 to 4
+        // Each guest gets its own look from the shared textures. Clothes are drawn from 0 to 4
         // and eyes from 0 to 2.
-        meshChar.materials[0].mainTexture =  Instantiate(GameMgr.GetInstance().GetGuest().GetTextureClothes(nRandCloth));
-        meshChar.materials[1].mainTexture =  Instantiate(GameMgr.GetInstance().GetGuest().GetTextureEyes(nRandEyes));
+        meshChar.materials[0].mainTexture =  GameMgr.GetInstance().GetGuest().GetTextureClothes(nRandCloth);
+        meshChar.materials[1].mainTexture =  GameMgr.GetInstance().GetGuest().GetTextureEyes(nRandEyes);
 
         Init(index);
     }
@@ -363,8 +363,8 @@ public class Guest : MonoBehaviour {
         }
 
         // Draws a value from 0 to nMax minus 1, then picks the first food whose cumulative weight
-        // is at least that value. For example, at level 0 a draw of 50 gives food 0, because 50 <=
-        // 50.
+        // is above that value. For example, at level 0 a draw of 50 gives food 1, because 50 is
+        // not below 50.
         int nRandom = Random.Range(0, nMax);
 
         nMax = 0;
@@ -376,7 +376,7 @@ public class Guest : MonoBehaviour {
             }
             else
             {
-                if (nRandom <= arr[n]+nMax)
+                if (nRandom < arr[n]+nMax)
                 {
                     break;
                 }

@@ -143,6 +143,7 @@ public class OVRScreenFadeCustom : MonoBehaviour
         }
         if (fadeMesh != null)
         {
+            Destroy(fadeMesh.mesh);
             Destroy(fadeMesh);
         }
     }

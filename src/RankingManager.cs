@@ -61,7 +61,6 @@ public class RankingManager : MonoBehaviour
             {
                 row[i] = new RankData();
                 row[i].order = i + 1;
-                row[i].regtime = System.DateTime.Now.ToString("yyyy.MM.dd HH:mm");
             }
             PlayerPrefs.SetString("RankingScore", Serializer.ObjectToStringSerialize(row));
         }

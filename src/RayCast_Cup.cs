@@ -30,8 +30,6 @@ public class RayCast_Cup : MonoBehaviour
             bool isHit = Physics.Raycast(transform.position, transform.forward, out hit, Mathf.Infinity, layerMask);
             bool isHit2 = Physics.Raycast(transform.position, forward2, out hit2, Mathf.Infinity, layerMask);
             
-            // When the forward ray hits something other than floor_base, the side ray is never
-            // checked and the particle keeps its current state.
             if (isHit)
             {
                 if (hit.transform.name.Contains("floor_base"))
@@ -40,7 +38,7 @@ public class RayCast_Cup : MonoBehaviour
                     return;
                 }
             }
-            else if (isHit2)
+            if (isHit2)
             {
               
                 if (hit2.transform.name.Contains("floor_base"))
@@ -49,10 +47,7 @@ public class RayCast_Cup : MonoBehaviour
                     return;
                 }
             }
-            else
-            {
-                objParticle.SetActive(false);
-            }
+            objParticle.SetActive(false);
         }
     }
 }

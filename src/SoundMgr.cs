@@ -102,9 +102,8 @@ public class SoundMgr : MonoBehaviour
     {
         PlayOneshotSound(first);
         StartCoroutine(PlayOneshotSound_Interval(two, delayTime));
-        // The third sound is timed from the call, not from the second sound. With delayTime above
-        // 0.25 it plays before the second one.
-        StartCoroutine(PlayOneshotSound_Interval(three, 0.25f));
+        // The third sound follows the second by the same delay.
+        StartCoroutine(PlayOneshotSound_Interval(three, delayTime * 2));
     }
 
     public void PlayOneshotSound(SoundEffect effect)
@@ -201,6 +200,12 @@ public class SoundMgr : MonoBehaviour
         {
             audioEffect2.Stop();
             audioEffect2.loop = false;
+        }
+
+        if (audioEffect3.isPlaying)
+        {
+            audioEffect3.Stop();
+            audioEffect3.loop = false;
         }
 
         if (asGasrangeLeft.isPlaying)

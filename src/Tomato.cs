@@ -97,6 +97,7 @@ public class Tomato : ThrowObject
                     Invoke("Effect_On", 3.0f);
                 }
 
+                slice_count++;
                 break;
         }
 

@@ -151,6 +151,7 @@ public class blender_blade : MonoBehaviour
             }
 
             cup.ShowWater();
+            trigger.Set_fruit_count(0);
         }
     }
 
