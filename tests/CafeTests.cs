@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The café (g2 J14–J16, g3 J1–J14): rounds from the Game button to the ranking board and back, serving food made in
+/// <summary>The café: rounds from the Game button to the ranking board and back, serving food made in
 /// the kitchens (orders come from a fixed UNITY_RANDOM_SEED), and the café's rules.</summary>
 public class CafeTests
 {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>J1–J4: launch behind the trial, licence registration, settings, pause.</summary>
+/// <summary>Launch behind the trial, licence registration, settings, pause.</summary>
 public class LauncherTests
 {
     const string ToMenu = "click Start\nwait 3\n";

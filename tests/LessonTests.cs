@@ -3,7 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The guided lesson and timed test flow (issue 4) on the prep themes (issue 5).</summary>
+/// <summary>The guided lesson and timed test flow on the prep themes.</summary>
 public class LessonTests
 {
     const string Tomato = "click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe0\nwait 10\n";

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Issue 9: the ramen lesson (theme 5), its timed test, and the pot's rules.</summary>
+/// <summary>The ramen lesson (theme 5), its timed test, and the pot's rules.</summary>
 public class RamenTests
 {
     const string Lesson = "click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe5\nwait 13\n";   // step 3: the knob is hinted

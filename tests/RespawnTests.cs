@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Issue 11: dropped and thrown props go back (or away) by their tag; the cup's restart zone; contact sounds.</summary>
+/// <summary>Dropped and thrown props go back (or away) by their tag; the cup's restart zone; contact sounds.</summary>
 public class RespawnTests
 {
     static string Lesson(int recipe) => $"click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe{recipe}\nwait 10\n";

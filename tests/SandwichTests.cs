@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The sandwich lesson (theme 4) and its timed test (issue 7).</summary>
+/// <summary>The sandwich lesson (theme 4) and its timed test.</summary>
 public class SandwichTests
 {
     const string Lesson = "click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe4\nwait 8\n";
