@@ -54,7 +54,7 @@ public class Dish_Free_Coll : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (VRConfig.gamemode == (int)GameMode.Free)
+        if (VRConfig.gamemode == GameMode.Free)
         {
             if (parent.isGlue && (!parent.isDelivery))
             {
@@ -97,7 +97,7 @@ public class Dish_Free_Coll : MonoBehaviour
         Grabbable hand = coll.transform.GetComponentInParent<Grabbable>();
         if (hand != null)
         {
-            if (VRConfig.gamemode == (int)GameMode.Free)
+            if (VRConfig.gamemode == GameMode.Free)
             {
                 if (hand.gameObject.name.Contains("Steak"))
                 {
@@ -206,7 +206,7 @@ public class Dish_Free_Coll : MonoBehaviour
                     }
                 }
             }
-            else if (VRConfig.gamemode == (int)GameMode.Complete)
+            else if (VRConfig.gamemode == GameMode.Complete)
             {
                 if (hand.gameObject.name.Contains("Steak"))
                 {

@@ -275,7 +275,7 @@ public class Game_Player : MonoBehaviour
     /// </summary>
     void Init()
     {
-        if (VRConfig.gamemode == (int)GameMode.Free)
+        if (VRConfig.gamemode == GameMode.Free)
         {
             objGameUI.SetActive(true);
         }
