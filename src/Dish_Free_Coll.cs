@@ -94,19 +94,19 @@ public class Dish_Free_Coll : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider coll)
     {
-        Grabbable hand = coll.transform.GetComponentInParent<Grabbable>();
-        if (hand != null)
+        Grabbable grabbable = coll.transform.GetComponentInParent<Grabbable>();
+        if (grabbable != null)
         {
             if (VRConfig.gamemode == GameMode.Free)
             {
-                if (hand.gameObject.name.Contains("Steak"))
+                if (grabbable.gameObject.name.Contains("Steak"))
                 {
                     // A dish takes only one steak, and never once anything else has been stuck to
                     // it (isGlue).
                     if ((!parent.isSteak) && (!parent.isGlue))
                     {
                         parent.isSteak = true;
-                        Steak_Free steak = hand.gameObject.GetComponent<Steak_Free>();
+                        Steak_Free steak = grabbable.gameObject.GetComponent<Steak_Free>();
                         if (steak != null)
                         {
                             parent.steak = steak;
@@ -135,7 +135,7 @@ public class Dish_Free_Coll : MonoBehaviour
                 }
                 else
                 {
-                    GameObject obj = hand.gameObject;
+                    GameObject obj = grabbable.gameObject;
                     if (obj.tag.Equals("Prop") || obj.tag.Equals("fruit"))
                     {
                         if (nCurrentID == obj.GetInstanceID())
@@ -147,20 +147,20 @@ public class Dish_Free_Coll : MonoBehaviour
                         // ignored.
                         if (parent.nIdBread < 2)
                         {
-                            stroage_props prop = hand.gameObject.GetComponent<stroage_props>();
+                            stroage_props prop = grabbable.gameObject.GetComponent<stroage_props>();
                             if (prop != null)
                             {
                                 if (prop.prop.ToString() == "Bread")
                                 {
-                                    hand.gameObject.transform.SetParent(parent.transform);
+                                    grabbable.gameObject.transform.SetParent(parent.transform);
                                     parent.isGlue = true;
                                     parent.nIdBread += 1;
                                     // Only the first bread is snapped flat onto the dish; the
                                     // second (top) bread stays where it was dropped.
                                     if (parent.nIdBread != 2)
                                     {
-                                        hand.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                                        hand.gameObject.transform.localPosition = GetPosition(prop.prop.ToString(), hand.gameObject.transform.localPosition);
+                                        grabbable.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+                                        grabbable.gameObject.transform.localPosition = GetPosition(prop.prop.ToString(), grabbable.gameObject.transform.localPosition);
                                     }
                                 }
                                 // Adding an ingredient after half the time (10 s) has run takes 5
@@ -169,24 +169,24 @@ public class Dish_Free_Coll : MonoBehaviour
                                 {
                                     fDestroyTime -= (DESTROY_TIME / 4);
                                 }
-                                if (!in_dish_object.ContainsKey(hand.gameObject.GetInstanceID()))
+                                if (!in_dish_object.ContainsKey(grabbable.gameObject.GetInstanceID()))
                                 {
-                                    in_dish_object.Add(hand.gameObject.GetInstanceID(), hand.gameObject);
+                                    in_dish_object.Add(grabbable.gameObject.GetInstanceID(), grabbable.gameObject);
                                 }
                                 // Items count toward the sandwich only after the first bread;
                                 // anything placed before it stays only in in_dish_object.
                                 if (parent.nIdBread != 0)
                                 {
-                                    if (!in_dish_sandwich.ContainsKey(hand.gameObject.GetInstanceID()))
+                                    if (!in_dish_sandwich.ContainsKey(grabbable.gameObject.GetInstanceID()))
                                     {
-                                        in_dish_sandwich.Add(hand.gameObject.GetInstanceID(), hand.gameObject);
+                                        in_dish_sandwich.Add(grabbable.gameObject.GetInstanceID(), grabbable.gameObject);
                                     }
                                 }
                                 if (parent.nIdBread == 1)
                                 {
                                     if (prop.prop.ToString().Equals("Bread"))
                                     {
-                                        hand.gameObject.SendMessage("SetHoldCollider_Interval", true, SendMessageOptions.DontRequireReceiver);
+                                        grabbable.gameObject.SendMessage("SetHoldCollider_Interval", true, SendMessageOptions.DontRequireReceiver);
                                         parent.SetDishEffect(false);
                                     }
                                 }
@@ -208,9 +208,9 @@ public class Dish_Free_Coll : MonoBehaviour
             }
             else if (VRConfig.gamemode == GameMode.Complete)
             {
-                if (hand.gameObject.name.Contains("Steak"))
+                if (grabbable.gameObject.name.Contains("Steak"))
                 {
-                    Steak_Free steak = hand.gameObject.GetComponent<Steak_Free>();
+                    Steak_Free steak = grabbable.gameObject.GetComponent<Steak_Free>();
                     Debug.Log("Complete get in");
                     if (steak != null)
                     {
@@ -253,14 +253,14 @@ public class Dish_Free_Coll : MonoBehaviour
                 }
                 else
                 {
-                    GameObject obj = hand.gameObject;
+                    GameObject obj = grabbable.gameObject;
                     if (obj.tag.Equals("Prop") || obj.tag.Equals("fruit"))
                     {
                         // In complete mode each accepted prop is destroyed and drawn into the
                         // sandwich mesh through MakeMaterial, not kept as its own object.
                         if (parent.nIdBread < 2)
                         {
-                            stroage_props storage = hand.gameObject.GetComponent<stroage_props>();
+                            stroage_props storage = grabbable.gameObject.GetComponent<stroage_props>();
                             string propName = storage != null ? storage.prop.ToString() : null;
                             if (storage != null)
                             {
@@ -309,19 +309,19 @@ public class Dish_Free_Coll : MonoBehaviour
                                     if (storage.prop.ToString().Equals("Bread"))
                                     {
                                         parent.SetDishEffect(false);
-                                        hand.gameObject.SendMessage("SetHoldCollider_Interval", true, SendMessageOptions.DontRequireReceiver);
+                                        grabbable.gameObject.SendMessage("SetHoldCollider_Interval", true, SendMessageOptions.DontRequireReceiver);
                                     }
                                 }
                                 if (parent.nIdBread == 2)
                                 {
-                                    Destroy(hand.gameObject);
+                                    Destroy(grabbable.gameObject);
                                     sand_free.MakeMaterial(propName);
                                     Invoke("ShowCompleteParticle", 0.5f);
                                     GroupRemove_Free();
                                     parent.SetDishEffect(false);
                                     return;
                                 }
-                                Destroy(hand.gameObject);
+                                Destroy(grabbable.gameObject);
                                 sand_free.MakeMaterial(propName);
                             }
                         }
