@@ -354,8 +354,8 @@ public class Dish_Free_Coll : MonoBehaviour
     public bool ChkSuccess()
     {
         int nTomato = 0;
-        int nSteak = 0;
-        int nPineApple = 0;
+        int nHam = 0;
+        int nCabbage = 0;
         foreach (int key in in_dish_sandwich.Keys)
         {
             GameObject obj = in_dish_sandwich[key];
@@ -368,15 +368,15 @@ public class Dish_Free_Coll : MonoBehaviour
                         nTomato += 1;
                         break;
                     case "Ham":
-                        nSteak += 1;
+                        nHam += 1;
                         break;
                     case "Cabbage":
-                        nPineApple += 1;
+                        nCabbage += 1;
                         break;
                 }
             }
         }
-        if (nTomato > 0 && nSteak > 0 && nPineApple > 0)
+        if (nTomato > 0 && nHam > 0 && nCabbage > 0)
         {
             return true;
         }
@@ -396,8 +396,8 @@ public class Dish_Free_Coll : MonoBehaviour
             isRemove = true;
             bool exipineapple = false;
             int nTomato = 0;
-            int nSteak = 0;
-            int nPineApple = 0;
+            int nHam = 0;
+            int nCabbage = 0;
             foreach (int key in in_dish_sandwich.Keys)
             {
                 // The name is read before the null check, so an entry destroyed in the meantime
@@ -416,10 +416,10 @@ public class Dish_Free_Coll : MonoBehaviour
                             nTomato += 1;
                             break;
                         case "Ham":
-                            nSteak += 1;
+                            nHam += 1;
                             break;
                         case "Cabbage":
-                            nPineApple += 1;
+                            nCabbage += 1;
                             break;
                     }
                 }
@@ -428,7 +428,7 @@ public class Dish_Free_Coll : MonoBehaviour
             }
             if (exipineapple == false)
             {
-                if (nTomato > 0 && nSteak > 0 && nPineApple > 0)
+                if (nTomato > 0 && nHam > 0 && nCabbage > 0)
                 {
                     parent.nFoodNum = (int)UsedFood.TomatoSandwich;
                     parent.SetSuccess(true);
