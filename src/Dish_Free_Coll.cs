@@ -114,17 +114,17 @@ public class Dish_Free_Coll : MonoBehaviour
                             steak.SendMessage("RemoveAllComponent_Interval", true, SendMessageOptions.DontRequireReceiver);
                             // This dish's collider is turned off after a steak lands, and the dish
                             // is also removed from the tray list if it was on one.
-                            Collider coll2 = GetComponent<Collider>();
-                            if (coll2 != null)
+                            Collider dishColl = GetComponent<Collider>();
+                            if (dishColl != null)
                             {
-                                if (GameMgr.GetInstance().in_tray_object.ContainsKey(coll2.GetInstanceID()))
+                                if (GameMgr.GetInstance().in_tray_object.ContainsKey(dishColl.GetInstanceID()))
                                 {
-                                    GameMgr.GetInstance().in_tray_object.Remove(coll2.GetInstanceID());
-                                    coll2.enabled = false;
+                                    GameMgr.GetInstance().in_tray_object.Remove(dishColl.GetInstanceID());
+                                    dishColl.enabled = false;
                                 }
                                 else
                                 {
-                                    coll2.enabled = false;
+                                    dishColl.enabled = false;
                                 }
                             }
                             steak.gameObject.transform.SetParent(parent.transform);
