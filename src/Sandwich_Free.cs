@@ -52,7 +52,7 @@ public class Sandwich_Free : MonoBehaviour
 
             Dish_Free df = dfc.GetParent();
 
-            GameObject obj = (GameObject)Instantiate(objMaterial[nIndex], df.transMaterial);
+            GameObject obj = Instantiate(objMaterial[nIndex], df.transMaterial);
 
 
 
