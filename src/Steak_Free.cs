@@ -165,7 +165,7 @@ public class Steak_Free : ThrowObject
                     {
                         // In theme 6 of gamemode 0, seasoning counts only on its own recipe step;
                         // a hit at the wrong step is ignored.
-                        if(GameMgr.GetInstance().nCurThemaNo == 6 && (gameMgr.nCurStepNo != (int)RecipeSteak_Test.Pepper))
+                        if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak && (gameMgr.nCurStepNo != (int)RecipeSteak_Test.Pepper))
                         {
                             return;
                         }
@@ -205,7 +205,7 @@ public class Steak_Free : ThrowObject
                 {
                     if (VRConfig.gamemode == 0)
                     {
-                        if (GameMgr.GetInstance().nCurThemaNo == 6 && (gameMgr.nCurStepNo != (int)RecipeSteak_Test.Salt))
+                        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak && (gameMgr.nCurStepNo != (int)RecipeSteak_Test.Salt))
                         {
                             return;
                         }
