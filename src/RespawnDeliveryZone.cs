@@ -12,13 +12,13 @@ public class RespawnDeliveryZone : MonoBehaviour
         Grabbable grabbable = coll.transform.GetComponentInParent<Grabbable>();
         if (grabbable != null)
         {
-            string tag = grabbable.gameObject.tag;
+            string strTag = grabbable.gameObject.tag;
             // Player colliders also carry Grabbable parents and must be ignored.
-            if (tag.Equals("Players"))
+            if (strTag.Equals("Players"))
             {
                 return;
             }
-            else if (!tag.Equals("FoodProp"))
+            else if (!strTag.Equals("FoodProp"))
             {
                 grabbable.gameObject.SendMessage("Reposit", SendMessageOptions.DontRequireReceiver);
             }
