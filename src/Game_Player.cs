@@ -100,8 +100,8 @@ public class Game_Player : MonoBehaviour
                     ThrowObject throw_obj = sel_obj_ins.GetComponent<ThrowObject>();
                     if (throw_obj != null)
                     {
-                        string name = throw_obj.gameObject.name;
-                        if (name == "Dish" || name == "Bowl" || name == "glass_cup")
+                        string obj_name = throw_obj.gameObject.name;
+                        if (obj_name == "Dish" || obj_name == "Bowl" || obj_name == "glass_cup")
                         {
                             // An ordernum of -1 selects nothing, so every tray object is
                             // destroyed.
