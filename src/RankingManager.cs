@@ -32,13 +32,13 @@ public class RankingManager : MonoBehaviour
     {
         // Scores persist in PlayerPrefs under "RankingScore" as a Base64 binary-serialized
         // RankData array.
-        string stream = PlayerPrefs.GetString("RankingScore");
-        if (stream == null || stream == string.Empty)
+        string strRankData = PlayerPrefs.GetString("RankingScore");
+        if (strRankData == null || strRankData == string.Empty)
         {
             MakeDefaultData();
             return;
         }
-        rRankData = Serializer.Deserialize<RankData[]>(stream);
+        rRankData = Serializer.Deserialize<RankData[]>(strRankData);
     }
 
     private void OnDisable()
@@ -53,8 +53,8 @@ public class RankingManager : MonoBehaviour
     /// </summary>
     private void MakeDefaultData()
     {
-        string stream = PlayerPrefs.GetString("RankingScore");
-        if (stream == null || stream == string.Empty)
+        string strRankData = PlayerPrefs.GetString("RankingScore");
+        if (strRankData == null || strRankData == string.Empty)
         {
             RankData[] row = new RankData[5];
             for (int i = 0; i < row.Length; i++)
