@@ -45,17 +45,17 @@ public class Serializer
     /// string -> Object Deserialize 함수
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    /// <param name="xmlText"></param>
+    /// <param name="base64Text"></param>
     /// <returns></returns>
-    public static T Deserialize<T>(string xmlText)
+    public static T Deserialize<T>(string base64Text)
     {
         // Null or empty text returns default(T), which is null for arrays.
-        if (xmlText == null || xmlText == string.Empty)
+        if (base64Text == null || base64Text == string.Empty)
         {
             return default(T);
         }
         // Text that is not valid Base64 makes FromBase64String throw.
-        using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(xmlText)))
+        using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64Text)))
         {
             BinaryFormatter formatter = new BinaryFormatter();
             ms.Seek(0, SeekOrigin.Begin);
