@@ -344,22 +344,22 @@ public class Guest : MonoBehaviour {
         
 
         int n = 0;
-        int[] arr=null;
+        int[] arrWeight=null;
         int nMax = 0;
 
         // Levels of 5 and above share the last row.
         if(level>=5)
         {
-            arr = recipeTable[5];
+            arrWeight = recipeTable[5];
         }
         else
         {
-            arr = recipeTable[level];
+            arrWeight = recipeTable[level];
         }
         
-        for (n = 0;n< arr.Length; n++)
+        for (n = 0;n< arrWeight.Length; n++)
         {
-            nMax += arr[n];
+            nMax += arrWeight[n];
         }
 
         // Draws a value from 0 to nMax minus 1, then picks the first food whose cumulative weight
@@ -368,27 +368,27 @@ public class Guest : MonoBehaviour {
         int nRandom = Random.Range(0, nMax);
 
         nMax = 0;
-        for(n=0;n< arr.Length;n++)
+        for(n=0;n< arrWeight.Length;n++)
         {
-            if(arr[n] == 0)
+            if(arrWeight[n] == 0)
             {
                 break;
             }
             else
             {
-                if (nRandom < arr[n]+nMax)
+                if (nRandom < arrWeight[n]+nMax)
                 {
                     break;
                 }
                 else
                 {
-                    nMax += arr[n];
+                    nMax += arrWeight[n];
                 }
             }
         }
 
         // If no food was selected, the result falls back to food 4.
-        if(n == arr.Length)
+        if(n == arrWeight.Length)
         {
             n = 4;
         }
