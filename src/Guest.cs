@@ -160,9 +160,6 @@ public class Guest : MonoBehaviour {
         int nRandCloth = Random.Range(0, 5);
         
 
-        Material[] charMat = meshChar.materials;
-
-
         // Each guest gets its own look from the shared textures. Clothes are drawn from 0 to 4
         // and eyes from 0 to 2.
         meshChar.materials[0].mainTexture =  GameMgr.GetInstance().GetGuest().GetTextureClothes(nRandCloth);
