@@ -92,7 +92,7 @@ public class GasEvent : ThrowObject {
                 return;
 
             GameMgr gm = GameMgr.GetInstance();
-            if (GameMgr.GetInstance().nCurThemaNo == 5 && GameMgr.GetInstance().nCurStepNo == 3)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Ramen && GameMgr.GetInstance().nCurStepNo == 3)
             {
                 objEffect2.SetActive(false);
                 isEvent = false;
@@ -100,7 +100,7 @@ public class GasEvent : ThrowObject {
                 gm.SuccessPlay();
                 GasOn();
             }
-            else if (GameMgr.GetInstance().nCurThemaNo == 5 && GameMgr.GetInstance().nCurStepNo == 6)
+            else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Ramen && GameMgr.GetInstance().nCurStepNo == 6)
             {
                 objEffect2.SetActive(false);
                 isEvent = false;
@@ -108,7 +108,7 @@ public class GasEvent : ThrowObject {
                 gm.SuccessPlay();
                 GasOff_Effect();
             }
-            else if (GameMgr.GetInstance().nCurThemaNo == 6 && GameMgr.GetInstance().nCurStepNo == 4)
+            else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak && GameMgr.GetInstance().nCurStepNo == 4)
             {
                 objEffect2.SetActive(false);
                 isEvent = false;
@@ -116,7 +116,7 @@ public class GasEvent : ThrowObject {
                 gm.SuccessPlay();
                 GasOn();
             }
-            else if (GameMgr.GetInstance().nCurThemaNo == 6 && GameMgr.GetInstance().nCurStepNo == 9)
+            else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak && GameMgr.GetInstance().nCurStepNo == 9)
             {
                 objEffect2.SetActive(false);
                 isEvent = false;
@@ -136,7 +136,7 @@ public class GasEvent : ThrowObject {
             }
         }
         else if (VRConfig.gamemode == 2) {
-            if (GameMgr.GetInstance().nCurThemaNo == 5) {
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Ramen) {
                 if (gameObject.name.Equals("Gasrange_Switch")) {
                     if (isOpen) {
                         isOpen = false;
@@ -151,7 +151,7 @@ public class GasEvent : ThrowObject {
                     GameMgr.GetInstance().Fail_Renew();
                 }
             }
-            else if (GameMgr.GetInstance().nCurThemaNo == 6) {
+            else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak) {
                 if (!gameObject.name.Equals("Gasrange_Switch")) {
                     if (isOpen) {
                         isOpen = false;
