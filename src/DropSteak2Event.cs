@@ -61,7 +61,7 @@ public class DropSteak2Event : DropEvent
             if (VRConfig.gamemode == 0)
             {
                 // Guided mode reacts only in theme 6; a steak arriving before step 5 is sent back.
-                if (GameMgr.GetInstance().nCurThemaNo != 6)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Steak)
                     return;
                 if (!isInTheSteak && objSteak == null)
                 {
@@ -86,7 +86,7 @@ public class DropSteak2Event : DropEvent
             {
                 // In competitive mode, a wrong theme or a non-steak object counts as a failure and
                 // resets.
-                if (GameMgr.GetInstance().nCurThemaNo != 6)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Steak)
                 {
                     GameMgr.GetInstance().Fail_Renew();
                     return;

@@ -67,7 +67,7 @@ public class DropSteakEvent : DropEvent
             if (VRConfig.gamemode == 0)
             {
                 // Guided mode reacts only in theme 6.
-                if (GameMgr.GetInstance().nCurThemaNo != 6)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Steak)
                     return;
                 if (grabbable.name.Contains("Dish"))
                 {
@@ -98,7 +98,7 @@ public class DropSteakEvent : DropEvent
             }
             else if(VRConfig.gamemode == 2)
             {
-                if(GameMgr.GetInstance().nCurThemaNo == 6)
+                if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak)
                 {
                     string name = grabbable.name;
                     if (name.Contains("Dish"))

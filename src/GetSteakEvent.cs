@@ -20,7 +20,7 @@ public class GetSteakEvent : DropEvent
 
         if (grabbable != null)
         {
-            if (GameMgr.GetInstance().nCurThemaNo != 6)
+            if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Steak)
                 return;
             if (objSteak.activeSelf)
             {
