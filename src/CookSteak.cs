@@ -32,12 +32,12 @@ public class CookSteak : ThemaMgr
 
     public void OnGetControl()
     {
-        ((GasEvent)objTEvent[2]).SetDrag(true);
+        ((GasEvent)objTEvent[(int)Cook_Steak.Gasrange]).SetDrag(true);
     }
 
     public void OnGetControl_Tongs()
     {
-        ((StickEvent)objTEvent[5]).OnGetControl();
+        ((StickEvent)objTEvent[(int)Cook_Steak.Tongs]).OnGetControl();
     }
 
     public void ShowSmokeEffect()
