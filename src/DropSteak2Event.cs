@@ -204,7 +204,7 @@ public class DropSteak2Event : DropEvent
                 {
                     curTime -= Time.deltaTime;
                     // Fill is the elapsed fraction; with MAX_TIME 3 and curTime 1.5 it is 0.5.
-                    img.fillAmount = (float)(MAX_TIME - curTime) / MAX_TIME;
+                    img.fillAmount = (MAX_TIME - curTime) / MAX_TIME;
 
                     if (curTime <= 0f)
                     {
@@ -220,7 +220,7 @@ public class DropSteak2Event : DropEvent
             if(img.gameObject.activeSelf)
 			{
                 curTime -= Time.deltaTime;
-                img.fillAmount = (float)(MAX_TIME - curTime) / MAX_TIME;
+                img.fillAmount = (MAX_TIME - curTime) / MAX_TIME;
 
                 if (curTime <= 0f)
                 {
