@@ -100,8 +100,8 @@ public class DropSteakEvent : DropEvent
             {
                 if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Steak)
                 {
-                    string name = grabbable.name;
-                    if (name.Contains("Dish"))
+                    string strName = grabbable.name;
+                    if (strName.Contains("Dish"))
                     {
                         Dish_Free dish = grabbable.gameObject.GetComponent<Dish_Free>();
                         if(dish != null)
@@ -124,7 +124,7 @@ public class DropSteakEvent : DropEvent
                     {
                         // A steak is ignored here; any other object counts as a failure and goes
                         // back.
-                        if (name.Contains("Steak"))
+                        if (strName.Contains("Steak"))
                             return;
                         GameMgr.GetInstance().Fail_Renew();
                         grabbable.gameObject.GetComponent<ThrowObject>().Reposit();
