@@ -88,13 +88,13 @@ public class make_sandwich : MonoBehaviour
 
 	public void OnTriggerEnter(Collider coll)
 	{
-		Oculus.Interaction.Grabbable component = coll.transform.GetComponentInParent<Oculus.Interaction.Grabbable>();
-		if (!(component != null))
+		Oculus.Interaction.Grabbable grabbable = coll.transform.GetComponentInParent<Oculus.Interaction.Grabbable>();
+		if (!(grabbable != null))
 		{
 			return;
 		}
-		GameObject gameObject = component.gameObject;
-		if (gameObject.tag.Equals("Prop"))
+		GameObject objGrab = grabbable.gameObject;
+		if (objGrab.tag.Equals("Prop"))
 		{
 			// Study and free modes check the order; Info mode only snaps props into place.
 			if (VRConfig.gamemode != VRConfig.GameMode.Info)
@@ -106,7 +106,7 @@ public class make_sandwich : MonoBehaviour
 				}
 				// A prop whose name does not match the expected layer fails and stays in the
 				// scene.
-				if (!gameObject.name.Contains(arrStrProp[curStep]))
+				if (!objGrab.name.Contains(arrStrProp[curStep]))
 				{
 					GameMgr.GetInstance().FailPlay();
 					return;
@@ -122,9 +122,9 @@ public class make_sandwich : MonoBehaviour
 				{
 					GameMgr.GetInstance().SuccessPlay();
 				}
-				if (component.GetComponent<ThrowObject>() != null)
+				if (grabbable.GetComponent<ThrowObject>() != null)
 				{
-					component.GetComponent<ThrowObject>().FinishEvent();
+					grabbable.GetComponent<ThrowObject>().FinishEvent();
 					// Once three layers are placed the sandwich group hints are switched off.
 					if (curStep == 3)
 					{
@@ -139,29 +139,29 @@ public class make_sandwich : MonoBehaviour
 				}
 				// An accepted prop is destroyed because its layer is already shown on the
 				// sandwich.
-				Object.Destroy(component.gameObject);
+				Object.Destroy(grabbable.gameObject);
 				return;
 			}
-			stroage_props stroage_props = component.gameObject.GetComponent<stroage_props>();
+			stroage_props stroage_props = grabbable.gameObject.GetComponent<stroage_props>();
 			if (stroage_props != null)
 			{
 				switch (stroage_props.prop.ToString())
 				{
 				case "Tomato":
-					component.gameObject.transform.SetParent(transform);
-					component.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
-					component.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), component.gameObject.transform.localPosition);
+					grabbable.gameObject.transform.SetParent(transform);
+					grabbable.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+					grabbable.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), grabbable.gameObject.transform.localPosition);
 					break;
 				case "Bread":
 					{
-						component.gameObject.transform.SetParent(transform);
-						component.gameObject.transform.localRotation = Quaternion.Euler(Vector3.right * 90f);
-						component.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), component.gameObject.transform.localPosition);
+						grabbable.gameObject.transform.SetParent(transform);
+						grabbable.gameObject.transform.localRotation = Quaternion.Euler(Vector3.right * 90f);
+						grabbable.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), grabbable.gameObject.transform.localPosition);
 						// The first bread placed is remembered by instance ID; any other bread
 						// releases all stacked throwables after 0.5 seconds.
-						if (nIdBread == 0 || nIdBread == component.gameObject.GetInstanceID())
+						if (nIdBread == 0 || nIdBread == grabbable.gameObject.GetInstanceID())
 						{
-							nIdBread = component.gameObject.GetInstanceID();
+							nIdBread = grabbable.gameObject.GetInstanceID();
 							break;
 						}
 						ThrowObject[] componentsInChildren = GetComponentsInChildren<ThrowObject>();
@@ -172,9 +172,9 @@ public class make_sandwich : MonoBehaviour
 						break;
 					}
 				default:
-					component.gameObject.transform.SetParent(transform);
-					component.gameObject.transform.localRotation = Quaternion.Euler(Vector3.right * 90f);
-					component.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), component.gameObject.transform.localPosition);
+					grabbable.gameObject.transform.SetParent(transform);
+					grabbable.gameObject.transform.localRotation = Quaternion.Euler(Vector3.right * 90f);
+					grabbable.gameObject.transform.localPosition = GetPosition(stroage_props.prop.ToString(), grabbable.gameObject.transform.localPosition);
 					break;
 				}
 			}
