@@ -164,8 +164,7 @@ public class make_sandwich : MonoBehaviour
 							nIdBread = grabbable.gameObject.GetInstanceID();
 							break;
 						}
-						ThrowObject[] componentsInChildren = GetComponentsInChildren<ThrowObject>();
-						foreach (ThrowObject throwObject in componentsInChildren)
+						foreach (ThrowObject throwObject in GetComponentsInChildren<ThrowObject>())
 						{
 							throwObject.SendMessage("ReleaseComponent_Interval", 0.5f, SendMessageOptions.DontRequireReceiver);
 						}
