@@ -66,7 +66,7 @@ public class make_sandwich : MonoBehaviour
 			isFinish = true;
 			ShowParticle();
 			// Outside study mode the dish becomes throwable once the stack is finished.
-			if (VRConfig.gamemode != 0)
+			if (VRConfig.gamemode != VRConfig.GameMode.Study)
 			{
 				dish.Set_throwable();
 			}
