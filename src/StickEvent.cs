@@ -43,9 +43,9 @@ public class StickEvent : ThrowObject
     {
         // Press tilts the two hover points by ±7° around z to close the tongs; Idle puts both back
         // to -90° on x.
-        switch((int)type)
+        switch(type)
         {
-            case (int)TongsType.Idle:
+            case TongsType.Idle:
                 {
                     Vector3 vecRot = new Vector3(-90f, 0f, 0f);
                     for (int i = 0; i < transHover.Length; ++i)
@@ -54,7 +54,7 @@ public class StickEvent : ThrowObject
                     }
                 }
                 break;
-            case (int)TongsType.Press:
+            case TongsType.Press:
                 transHover[0].localRotation = Quaternion.Euler(new Vector3(-90f, 0f, -7f));
                 transHover[1].localRotation = Quaternion.Euler(new Vector3(-90f, 0f, 7f));
                 break;
