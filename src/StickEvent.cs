@@ -99,7 +99,7 @@ public class StickEvent : ThrowObject
     {
         switch (curState)
         {
-            case 0: //Steak
+            case (int)TongsState.Idle: //Steak
                 {
                     if (name == "Steak")
                     {
@@ -113,7 +113,7 @@ public class StickEvent : ThrowObject
                     }
                     return false;
                 }
-            case 1:
+            case (int)TongsState.Steak_Rare:
                 {
                     if (name == "Pan")
                     {
@@ -177,14 +177,14 @@ public class StickEvent : ThrowObject
             isNext = true;
             switch (curState)
             {
-                case 0:
+                case (int)TongsState.Idle:
                     HideEffect();
                     objNextEffect.SetActive(true);
                     break;
-                case 1:
+                case (int)TongsState.Steak_Rare:
                     objNextEffect2.SetActive(true);
                     break;
-                case 2:
+                case (int)TongsState.Meat:
                 case 3:
                     HideEffect();
                     objNextEffect2.SetActive(true);
