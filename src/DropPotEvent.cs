@@ -130,7 +130,7 @@ public class DropPotEvent : DropEvent {
                     // After cooking, the water level drains toward nMoveCnt × 0.25. For example,
                     // with 2 scoops left the level sinks to 0.5 at 1 unit per second.
                     if (nMoveCnt < 3) {
-                        if (objWater.transform.localScale.y > ((float)nMoveCnt * 0.25f)) {
+                        if (objWater.transform.localScale.y > (nMoveCnt * 0.25f)) {
                             Vector3 scale = objWater.transform.transform.localScale;
                             scale.y -= Time.deltaTime;
                             // Once the water is gone, free and test modes reset the whole cycle so
@@ -181,7 +181,7 @@ public class DropPotEvent : DropEvent {
             if (isCooked) {
                 if (isWater) {
                     if (nMoveCnt < 3) {
-                        if (objWater.transform.localScale.y > ((float)nMoveCnt * 0.25f)) {
+                        if (objWater.transform.localScale.y > (nMoveCnt * 0.25f)) {
                             Vector3 scale = objWater.transform.transform.localScale;
                             scale.y -= Time.deltaTime;
                             if (scale.y <= 0f) {
@@ -263,7 +263,7 @@ public class DropPotEvent : DropEvent {
                 if (isWater) {
                     if (nMoveCnt > 0) {
                         if (interactable.gameObject.name.Contains("Ladle")) {
-                            RamenLadleEvent re = (RamenLadleEvent)interactable.gameObject.GetComponent<RamenLadleEvent>();
+                            RamenLadleEvent re = interactable.gameObject.GetComponent<RamenLadleEvent>();
                             if (re != null) {
                                 if (re.GetInTheContents() && !isInTheLadle) {
                                     Debug.Log("here.. ladle");
@@ -327,7 +327,7 @@ public class DropPotEvent : DropEvent {
                         if (isInTheNoodle) {
                             if (isCooked) {
                                 if (interactable.gameObject.name.Contains("Ladle")) {
-                                    RamenLadleEvent re = (RamenLadleEvent)interactable.gameObject.GetComponent<RamenLadleEvent>();
+                                    RamenLadleEvent re = interactable.gameObject.GetComponent<RamenLadleEvent>();
                                     if (re != null) {
                                         if (!re.GetInTheContents()) {
                                             if (nMoveCnt != 0) {
@@ -377,7 +377,7 @@ public class DropPotEvent : DropEvent {
                         if (isInTheNoodle) {
                             if (isCooked) {
                                 if (interactable.gameObject.name.Contains("Ladle")) {
-                                    RamenLadleEvent re = (RamenLadleEvent)interactable.gameObject.GetComponent<RamenLadleEvent>();
+                                    RamenLadleEvent re = interactable.gameObject.GetComponent<RamenLadleEvent>();
                                     if (re != null) {
                                         if (!re.GetInTheContents()) {
                                             // Guided mode counts the scoop when the ladle enters and
