@@ -60,7 +60,7 @@ public class DropPotEvent : DropEvent {
     void Update() {
         if (isFillWater) {
             fFillWaterTime += Time.deltaTime;
-            if (fFillWaterTime >= 3f) {
+            if (fFillWaterTime >= FILL_WATER_TIME) {
                 nMoveCnt = 3;
                 isFillWater = false;
             }
@@ -343,7 +343,7 @@ public class DropPotEvent : DropEvent {
                 }
             }
             else if (VRConfig.gamemode == 0) {
-                if (GameMgr.GetInstance().nCurThemaNo != 5)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Ramen)
                     return;
 
                 if (!isInTheNoodle) {
