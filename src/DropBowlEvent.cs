@@ -23,7 +23,7 @@ public class DropBowlEvent : DropEvent {
         if (interactable != null) {
 
             if (VRConfig.gamemode == 0) {
-                if (GameMgr.GetInstance().nCurThemaNo != 5)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Ramen)
                     return;
                 // Guided mode accepts a bowl only after it has been filled, and only once, since
                 // objRamen is shown afterwards.
@@ -38,7 +38,7 @@ public class DropBowlEvent : DropEvent {
                 }
             }
             else if(VRConfig.gamemode == 2) {
-                if (GameMgr.GetInstance().nCurThemaNo != 5)
+                if (GameMgr.GetInstance().nCurThemaNo != (int)ThemaInfo.Cook_Ramen)
                     return;
 
                 if (VRConfig.isServer)
@@ -50,7 +50,7 @@ public class DropBowlEvent : DropEvent {
                 nCheckID = interactable.gameObject.GetInstanceID();
 
                 if (interactable.gameObject.name.Contains("Bowl")) {
-                    BowlEvent be = (BowlEvent)interactable.gameObject.GetComponent<BowlEvent>();
+                    BowlEvent be = interactable.gameObject.GetComponent<BowlEvent>();
                     // An unfinished bowl is only marked with isTrigger, so BowlEvent finishes the
                     // lesson when its third pour arrives. Any object that is not a bowl counts as
                     // a fail and is sent back to its start.
