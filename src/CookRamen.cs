@@ -23,11 +23,11 @@ public class CookRamen : ThemaMgr {
     }
 
     public void ShowDualEffect() {
-        objTEvent[2].OnHint();
-        objTEvent[3].OnHint();
+        objTEvent[(int)Cook_Ramen.Ladle].OnHint();
+        objTEvent[(int)Cook_Ramen.Bowl].OnHint();
         if (!VRConfig.isServer && VRConfig.playmode == 1) {
-            objTEvent[2].ReleaseSilsup();
-            objTEvent[3].ReleaseSilsup();
+            objTEvent[(int)Cook_Ramen.Ladle].ReleaseSilsup();
+            objTEvent[(int)Cook_Ramen.Bowl].ReleaseSilsup();
         }
     }
 
@@ -48,10 +48,10 @@ public class CookRamen : ThemaMgr {
     }
 
     public void SetPickup(bool state) {
-        ((RamenLadleEvent)objTEvent[2]).SetPickup(state);
+        ((RamenLadleEvent)objTEvent[(int)Cook_Ramen.Ladle]).SetPickup(state);
     }
 
     public void OnGetControl() {
-        ((GasEvent)objTEvent[0]).SetDrag(true);
+        ((GasEvent)objTEvent[(int)Cook_Ramen.Gasrange]).SetDrag(true);
     }
 }
