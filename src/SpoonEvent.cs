@@ -56,7 +56,7 @@ public class SpoonEvent : ThrowObject
             {
                 objSoup.SetActive(false);
                 // Free mode swaps the pot water to the second material.
-                pot.meshWater.material = pot.matArrWater[1];
+                pot.meshWater.material = pot.matArrWater[(int)DropPotEvent.WaterState.Ramen_Water];
             }
         }
     }
