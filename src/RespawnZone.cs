@@ -12,12 +12,12 @@ public class RespawnZone : MonoBehaviour
         Grabbable grabbable = other.transform.GetComponentInParent<Grabbable>();
         if (grabbable != null)
         {
-            string tag = grabbable.gameObject.tag;
-            if (tag.Equals("ToolProp"))
+            string strTag = grabbable.gameObject.tag;
+            if (strTag.Equals("ToolProp"))
             {
                 grabbable.gameObject.SendMessage("Reposit", SendMessageOptions.DontRequireReceiver);
             }
-            else if (tag.Equals("fruit"))
+            else if (strTag.Equals("fruit"))
             {
                 // Shelf fruit is always put back, whatever the mode.
                 if (grabbable.gameObject.name.Contains("pineapple_on_shelf") ||
@@ -36,7 +36,7 @@ public class RespawnZone : MonoBehaviour
                     Destroy(grabbable.gameObject);
                 }
             }
-            else if (tag.Equals("FoodProp") && grabbable.gameObject.name.Equals("Bowl"))
+            else if (strTag.Equals("FoodProp") && grabbable.gameObject.name.Equals("Bowl"))
             {
                 if (VRConfig.gamemode == 0 || VRConfig.gamemode == 2)
                 {
@@ -47,7 +47,7 @@ public class RespawnZone : MonoBehaviour
                     Destroy(grabbable.gameObject);
                 }
             }
-            else if (tag.Equals("FoodProp"))
+            else if (strTag.Equals("FoodProp"))
             {
                 // Only the cup and dish come back, and only in modes 0 and 2. Every other FoodProp
                 // is destroyed.
@@ -61,7 +61,7 @@ public class RespawnZone : MonoBehaviour
                     Destroy(grabbable.gameObject);
                 }
             }
-            else if (tag.Equals("Prop"))
+            else if (strTag.Equals("Prop"))
             {
                 if (grabbable.gameObject.name.Contains("tomato_on_stroage") ||
                    grabbable.gameObject.name.Contains("pineapple_on_stroage"))
@@ -96,7 +96,7 @@ public class RespawnZone : MonoBehaviour
                     Destroy(grabbable.gameObject);
                 }
             }
-            else if (tag.Equals("Players") || tag.Equals("MixerColl"))
+            else if (strTag.Equals("Players") || strTag.Equals("MixerColl"))
             {
                 // Players and mixer colliders must not be destroyed or moved.
                 return;
