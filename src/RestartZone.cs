@@ -8,12 +8,12 @@ public class RestartZone : MonoBehaviour
 {
     private void OnTriggerEnter(Collider coll)
     {
-        Grabbable grabbble = coll.transform.GetComponentInParent<Grabbable>();
-        if (grabbble != null && grabbble.gameObject.name.Contains("blender_cup")
+        Grabbable grabbable = coll.transform.GetComponentInParent<Grabbable>();
+        if (grabbable != null && grabbable.gameObject.name.Contains("blender_cup")
             && GameMgr.GetInstance().nCurStepNo == 6)
         {
             // Objects without a Restart receiver are ignored without an error.
-            grabbble.gameObject.SendMessage("Restart", SendMessageOptions.DontRequireReceiver);
+            grabbable.gameObject.SendMessage("Restart", SendMessageOptions.DontRequireReceiver);
         }
     }
 }
