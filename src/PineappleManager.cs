@@ -18,7 +18,7 @@ public class PineappleManager : ThemaMgr
     public void OnSlice()
     {
         // Counting stops once CurSlice is past 5.
-        if (CurSlice > 5)
+        if (CurSlice > nMaxSlice)
         {
             return;
         }
@@ -27,13 +27,13 @@ public class PineappleManager : ThemaMgr
         if (VRConfig.gamemode == 0)
         {
             // In study mode the fifth cut finishes the step and the knife hint.
-            if (CurSlice == 5)
+            if (CurSlice == nMaxSlice)
             {
                 GameMgr.GetInstance().SuccessPlay();
                 knife.FinishEvent();
             }
         }
-        else if (CurSlice == 5)
+        else if (CurSlice == nMaxSlice)
         {
             // In other modes the count is reset and the board trigger is enabled again.
             CurSlice = 0;
@@ -44,7 +44,7 @@ public class PineappleManager : ThemaMgr
     public void OnStore()
     {
         // The count can go up to 7, but only the value 6 triggers a result.
-        if (CurStore > 6)
+        if (CurStore > nMaxStore)
         {
             return;
         }
@@ -53,12 +53,12 @@ public class PineappleManager : ThemaMgr
         if (VRConfig.gamemode == VRConfig.GameMode.Study)
         {
             // Six stored pieces matches the six slices freed by five cuts.
-            if (CurStore == 6)
+            if (CurStore == nMaxStore)
             {
                 GameMgr.GetInstance().StudyResult();
             }
         }
-        else if (VRConfig.gamemode == VRConfig.GameMode.Free && CurStore == 6)
+        else if (VRConfig.gamemode == VRConfig.GameMode.Free && CurStore == nMaxStore)
         {
             GameMgr.GetInstance().Success();
             GameMgr.GetInstance().Result();
