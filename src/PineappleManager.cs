@@ -24,7 +24,7 @@ public class PineappleManager : ThemaMgr
         }
 
         CurSlice++;
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == VRConfig.GameMode.Study)
         {
             // In study mode the fifth cut finishes the step and the knife hint.
             if (CurSlice == nMaxSlice)

@@ -70,7 +70,7 @@ public class glass_trigger : MonoBehaviour
                         }
 
                         // Study step 2 finishes the glass hint and counts as a successful step.
-                        if (VRConfig.gamemode == 0 &&
+                        if (VRConfig.gamemode == VRConfig.GameMode.Study &&
                             GameMgr.GetInstance().nCurStepNo == 2)
                         {
                             component.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);

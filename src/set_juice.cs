@@ -103,7 +103,7 @@ public class set_juice : MonoBehaviour
 			GameObject gameObject = other.transform.parent.gameObject;
 			gameObject.SendMessage("SetEmpty", true, SendMessageOptions.DontRequireReceiver);
 			gameObject.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);
-			if (VRConfig.gamemode == 0)
+			if (VRConfig.gamemode == VRConfig.GameMode.Study)
 			{
 				GameMgr.GetInstance().SuccessPlay();
 			}
