@@ -26,7 +26,7 @@ public class GlassCup : ThrowObject
     }
     void Update()
     {
-        if (VRConfig.gamemode == (int)GameMode.Free)
+        if (VRConfig.gamemode == GameMode.Free)
         {
             time += Time.deltaTime;
             if (objFillJuice.activeSelf)
@@ -40,7 +40,7 @@ public class GlassCup : ThrowObject
                 }
             }
         }
-        else if (VRConfig.gamemode == (int)GameMode.Normal || (VRConfig.gamemode == (int)GameMode.Complete))
+        else if (VRConfig.gamemode == GameMode.Normal || (VRConfig.gamemode == GameMode.Complete))
         {
             time += Time.deltaTime;
             if (p_juice.activeSelf)
@@ -67,7 +67,7 @@ public class GlassCup : ThrowObject
     public void Set_Juice(int color_idx)
     {
         Debug.Log("주스 따르기1");
-        if (VRConfig.gamemode == (int)GameMode.Free)
+        if (VRConfig.gamemode == GameMode.Free)
         {
             nColorIdx = color_idx;
             meshRender.material = matColor[nColorIdx];
@@ -84,7 +84,7 @@ public class GlassCup : ThrowObject
             objFillJuice.SetActive(true);
             GameMgr.GetInstance().PlayOntShotSound(SoundEffect.Complete);
         }
-        else if (VRConfig.gamemode == (int)GameMode.Complete)
+        else if (VRConfig.gamemode == GameMode.Complete)
         {
             switch (color_idx)
             {
@@ -160,7 +160,7 @@ public class GlassCup : ThrowObject
             // particles hit it.
             if (isFill == false)
             {
-                if (VRConfig.gamemode == (int)GameMode.Free)
+                if (VRConfig.gamemode == GameMode.Free)
                 {
                     isFill = true;
                     blender_cup blendercup = other.transform.parent.GetComponent<blender_cup>();
@@ -180,15 +180,15 @@ public class GlassCup : ThrowObject
                     }
                     other.transform.parent.SendMessage("SetEmpty", true, SendMessageOptions.DontRequireReceiver);
                 }
-                else if ((VRConfig.gamemode == (int)GameMode.Normal) || (VRConfig.gamemode == (int)GameMode.Complete))
+                else if ((VRConfig.gamemode == GameMode.Normal) || (VRConfig.gamemode == GameMode.Complete))
                 {
                     isFill = true;
                     Set_juice();
-                    if (VRConfig.gamemode == (int)GameMode.Normal)
+                    if (VRConfig.gamemode == GameMode.Normal)
                     {
                         GameMgr.GetInstance().SuccessPlay();
                     }
-                    else if ((VRConfig.gamemode == (int)GameMode.Complete))
+                    else if ((VRConfig.gamemode == GameMode.Complete))
                     {
                         if (GetComplete())
                         {
