@@ -27,8 +27,8 @@ public class Pineapple : ThrowObject
         // isCollision blocks more cuts until the current one has been processed.
         if (!isCollision)
         {
-            Oculus.Interaction.Grabbable component = coll.transform.GetComponentInParent<Oculus.Interaction.Grabbable>();
-            if ((bool)component && component.name.Contains("knife"))
+            Oculus.Interaction.Grabbable weapon = coll.transform.GetComponentInParent<Oculus.Interaction.Grabbable>();
+            if (weapon && weapon.name.Contains("knife"))
             {
                 isCollision = true;
                 // The knife effect is destroyed after 0.5 seconds and the cut itself happens after
@@ -83,12 +83,11 @@ public class Pineapple : ThrowObject
     {
         if (VRConfig.gamemode != VRConfig.GameMode.Info)
         {
-            cutted_pineapples[] array = objChild;
-            foreach (var cutted_pineapples in array)
+            foreach (var item in objChild)
             {
-                if (cutted_pineapples != null)
+                if (item != null)
                 {
-                    cutted_pineapples.SendMessage("OnHint");
+                    item.SendMessage("OnHint");
                 }
             }
         }
