@@ -100,9 +100,9 @@ public class set_juice : MonoBehaviour
 			Set_juice();
 			// The source is the particle object's parent, which receives the empty and finish
 			// messages.
-			GameObject gameObject = other.transform.parent.gameObject;
-			gameObject.SendMessage("SetEmpty", true, SendMessageOptions.DontRequireReceiver);
-			gameObject.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);
+			GameObject objCup = other.transform.parent.gameObject;
+			objCup.SendMessage("SetEmpty", true, SendMessageOptions.DontRequireReceiver);
+			objCup.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);
 			if (VRConfig.gamemode == VRConfig.GameMode.Study)
 			{
 				GameMgr.GetInstance().SuccessPlay();
