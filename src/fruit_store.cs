@@ -36,34 +36,34 @@ public class fruit_store : MonoBehaviour
 
     private void OnTriggerEnter(Collider coll)
     {
-        Grabbable component = coll.transform.GetComponentInParent<Grabbable>();
-        if (component != null)
+        Grabbable target = coll.transform.GetComponentInParent<Grabbable>();
+        if (target != null)
         {
             // Only objects tagged fruit can be stored; anything else is a mistake in free mode.
-            if (component.tag == "fruit")
+            if (target.tag == "fruit")
             {
-                string text = component.name;
+                string fruit_name = target.name;
                 // The fruit name must match the manager's fruit, so a tomato piece is refused by
                 // the pineapple store and the reverse.
-                if (text.Contains("tomato_cut") && manager.GetComponent<TomatoManager>() != null)
+                if (fruit_name.Contains("tomato_cut") && manager.GetComponent<TomatoManager>() != null)
                 {
                     ((TomatoManager)manager).OnStore();
-                    component.GetComponent<ThrowObject>().FinishEvent();
-                    UnityEngine.Object.Destroy(component.gameObject);
+                    target.GetComponent<ThrowObject>().FinishEvent();
+                    UnityEngine.Object.Destroy(target.gameObject);
                     Spawn_fruit();
                 }
-                else if (text.Contains("pineapple_cut") && manager.GetComponent<PineappleManager>() != null)
+                else if (fruit_name.Contains("pineapple_cut") && manager.GetComponent<PineappleManager>() != null)
                 {
                     ((PineappleManager)manager).OnStore();
-                    component.GetComponent<ThrowObject>().FinishEvent();
-                    UnityEngine.Object.Destroy(component.gameObject);
+                    target.GetComponent<ThrowObject>().FinishEvent();
+                    UnityEngine.Object.Destroy(target.gameObject);
                     Spawn_fruit();
                 }
                 else if (VRConfig.gamemode == VRConfig.GameMode.Free)
                 {
                     Debug.Log("free error??");
                     GameMgr.GetInstance().Fail_Renew();
-                    component.GetComponent<ThrowObject>().Reposit();
+                    target.GetComponent<ThrowObject>().Reposit();
                 }
 
                 // This sound plays for every object tagged fruit, whether it was stored or
@@ -74,13 +74,13 @@ public class fruit_store : MonoBehaviour
             {
                 // Stored copies spawned by this zone land inside it, so they are skipped rather
                 // than counted as failures.
-                if (component.name.Contains("on_stroage"))
+                if (target.name.Contains("on_stroage"))
                 {
                     return;
                 }
 
                 GameMgr.GetInstance().Fail_Renew();
-                component.GetComponent<ThrowObject>().Reposit();
+                target.GetComponent<ThrowObject>().Reposit();
             }
         }
     }
