@@ -35,22 +35,22 @@ public class glass_trigger : MonoBehaviour
     {
         if (VRConfig.gamemode == VRConfig.GameMode.Study || VRConfig.gamemode == VRConfig.GameMode.Free)
         {
-            Grabbable component = coll.transform.GetComponentInParent<Grabbable>();
-            if (!(component != null))
+            Grabbable target = coll.transform.GetComponentInParent<Grabbable>();
+            if (!(target != null))
             {
                 return;
             }
 
             // Repeat entries are ignored both during the delay and for glasses already on the
             // tray.
-            if (isProcessing || trackedObjects.Contains(component.gameObject))
+            if (isProcessing || trackedObjects.Contains(target.gameObject))
                 return;
 
             if (GameMgr.GetInstance().nCurThemaNo == 3 || GameMgr.GetInstance().nCurThemaNo == 2)
             {
-                if (component.name.Contains("glass"))
+                if (target.name.Contains("glass"))
                 {
-                    GlassCup glassCup = component.gameObject.GetComponent<GlassCup>();
+                    GlassCup glassCup = target.gameObject.GetComponent<GlassCup>();
                     if (glassCup != null)
                     {
                         // The glass is told it is on the tray before GetComplete is checked.
@@ -73,13 +73,13 @@ public class glass_trigger : MonoBehaviour
                         if (VRConfig.gamemode == VRConfig.GameMode.Study &&
                             GameMgr.GetInstance().nCurStepNo == 2)
                         {
-                            component.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);
+                            target.SendMessage("FinishEvent", SendMessageOptions.DontRequireReceiver);
                             GameMgr.GetInstance().SuccessPlay();
                         }
 
                         // The glass is tracked before it is re-parented so that the trigger calls
                         // caused by the move are skipped.
-                        trackedObjects.Add(component.gameObject);
+                        trackedObjects.Add(target.gameObject);
                         glassCup.RemoveInteractionAndKinematic();
                         glassCup.gameObject.transform.SetParent(glass_trans);
                         // The glass is snapped to the tray anchor with zero local offset and no
@@ -94,7 +94,7 @@ public class glass_trigger : MonoBehaviour
                 {
                     // Any grabbable that is not a glass counts as a failure and is sent back.
                     GameMgr.GetInstance().FailPlay();
-                    component.SendMessage("Reposit", SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage("Reposit", SendMessageOptions.DontRequireReceiver);
                 }
 
                 // The delay runs after every handled entry, correct or not.
