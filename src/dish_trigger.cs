@@ -42,9 +42,9 @@ public class dish_trigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider coll)
     {
-        Grabbable component = coll.transform.GetComponentInParent<Grabbable>();
+        Grabbable target = coll.transform.GetComponentInParent<Grabbable>();
         // Only grabbable objects count; other colliders entering the zone are ignored.
-        if (!(component != null))
+        if (!(target != null))
         {
             return;
         }
@@ -57,16 +57,16 @@ public class dish_trigger : MonoBehaviour
         {
             //Study mode
             if (GameMgr.GetInstance().nCurThemaNo == 4
-                && component.name.Contains("Dish"))
+                && target.name.Contains("Dish"))
             {
                 GameMgr.GetInstance().PlayEffect2(SoundEffect.Drop);
                 // The zone's own collider is destroyed, so the study serve can happen only once.
                 Object.Destroy(GetComponent<Collider>());
                 // The hint is finished before the dish is destroyed, since it cannot be reached
                 // afterwards.
-                component.GetComponent<ThrowObject>().FinishEvent();
-                component.enabled = false;
-                Object.Destroy(component.gameObject);
+                target.GetComponent<ThrowObject>().FinishEvent();
+                target.enabled = false;
+                Object.Destroy(target.gameObject);
                 // The thrown dish is replaced by a completed dish prefab set at the fixed serve
                 // point under Cook.
                 Object.Instantiate(new_dish, dish_trans.position, dish_trans.rotation).transform
@@ -79,11 +79,11 @@ public class dish_trigger : MonoBehaviour
         else if (VRConfig.gamemode == VRConfig.GameMode.Free)
         {  //Free mode 
             if (GameMgr.GetInstance().nCurThemaNo == 4
-                && component.name.Contains("Dish"))
+                && target.name.Contains("Dish"))
             {
                 // In free mode the same dish object is kept and snapped into place instead of
                 // being replaced.
-                Dish_Free dish = component.GetComponent<Dish_Free>();
+                Dish_Free dish = target.GetComponent<Dish_Free>();
                 if (dish != null)
                 {
                     dish.isTrigger = true;
@@ -92,10 +92,10 @@ public class dish_trigger : MonoBehaviour
                     dish.FinishEvent();
 
                     // 트리거 zne 고정 위치 초기화(좌표랑 회전값)
-                    component.gameObject.transform.position = dish_trans.position;
-                    component.gameObject.transform.rotation = dish_trans.rotation;
+                    target.gameObject.transform.position = dish_trans.position;
+                    target.gameObject.transform.rotation = dish_trans.rotation;
 
-                    component.gameObject.transform.SetParent(GameObject.Find("Cook").transform);
+                    target.gameObject.transform.SetParent(GameObject.Find("Cook").transform);
 
                     // The result is reported only when the dish itself reports success; otherwise
                     // it simply stays on the zone.
