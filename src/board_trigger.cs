@@ -42,11 +42,11 @@ public class board_trigger : MonoBehaviour
 
                         // Both prefabs are loaded from Resources and parented under the "Cook"
                         // object, which must exist in the scene.
-                        GameObject pb_p_ob = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
-                        GameObject p_p_sh = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
+                        GameObject board_pineapple = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
+                        GameObject shelf_pineapple = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
 
-                        pb_p_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                        p_p_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                        board_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
+                        shelf_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
                     }
                 }
 
@@ -58,11 +58,11 @@ public class board_trigger : MonoBehaviour
                         Destroy(target.gameObject);
                         GetComponent<Collider>().enabled = false;
 
-                        GameObject pb_p_ob = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
-                        GameObject p_p_sh = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
+                        GameObject board_pineapple = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
+                        GameObject shelf_pineapple = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
 
-                        pb_p_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                        p_p_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                        board_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
+                        shelf_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
                     }
                     else
                     {
@@ -76,11 +76,11 @@ public class board_trigger : MonoBehaviour
                     Destroy(target.gameObject);
                     GetComponent<Collider>().enabled = false;
 
-                    GameObject pb_p_ob = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
-                    GameObject p_p_sh = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
+                    GameObject board_pineapple = Instantiate(Resources.Load<GameObject>("Thema/pineapple_on_board"), board_spawn_trans_p.position, board_spawn_trans_p.rotation);
+                    GameObject shelf_pineapple = Instantiate(Resources.Load<GameObject>("Thema/Pineapple_on_shelf"), shelf_spawn_trans_p.position, shelf_spawn_trans_p.rotation);
 
-                    pb_p_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                    p_p_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                    board_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
+                    shelf_pineapple.transform.SetParent(GameObject.Find("Cook").transform);
                 }
             }
 
@@ -96,11 +96,11 @@ public class board_trigger : MonoBehaviour
                         GetComponent<Collider>().enabled = false;
                         GameMgr.GetInstance().SuccessPlay();
 
-                        GameObject tb_t_ob = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
-                        GameObject t_t_sh = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
+                        GameObject board_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
+                        GameObject shelf_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
 
-                        tb_t_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                        t_t_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                        board_tomato.transform.SetParent(GameObject.Find("Cook").transform);
+                        shelf_tomato.transform.SetParent(GameObject.Find("Cook").transform);
                     }
                 }
                 else if (VRConfig.gamemode == 2)
@@ -111,11 +111,11 @@ public class board_trigger : MonoBehaviour
                         Destroy(target.gameObject);
                         GetComponent<Collider>().enabled = false;
 
-                        GameObject tb_t_ob = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
-                        GameObject t_t_sh = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
+                        GameObject board_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
+                        GameObject shelf_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
 
-                        tb_t_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                        t_t_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                        board_tomato.transform.SetParent(GameObject.Find("Cook").transform);
+                        shelf_tomato.transform.SetParent(GameObject.Find("Cook").transform);
                     }
                     else
                     {
@@ -130,11 +130,11 @@ public class board_trigger : MonoBehaviour
                     Destroy(target.gameObject);
                     GetComponent<Collider>().enabled = false;
 
-                    GameObject tb_t_ob = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
-                    GameObject t_t_sh = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
+                    GameObject board_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_board"), board_spawn_trans_t.position, board_spawn_trans_t.rotation);
+                    GameObject shelf_tomato = Instantiate(Resources.Load<GameObject>("Thema/tomato_on_shelf"), shelf_spawn_trans_t.position, shelf_spawn_trans_t.rotation);
 
-                    tb_t_ob.transform.SetParent(GameObject.Find("Cook").transform);
-                    t_t_sh.transform.SetParent(GameObject.Find("Cook").transform);
+                    board_tomato.transform.SetParent(GameObject.Find("Cook").transform);
+                    shelf_tomato.transform.SetParent(GameObject.Find("Cook").transform);
                 }
                 
 
