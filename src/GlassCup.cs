@@ -108,10 +108,10 @@ public class GlassCup : ThrowObject
         // any other theme shows none.
         switch (GameMgr.GetInstance().nCurThemaNo)
         {
-            case 2:
+            case (int)ThemaInfo.Cook_Tomato_Juice:
                 t_juice.SetActive(true);
                 break;
-            case 3:
+            case (int)ThemaInfo.Cook_Pineapple_Juice:
                 p_juice.SetActive(true);
                 break;
         }

@@ -57,26 +57,26 @@ public class blender_blade : MonoBehaviour
 
                     if (VRConfig.gamemode == 0 || VRConfig.gamemode == 2)
                     {
-                        if (GameMgr.GetInstance().nCurThemaNo == 2)
+                        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
                         {
                             tomato_juice.SetActive(true);
                         }
 
-                        else if (GameMgr.GetInstance().nCurThemaNo == 3)
+                        else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice)
                         {
                             pineapple_juice.SetActive(true);
                         }
                     }
                     else
                     {
-                        if (GameMgr.GetInstance().nCurThemaNo == 2)
+                        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
                         {
                             GameObject temp_juice = Instantiate(Resources.Load<GameObject>("Thema/t_juice_emitter"));
                             temp_juice.transform.SetParent(GameObject.Find("blender").transform);
                             temp_juice.transform.SetPositionAndRotation(juice_trans.position, juice_trans.rotation);
                         }
 
-                        else if (GameMgr.GetInstance().nCurThemaNo == 3)
+                        else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice)
                         {
                             GameObject temp_juice = Instantiate(Resources.Load<GameObject>("Thema/p_juice_emitter"));
                             temp_juice.transform.SetParent(GameObject.Find("blender").transform);
@@ -141,7 +141,7 @@ public class blender_blade : MonoBehaviour
 
             cup.SetEffect(true);
 
-            if (GameMgr.GetInstance().nCurThemaNo == 2)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
             {
                 cup.objWater.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
             }

@@ -85,7 +85,7 @@ public class blender_switch : ThrowObject
 
        if (VRConfig.gamemode == 0)
         {
-            if(GameMgr.GetInstance().nCurThemaNo == 3 || GameMgr.GetInstance().nCurThemaNo == 2)
+            if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice || GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
             {
                 if (is_switch_on)
                 {
@@ -168,7 +168,7 @@ public class blender_switch : ThrowObject
 
         if (VRConfig.gamemode == 0)
         {
-            if (GameMgr.GetInstance().nCurThemaNo == 3 || GameMgr.GetInstance().nCurThemaNo == 2)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice || GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
             {
                 if (is_switch_on)
                 {
@@ -270,7 +270,7 @@ public class blender_switch : ThrowObject
         Debug.Log("Call Handle Switch");
 
         // Only acts in themes 2 and 3, and ignores gamemode, unlike OnPickHand.
-        if (GameMgr.GetInstance().nCurThemaNo == 3 || GameMgr.GetInstance().nCurThemaNo == 2)
+        if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice || GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
         {
             if (is_switch_on)
             {

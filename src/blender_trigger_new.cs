@@ -96,7 +96,7 @@ public class blender_trigger_new : MonoBehaviour
             {
                 Debug.Log("In blender trigger 1 bEnter : " + bEnter.ToString() + ", isProcessing : " + isProcessing.ToString());
 
-                if (gamemgr.nCurThemaNo == 3 || gamemgr.nCurThemaNo == 2)
+                if (gamemgr.nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice || gamemgr.nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
                 {
                     // In lessons, fruit is accepted only during step 3; anything else is bounced
                     // back.
@@ -119,7 +119,7 @@ public class blender_trigger_new : MonoBehaviour
                         }
                     }
 
-                    if (GameMgr.GetInstance().nCurThemaNo == 2)
+                    if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
                     {
                         Debug.Log("In blender trigger 2");
                         if (target.name.Contains("tomato") && target.name.Contains("stroage"))
@@ -145,7 +145,7 @@ public class blender_trigger_new : MonoBehaviour
                         }
                     }
 
-                    else if (GameMgr.GetInstance().nCurThemaNo == 3)
+                    else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice)
                     {
                         if (target.name.Contains("pineapple") && target.name.Contains("stroage"))
                         {
@@ -172,10 +172,10 @@ public class blender_trigger_new : MonoBehaviour
                         target.gameObject.SendMessage("FinishEvent", SendMessageOptions.RequireReceiver);
                         switch (gamemgr.nCurThemaNo)
                         {
-                            case 2:
+                            case (int)ThemaInfo.Cook_Tomato_Juice:
                                 GameObject.Find("Cook_Tomato_Juice").GetComponent<EffectOn_Many>().All_EffectOff();
                                 break; // 토마토
-                            case 3:
+                            case (int)ThemaInfo.Cook_Pineapple_Juice:
                                 GameObject.Find("Cook_Pineapple_Juice").GetComponent<EffectOn_Many>().All_EffectOff();
                                 break; ; // 파인애플
                         }
@@ -199,7 +199,7 @@ public class blender_trigger_new : MonoBehaviour
             else if (VRConfig.gamemode == 2)
             {
                 // A fourth piece of the right fruit is refused like a wrong one, as in the lessons.
-                if (GameMgr.GetInstance().nCurThemaNo == 2)
+                if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
                 {
                     if (fruit_count < 3 && target.name.Contains("tomato") && target.name.Contains("stroage"))
                     {
@@ -218,7 +218,7 @@ public class blender_trigger_new : MonoBehaviour
                     }
                 }
 
-                else if (GameMgr.GetInstance().nCurThemaNo == 3)
+                else if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice)
                 {
                     if (fruit_count < 3 && target.name.Contains("pineapple") && target.name.Contains("stroage"))
                     {
@@ -382,8 +382,8 @@ public class blender_trigger_new : MonoBehaviour
         {
             switch (GameMgr.GetInstance().nCurThemaNo)
             {
-                case 2: in_tomatos[fruit_count].SetActive(true); break; // 토마토
-                case 3: in_pineapples[fruit_count].SetActive(true); break; ; // 파인애플
+                case (int)ThemaInfo.Cook_Tomato_Juice: in_tomatos[fruit_count].SetActive(true); break; // 토마토
+                case (int)ThemaInfo.Cook_Pineapple_Juice: in_pineapples[fruit_count].SetActive(true); break; ; // 파인애플
             }
         }
 
@@ -455,10 +455,10 @@ public class blender_trigger_new : MonoBehaviour
 
             switch (GameMgr.GetInstance().nCurThemaNo)
             {
-                case 2:
+                case (int)ThemaInfo.Cook_Tomato_Juice:
                     cup.waterRenderer.material = cup.matColor[0];
                     fruits = in_tomatos; break; // 토마토
-                case 3:
+                case (int)ThemaInfo.Cook_Pineapple_Juice:
                     cup.waterRenderer.material = cup.matColor[1];
                     fruits = in_pineapples; break; ; // 파인애플
             }

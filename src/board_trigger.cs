@@ -33,7 +33,7 @@ public class board_trigger : MonoBehaviour
                 // except the sound.
                 if(VRConfig.gamemode == 0)
                 {
-                    if(GameMgr.GetInstance().nCurThemaNo == 1)
+                    if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Pre_Pineapple)
                     {
                         target.gameObject.GetComponent<ThrowObject>().FinishEvent();
                         Destroy(target.gameObject);
@@ -52,7 +52,7 @@ public class board_trigger : MonoBehaviour
 
                 else if (VRConfig.gamemode == 2)
                 {
-                    if(GameMgr.GetInstance().nCurThemaNo == 1)
+                    if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Pre_Pineapple)
                     {
                         target.gameObject.GetComponent<ThrowObject>().FinishEvent();
                         Destroy(target.gameObject);
@@ -89,7 +89,7 @@ public class board_trigger : MonoBehaviour
                 if(VRConfig.gamemode == 0)
                 {
                     // Tomato belongs to theme 0 in lessons.
-                    if(GameMgr.GetInstance().nCurThemaNo == 0)
+                    if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Pre_Tomato)
                     {
                         target.gameObject.GetComponent<ThrowObject>().FinishEvent();
                         Destroy(target.gameObject);
@@ -105,7 +105,7 @@ public class board_trigger : MonoBehaviour
                 }
                 else if (VRConfig.gamemode == 2)
                 {
-                    if(GameMgr.GetInstance().nCurThemaNo == 0)
+                    if(GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Pre_Tomato)
                     {
                         target.gameObject.GetComponent<ThrowObject>().FinishEvent();
                         Destroy(target.gameObject);

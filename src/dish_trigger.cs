@@ -56,7 +56,7 @@ public class dish_trigger : MonoBehaviour
         if (VRConfig.gamemode == 0)
         {
             //Study mode
-            if (GameMgr.GetInstance().nCurThemaNo == 4
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Sandwich
                 && target.name.Contains("Dish"))
             {
                 GameMgr.GetInstance().PlayEffect2(SoundEffect.Drop);
@@ -78,7 +78,7 @@ public class dish_trigger : MonoBehaviour
         }
         else if (VRConfig.gamemode == VRConfig.GameMode.Free)
         {  //Free mode 
-            if (GameMgr.GetInstance().nCurThemaNo == 4
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Sandwich
                 && target.name.Contains("Dish"))
             {
                 // In free mode the same dish object is kept and snapped into place instead of

@@ -46,7 +46,7 @@ public class glass_trigger : MonoBehaviour
             if (isProcessing || trackedObjects.Contains(target.gameObject))
                 return;
 
-            if (GameMgr.GetInstance().nCurThemaNo == 3 || GameMgr.GetInstance().nCurThemaNo == 2)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice || GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
             {
                 if (target.name.Contains("glass"))
                 {
