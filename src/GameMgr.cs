@@ -177,8 +177,8 @@ public class GameMgr : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			GameObject gameObject = GameObject.Find("GameManager");
-			if (gameObject != null && gameObject.activeInHierarchy)
+			GameObject objGameManager = GameObject.Find("GameManager");
+			if (objGameManager != null && objGameManager.activeInHierarchy)
 			{
 				instance = GameObject.Find("GameManager").GetComponent<GameMgr>();
 			}
@@ -485,18 +485,18 @@ public class GameMgr : MonoBehaviour
 				{
 					break;
 				}
-				GameObject gameObject = null;
+				GameObject objLadle = null;
 				if (objAttchLeft != null && objAttchLeft.name.Contains("Ladle"))
 				{
-					gameObject = objAttchLeft;
+					objLadle = objAttchLeft;
 				}
 				if (objAttchRight != null && objAttchRight.name.Contains("Ladle"))
 				{
-					gameObject = objAttchRight;
+					objLadle = objAttchRight;
 				}
-				if (gameObject != null)
+				if (objLadle != null)
 				{
-					RamenLadleEvent component = gameObject.GetComponent<RamenLadleEvent>();
+					RamenLadleEvent component = objLadle.GetComponent<RamenLadleEvent>();
 					if (component.GetInTheContents())
 					{
 						component.NextEffect_Bowl();
@@ -918,13 +918,13 @@ public class GameMgr : MonoBehaviour
 		}
 		if (VRConfig.gamemode == GameMode.GAMEMODE_SOLO || VRConfig.gamemode == GameMode.GAMEMODE_STUDY)
 		{
-			GameObject gameObject = GameObject.Find("Cook");
-			if (gameObject != null)
+			GameObject objCook = GameObject.Find("Cook");
+			if (objCook != null)
 			{
-				Transform transform = gameObject.gameObject.transform.Find("Woman_Set");
-				if (transform != null)
+				Transform transWoman = objCook.gameObject.transform.Find("Woman_Set");
+				if (transWoman != null)
 				{
-					transform.gameObject.SetActive(value: true);
+					transWoman.gameObject.SetActive(value: true);
 				}
 			}
 		}
@@ -1825,19 +1825,19 @@ public class GameMgr : MonoBehaviour
 
 	public void StartTalking()
 	{
-		GameObject gameObject = GameObject.Find("Woman_Set");
-		if (gameObject != null)
+		GameObject objWoman = GameObject.Find("Woman_Set");
+		if (objWoman != null)
 		{
-			gameObject.GetComponent<Woman>().StartTalking();
+			objWoman.GetComponent<Woman>().StartTalking();
 		}
 	}
 
 	public void StopTalking()
 	{
-		GameObject gameObject = GameObject.Find("Woman_Set");
-		if (gameObject != null)
+		GameObject objWoman = GameObject.Find("Woman_Set");
+		if (objWoman != null)
 		{
-			gameObject.GetComponent<Woman>().StopTalking();
+			objWoman.GetComponent<Woman>().StopTalking();
 		}
 	}
 
@@ -1853,10 +1853,10 @@ public class GameMgr : MonoBehaviour
 
 	public void StartAction(int type)
 	{
-		GameObject gameObject = GameObject.Find("Woman_Set");
-		if (gameObject != null)
+		GameObject objWoman = GameObject.Find("Woman_Set");
+		if (objWoman != null)
 		{
-			gameObject.GetComponent<Woman>().StartAction(type);
+			objWoman.GetComponent<Woman>().StartAction(type);
 		}
 	}
 
@@ -2138,11 +2138,11 @@ public class GameMgr : MonoBehaviour
 	public void SpawnCook()
 	{
 		Can_PlayEffect2 = false;
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("Thema/Cook"));
-		gameObject.name = "Cook";
+		GameObject objCook = Object.Instantiate(Resources.Load<GameObject>("Thema/Cook"));
+		objCook.name = "Cook";
 		if (VRConfig.gamemode == GameMode.GAMEMODE_HOST)
 		{
-			gameObject.transform.Find("Woman_Set").gameObject.SetActive(value: false);
+			objCook.transform.Find("Woman_Set").gameObject.SetActive(value: false);
 			player.CreatePlayer();
 		}
 		else if (!VRConfig.isServer)
