@@ -496,14 +496,14 @@ public class GameMgr : MonoBehaviour
 				}
 				if (objLadle != null)
 				{
-					RamenLadleEvent component = objLadle.GetComponent<RamenLadleEvent>();
-					if (component.GetInTheContents())
+					RamenLadleEvent ladleEvent = objLadle.GetComponent<RamenLadleEvent>();
+					if (ladleEvent.GetInTheContents())
 					{
-						component.NextEffect_Bowl();
+						ladleEvent.NextEffect_Bowl();
 					}
 					else
 					{
-						component.NextEffect();
+						ladleEvent.NextEffect();
 					}
 				}
 				else
@@ -1354,8 +1354,8 @@ public class GameMgr : MonoBehaviour
 				{
 					// A substring check against "Bowl,Ladle". Success requires each hand's object
 					// name to appear inside it, so two ladles also pass.
-					string value = "Bowl,Ladle";
-					if (value.Contains(objAttchLeft.name) && value.Contains(objAttchRight.name))
+					string sPair = "Bowl,Ladle";
+					if (sPair.Contains(objAttchLeft.name) && sPair.Contains(objAttchRight.name))
 					{
 						SuccessPlay();
 					}
@@ -1364,26 +1364,26 @@ public class GameMgr : MonoBehaviour
 			case 8:
 				if (obj.name.Contains("Ladle"))
 				{
-					RamenLadleEvent component2 = obj.GetComponent<RamenLadleEvent>();
-					if (component2.GetInTheContents())
+					RamenLadleEvent ladleEvent = obj.GetComponent<RamenLadleEvent>();
+					if (ladleEvent.GetInTheContents())
 					{
-						component2.NextEffect_Bowl();
+						ladleEvent.NextEffect_Bowl();
 					}
 					else
 					{
-						component2.NextEffect();
+						ladleEvent.NextEffect();
 					}
 				}
 				else if (obj.name.Contains("Bowl"))
 				{
-					BowlEvent component3 = obj.GetComponent<BowlEvent>();
-					if (component3.GetInTheContents())
+					BowlEvent bowlEvent = obj.GetComponent<BowlEvent>();
+					if (bowlEvent.GetInTheContents())
 					{
-						component3.NextEffect();
+						bowlEvent.NextEffect();
 					}
 					else
 					{
-						component3.HideEffect();
+						bowlEvent.HideEffect();
 					}
 				}
 				break;
@@ -1476,8 +1476,8 @@ public class GameMgr : MonoBehaviour
 				}
 				if (objAttchLeft != null && objAttchRight != null)
 				{
-					string value = "Bowl,Ladle";
-					if (value.Contains(objAttchLeft.name) && value.Contains(objAttchRight.name))
+					string sPair = "Bowl,Ladle";
+					if (sPair.Contains(objAttchLeft.name) && sPair.Contains(objAttchRight.name))
 					{
 						SuccessPlay();
 					}
@@ -1496,26 +1496,26 @@ public class GameMgr : MonoBehaviour
 				}
 				if (obj.name.Contains("Ladle"))
 				{
-					RamenLadleEvent component2 = obj.GetComponent<RamenLadleEvent>();
-					if (component2.GetInTheContents())
+					RamenLadleEvent ladleEvent = obj.GetComponent<RamenLadleEvent>();
+					if (ladleEvent.GetInTheContents())
 					{
-						component2.NextEffect_Bowl();
+						ladleEvent.NextEffect_Bowl();
 					}
 					else
 					{
-						component2.NextEffect();
+						ladleEvent.NextEffect();
 					}
 				}
 				else if (obj.name.Contains("Bowl"))
 				{
-					BowlEvent component3 = obj.GetComponent<BowlEvent>();
-					if (component3.GetInTheContents())
+					BowlEvent bowlEvent = obj.GetComponent<BowlEvent>();
+					if (bowlEvent.GetInTheContents())
 					{
-						component3.NextEffect();
+						bowlEvent.NextEffect();
 					}
 					else
 					{
-						component3.HideEffect();
+						bowlEvent.HideEffect();
 					}
 				}
 				break;
