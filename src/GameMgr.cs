@@ -551,12 +551,12 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public int GetLevel()
 	{
-		int num = (int)(player.CurrentTimer / 60f);
-		if (num > 5)
+		int nLevel = (int)(player.CurrentTimer / 60f);
+		if (nLevel > 5)
 		{
-			num = 6;
+			nLevel = 6;
 		}
-		return num;
+		return nLevel;
 	}
 
 	/// <summary>
@@ -661,9 +661,9 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public string GetTimer(float time)
 	{
-		int num = (int)(curLimitTimer / 60f);
-		int num2 = (int)(curLimitTimer - (float)(num * 60));
-		return $"{num:00}:{num2:00}";
+		int nMinute = (int)(curLimitTimer / 60f);
+		int nSecond = (int)(curLimitTimer - (float)(nMinute * 60));
+		return $"{nMinute:00}:{nSecond:00}";
 	}
 
 	public float CurrentLimitTimer
@@ -988,26 +988,26 @@ public class GameMgr : MonoBehaviour
 	public void Result()
 	{
 		CancelInvoke("StudyFree");
-		int num = 1;
-		GameResult component = GameObject.Find("GameResult").GetComponent<GameResult>();
+		int nStar = 1;
+		GameResult gameResult = GameObject.Find("GameResult").GetComponent<GameResult>();
 		nGameScore = 100 - nResult_Failed * 3;
 		if (nGameScore >= 90 && nGameScore <= 100)
 		{
-			num = 5;
+			nStar = 5;
 		}
 		else if (nGameScore >= 70)
 		{
-			num = 4;
+			nStar = 4;
 		}
 		else if (nGameScore >= 50)
 		{
-			num = 3;
+			nStar = 3;
 		}
 		else if (nGameScore >= 10)
 		{
-			num = 2;
+			nStar = 2;
 		}
-		component.ShowResult(num);
+		gameResult.ShowResult(nStar);
 		if (VRConfig.gamemode == GameMode.GAMEMODE_SOLO)
 		{
 			Invoke("ResultToMain", 5f);
@@ -1905,10 +1905,10 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public void Next_Study()
 	{
-		int num = System.Enum.GetNames(typeof(ThemaInfo)).Length;
-		if (nCurThemaNo + 1 == num)
+		int nThemaCount = System.Enum.GetNames(typeof(ThemaInfo)).Length;
+		if (nCurThemaNo + 1 == nThemaCount)
 		{
-			nCurThemaNo = num;
+			nCurThemaNo = nThemaCount;
 		}
 		else
 		{
