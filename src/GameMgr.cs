@@ -662,7 +662,7 @@ public class GameMgr : MonoBehaviour
 	public string GetTimer(float time)
 	{
 		int nMinute = (int)(curLimitTimer / 60f);
-		int nSecond = (int)(curLimitTimer - (float)(nMinute * 60));
+		int nSecond = (int)(curLimitTimer - nMinute * 60);
 		return $"{nMinute:00}:{nSecond:00}";
 	}
 
