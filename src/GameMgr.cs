@@ -726,7 +726,7 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	private IEnumerator GameLoop()
 	{
-		float nIndex = 0f;
+		float fWaitTime = 0f;
 		int nGuestIndex = 0;
 		isResult = false;
 		isFirst = true;
@@ -754,7 +754,7 @@ public class GameMgr : MonoBehaviour
 			// guest is seated. Each non-first spawn uses up one order.
 			if (isFirst || nOrderCnt >= 1 || nGuestCount == 0)
 			{
-				if (nIndex >= GetWaitTime(GetLevel(), isFirst))
+				if (fWaitTime >= GetWaitTime(GetLevel(), isFirst))
 				{
 					if (isFirst)
 					{
@@ -764,7 +764,7 @@ public class GameMgr : MonoBehaviour
 					{
 						nOrderCnt--;
 					}
-					nIndex = 0f;
+					fWaitTime = 0f;
 					GameObject obj = Object.Instantiate(prefabGuest);
 					obj.transform.SetParent(transParentGuest);
 					Guest guest = obj.GetComponent<Guest>();
@@ -807,7 +807,7 @@ public class GameMgr : MonoBehaviour
 				}
 				else
 				{
-					nIndex += 0.01f;
+					fWaitTime += 0.01f;
 				}
 			}
 			for (int j = 0; j < lstGuest.Count; j++)
@@ -816,8 +816,8 @@ public class GameMgr : MonoBehaviour
 				{
 					// States are compared by their enum names, so renaming a Guest state silently
 					// breaks this loop.
-					string text = lstGuest[j].State.ToString();
-					if (text == "Order")
+					string sState = lstGuest[j].State.ToString();
+					if (sState == "Order")
 					{
 						if (lstGuest[j].WaitingTime <= 0f)
 						{
@@ -830,7 +830,7 @@ public class GameMgr : MonoBehaviour
 						}
 						continue;
 					}
-					if (text == "Exit")
+					if (sState == "Exit")
 					{
 						lstGuest[j].Exit();
 						// Exit() may destroy the guest. Unity's overloaded null check then makes
@@ -844,7 +844,7 @@ public class GameMgr : MonoBehaviour
 						}
 						continue;
 					}
-					if (text == "Eat")
+					if (sState == "Eat")
 					{
 						if (lstGuest[j].fEatTimeCount <= 0f)
 						{
