@@ -316,7 +316,7 @@ public class GameMgr : MonoBehaviour
 		{
 			isPlayingHint = true;
 			Pre_Tomato pre_Tomato = Pre_Tomato.Idle;
-			StateType stateType2 = StateType.Idle;
+			StateType stateType = StateType.Idle;
 			switch (nCurStepNo)
 			{
 			case 2:
@@ -331,7 +331,7 @@ public class GameMgr : MonoBehaviour
 				return;
 			}
 			TomatoManager tomatoManager = (TomatoManager)nCurThema;
-			if (!stateType2.Equals(StateType.Drop))
+			if (!stateType.Equals(StateType.Drop))
 			{
 				Debug.Log("Hello....");
 				tomatoManager.ShowEffect(pre_Tomato, this);
