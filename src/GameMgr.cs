@@ -1303,8 +1303,7 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public void CheckPickUp(GameObject obj, Handedness hand)
 	{
-		ThemaInfo themaInfo = (ThemaInfo)nCurThemaNo;
-		switch (themaInfo)
+		switch ((ThemaInfo)nCurThemaNo)
 		{
 		case ThemaInfo.Pre_Tomato:
 			switch (nCurStepNo)
@@ -1432,8 +1431,7 @@ public class GameMgr : MonoBehaviour
 
 	public void CheckPickUp(GameObject obj, int hand)
 	{
-		ThemaInfo themaInfo = (ThemaInfo)nCurThemaNo;
-		switch (themaInfo)
+		switch ((ThemaInfo)nCurThemaNo)
 		{
 		case ThemaInfo.Pre_Tomato:
 			switch (nCurStepNo)
