@@ -252,7 +252,7 @@ public class GameMgr : MonoBehaviour
 		if (imgPot.gameObject.activeSelf)
 		{
 			curTime -= Time.deltaTime;
-			imgPot.fillAmount = (3f - curTime) / 3f;
+			imgPot.fillAmount = (MAX_GAUGE_TIME - curTime) / MAX_GAUGE_TIME;
 			// Once curTime reaches zero, ShowHint runs and the bubble sound plays. Nothing here
 			// hides the gauge, so both repeat every frame until HidePot is called.
 			if (curTime <= 0f)
@@ -1102,7 +1102,7 @@ public class GameMgr : MonoBehaviour
 			if (!isFailDelay)
 			{
 				nResult_Failed++;
-				fFailDelay = 5f;
+				fFailDelay = FAIL_DELAY_TIME;
 				isFailDelay = true;
 			}
 			soundMgr.FailPlay();
