@@ -281,10 +281,8 @@ public class GameMgr : MonoBehaviour
 		{
 			return;
 		}
-		// The theme numbers are compared as raw ints here: 0 tomato prep, 1 pineapple prep, 2
-		// tomato juice, 3 pineapple juice, 4 sandwich, 5 ramen, 6 steak. Each cast of nCurThema
-		// below assumes Init_Food_ingredients assigned the matching manager.
-		if (nCurThemaNo == 1)
+		// Each cast of nCurThema below assumes Init_Food_ingredients assigned the matching manager.
+		if (nCurThemaNo == (int)ThemaInfo.Pre_Pineapple)
 		{
 			isPlayingHint = true;
 			Pre_Pineapple pre_Pineapple = Pre_Pineapple.Idle;
@@ -312,7 +310,7 @@ public class GameMgr : MonoBehaviour
 			}
 			sHintName = pre_Pineapple.ToString();
 		}
-		else if (nCurThemaNo == 0)
+		else if (nCurThemaNo == (int)ThemaInfo.Pre_Tomato)
 		{
 			isPlayingHint = true;
 			Pre_Tomato pre_Tomato = Pre_Tomato.Idle;
@@ -338,7 +336,7 @@ public class GameMgr : MonoBehaviour
 			}
 			sHintName = pre_Tomato.ToString();
 		}
-		else if (nCurThemaNo == 4)
+		else if (nCurThemaNo == (int)ThemaInfo.Cook_Sandwich)
 		{
 			isPlayingHint = true;
 			Cook_Sandwich cook_Sandwich = Cook_Sandwich.Idle;
@@ -367,7 +365,7 @@ public class GameMgr : MonoBehaviour
 				sHintName = cook_Sandwich.ToString();
 			}
 		}
-		else if (nCurThemaNo == 6)
+		else if (nCurThemaNo == (int)ThemaInfo.Cook_Steak)
 		{
 			isPlayingHint = true;
 			Cook_Steak cook_Steak = Cook_Steak.Idle;
@@ -404,7 +402,7 @@ public class GameMgr : MonoBehaviour
 				sHintName = cook_Steak.ToString();
 			}
 		}
-		else if (nCurThemaNo == 2)
+		else if (nCurThemaNo == (int)ThemaInfo.Cook_Tomato_Juice)
 		{
 			isPlayingHint = true;
 			Cook_Tomato_Juice cook_Tomato_Juice = Cook_Tomato_Juice.Idle;
@@ -429,7 +427,7 @@ public class GameMgr : MonoBehaviour
 				sHintName = cook_Tomato_Juice.ToString();
 			}
 		}
-		else if (nCurThemaNo == 3)
+		else if (nCurThemaNo == (int)ThemaInfo.Cook_Pineapple_Juice)
 		{
 			isPlayingHint = true;
 			Cook_Pineapple_Juice cook_Pineapple_Juice = Cook_Pineapple_Juice.Idle;
@@ -456,7 +454,7 @@ public class GameMgr : MonoBehaviour
 		}
 		else
 		{
-			if (nCurThemaNo != 5)
+			if (nCurThemaNo != (int)ThemaInfo.Cook_Ramen)
 			{
 				return;
 			}
@@ -911,7 +909,7 @@ public class GameMgr : MonoBehaviour
 		}
 		GameObject.Find("Cook/Cook_Sandwich/Props/Tomato").SetActive(value: true);
 		GameObject.Find("Cook/Cook_Sandwich/Props/Pineapple").SetActive(value: true);
-		if (nCurThemaNo == 1 || nCurThemaNo == 0)
+		if (nCurThemaNo == (int)ThemaInfo.Pre_Pineapple || nCurThemaNo == (int)ThemaInfo.Pre_Tomato)
 		{
 			GameObject.Find("Cook/Cook_Sandwich/Props/Pineapple").gameObject.SetActive(value: false);
 			GameObject.Find("Cook/Cook_Sandwich/Props/Tomato").SetActive(value: false);
@@ -1759,7 +1757,7 @@ public class GameMgr : MonoBehaviour
 			return;
 		}
 		string requireObject = GetRequireObject();
-		if (nCurThemaNo == 5)
+		if (nCurThemaNo == (int)ThemaInfo.Cook_Ramen)
 		{
 			switch (nCurStepNo)
 			{
