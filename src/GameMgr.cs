@@ -1114,7 +1114,7 @@ public class GameMgr : MonoBehaviour
 
 	public void PlayEffect_MeatBake_Interval()
 	{
-		soundMgr.PlayEffectLoop(7);
+		soundMgr.PlayEffectLoop((int)SoundEffect.Baking);
 		((CookSteak)nCurThema).ShowSmokeEffect();
 	}
 
