@@ -692,9 +692,9 @@ public class GameMgr : MonoBehaviour
 	{
 		Debug.Log("StudyFree");
 		CurrentLimitTimer = 180f;
-		GameResult r = GameObject.Find("GameResult").GetComponent<GameResult>();
+		GameResult gameResult = GameObject.Find("GameResult").GetComponent<GameResult>();
 		objStudyUI.SetActive(value: true);
-		if (r == null)
+		if (gameResult == null)
 		{
 			Debug.Log("result null");
 		}
@@ -708,8 +708,8 @@ public class GameMgr : MonoBehaviour
 			CurrentLimitTimer -= 0.01f;
 			yield return new WaitForSeconds(0.01f);
 		}
-		while (!r.GetActivity() && !(CurrentLimitTimer <= 0f));
-		if (!r.GetActivity())
+		while (!gameResult.GetActivity() && !(CurrentLimitTimer <= 0f));
+		if (!gameResult.GetActivity())
 		{
 			nResult_Failed++;
 			Invoke("RestartThema", 3f);
