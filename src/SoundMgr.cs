@@ -255,7 +255,7 @@ public class SoundMgr : MonoBehaviour
 
         if (state == true)
         {
-            asBoil.clip = lstEffectClip[3];
+            asBoil.clip = lstEffectClip[(int)SoundEffect.Water];
             asBoil.loop = true;
 
             asBoil.Play();
@@ -275,7 +275,7 @@ public class SoundMgr : MonoBehaviour
 
         if (state == true)
         {
-            asBake.clip = lstEffectClip[7];
+            asBake.clip = lstEffectClip[(int)SoundEffect.Baking];
             asBake.loop = true;
             asBake.Play();
         }
@@ -295,7 +295,7 @@ public class SoundMgr : MonoBehaviour
 
         if (state == true)
         {
-            asMixer.clip = lstEffectClip[9];
+            asMixer.clip = lstEffectClip[(int)SoundEffect.MixerIng];
             asMixer.loop = true;
             asMixer.Play();
         }
@@ -316,7 +316,7 @@ public class SoundMgr : MonoBehaviour
 
             if (state == true)
             {
-                asGasrangeLeft.clip = lstEffectClip[5];
+                asGasrangeLeft.clip = lstEffectClip[(int)SoundEffect.GasIng];
                 asGasrangeLeft.loop = true;
                 asGasrangeLeft.Play();
             }
@@ -337,7 +337,7 @@ public class SoundMgr : MonoBehaviour
 
             if (state == true)
             {
-                asGasrangeRight.clip = lstEffectClip[5];
+                asGasrangeRight.clip = lstEffectClip[(int)SoundEffect.GasIng];
                 asGasrangeRight.loop = true;
                 asGasrangeRight.Play();
             }
@@ -352,7 +352,7 @@ public class SoundMgr : MonoBehaviour
 
     public void GasOn()
     {
-        audioEffect2.clip = lstEffectClip[5];
+        audioEffect2.clip = lstEffectClip[(int)SoundEffect.GasIng];
         audioEffect2.loop = true;
         audioEffect2.Play();
     }
@@ -367,7 +367,7 @@ public class SoundMgr : MonoBehaviour
     {
         PlayOneshotSound(SoundEffect.MixerOn);
         // The mixer loop starts once the start-up clip (index 8) ends; MixerOff cancels it.
-        Invoke("Mixer_Ing", lstEffectClip[8].length);
+        Invoke("Mixer_Ing", lstEffectClip[(int)SoundEffect.MixerOn].length);
     }
 
     public void Mixer_Ing()
