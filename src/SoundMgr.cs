@@ -573,10 +573,10 @@ public class SoundMgr : MonoBehaviour
         CancelInvoke("FailRepeatPlay");
 
         Failed_Action();
-        audioSource.PlayOneShot(lstAudioSF[3]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Explain]);
 
         // The current step replays 1 s after the explain line ends.
-        Invoke("FailRepeatPlay", lstAudioSF[3].length + 1f);
+        Invoke("FailRepeatPlay", lstAudioSF[(int)Sound_Judge.Explain].length + 1f);
     }
 
     //실패
@@ -594,7 +594,7 @@ public class SoundMgr : MonoBehaviour
             CancelInvoke("FailRepeatPlay");
         }
         Failed_Action();
-        audioSource.PlayOneShot(lstAudioSF[1]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Failure]);
     }
 
     public void FailPlay()
@@ -610,8 +610,8 @@ public class SoundMgr : MonoBehaviour
         CancelInvoke("FailRepeatPlay");
 
         Failed_Action();
-        audioSource.PlayOneShot(lstAudioSF[1]);
-        Invoke("FailRepeatPlay", lstAudioSF[1].length + 1f);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Failure]);
+        Invoke("FailRepeatPlay", lstAudioSF[(int)Sound_Judge.Failure].length + 1f);
     }
 
     //성공
@@ -624,7 +624,7 @@ public class SoundMgr : MonoBehaviour
     public float Get_Success_Length()
     {
         // Success clip plus 4 s: 2 s of delay before it and 2 s of margin after.
-        return lstAudioSF[0].length + 4f;
+        return lstAudioSF[(int)Sound_Judge.Success].length + 4f;
     }
 
     public void Success_Interval()
@@ -638,7 +638,7 @@ public class SoundMgr : MonoBehaviour
         }
 
         Success_Action();
-        audioSource.PlayOneShot(lstAudioSF[0]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Success]);
         isFail = false;
     }
 
@@ -652,7 +652,7 @@ public class SoundMgr : MonoBehaviour
         {
             currentStep++;
             GameMgr.GetInstance().nCurStepNo = currentStep;
-            Invoke("RepeatPlay", lstAudioSF[0].length + 2f);
+            Invoke("RepeatPlay", lstAudioSF[(int)Sound_Judge.Success].length + 2f);
         }
         else //스토리 끝난 경우
         {
@@ -817,14 +817,14 @@ public class SoundMgr : MonoBehaviour
 
     public void StudyToFreePlay()
     {
-        audioSource.PlayOneShot(lstAudioSF[2]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Result]);
     }
 
     public IEnumerator StudyResult_Interval()
     {
         Main_AllStopEffect();
 
-        audioSource.PlayOneShot(lstAudioSF[2]); //학습완료 사운드
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Result]); //학습완료 사운드
         yield return new WaitForSeconds(2);
 
         GameMgr.GetInstance().StartStudy();
@@ -839,7 +839,7 @@ public class SoundMgr : MonoBehaviour
     public void GameResult()
     {
         Debug.Log("GameResult??");
-        audioSource.PlayOneShot(lstAudioSF[2]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Result]);
         GameMgr.GetInstance().Result();
     }
 
@@ -865,7 +865,7 @@ public class SoundMgr : MonoBehaviour
 
     void Play_Try()
     {
-        audioSource.PlayOneShot(lstAudioSF[4]);
+        audioSource.PlayOneShot(lstAudioSF[(int)Sound_Judge.Try]);
     }
 
     public void Success_Put_Fruit()
