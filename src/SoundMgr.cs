@@ -589,7 +589,7 @@ public class SoundMgr : MonoBehaviour
         }
 
         // Only gamemode 0 cancels the pending failure replay.
-        if (VRConfig.gamemode == 0)
+        if (VRConfig.gamemode == GameMode.GAMEMODE_SOLO)
         {
             CancelInvoke("FailRepeatPlay");
         }
