@@ -683,7 +683,7 @@ public class SoundMgr : MonoBehaviour
         {
             // During an explanation, only theme 5 step 4 replays directly. Every other step goes
             // through PlaySound, which schedules the step's timers again.
-            if (GameMgr.GetInstance().nCurThemaNo == 5 && step == 4)
+            if (GameMgr.GetInstance().nCurThemaNo == (int)ThemaInfo.Cook_Ramen && step == 4)
             {
                 StartTalking();
 
