@@ -127,7 +127,7 @@ public class UI_TouchEvent : MonoBehaviour
                 // Game mode and UI reset happen only once the screen is fully faded, so the player
                 // never sees the menu vanish.
                 OVRScreenFadeCustom.instance.FadeOut(() => {
-                    VRConfig.gamemode = 1;
+                    VRConfig.gamemode = GameMode.GAMEMODE_HOST;
                     InitUI();
                     StartCoroutine("OnGame");
                 });
@@ -172,7 +172,7 @@ public class UI_TouchEvent : MonoBehaviour
 
     void OnStudy()
     {
-        VRConfig.gamemode = 0;
+        VRConfig.gamemode = GameMode.GAMEMODE_SOLO;
         OVRScreenFadeCustom.instance.FadeOut(() => {
             var player = GameObject.Find("Player");
             if (player != null)
@@ -272,7 +272,7 @@ public class UI_TouchEvent : MonoBehaviour
 
         // After practice (mode 0) or mode 2 the player returns to the solo list; otherwise to the
         // main menu.
-        if(VRConfig.gamemode == 0 || VRConfig.gamemode == 2)
+        if(VRConfig.gamemode == GameMode.GAMEMODE_SOLO || VRConfig.gamemode == GameMode.GAMEMODE_STUDY)
         {
             if (!objUI.activeSelf)
             {
