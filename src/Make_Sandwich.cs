@@ -89,7 +89,7 @@ public class make_sandwich : MonoBehaviour
 	public void OnTriggerEnter(Collider coll)
 	{
 		Oculus.Interaction.Grabbable grabbable = coll.transform.GetComponentInParent<Oculus.Interaction.Grabbable>();
-		if (!(grabbable != null))
+		if (grabbable == null)
 		{
 			return;
 		}

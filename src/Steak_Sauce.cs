@@ -17,7 +17,7 @@ public class Steak_Sauce : ThrowObject
 
     private void Update()
     {
-        if (!(emitter != null))
+        if (emitter == null)
         {
             return;
         }

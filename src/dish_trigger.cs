@@ -44,7 +44,7 @@ public class dish_trigger : MonoBehaviour
     {
         Grabbable target = coll.transform.GetComponentInParent<Grabbable>();
         // Only grabbable objects count; other colliders entering the zone are ignored.
-        if (!(target != null))
+        if (target == null)
         {
             return;
         }

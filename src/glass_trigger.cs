@@ -36,7 +36,7 @@ public class glass_trigger : MonoBehaviour
         if (VRConfig.gamemode == VRConfig.GameMode.Study || VRConfig.gamemode == VRConfig.GameMode.Free)
         {
             Grabbable target = coll.transform.GetComponentInParent<Grabbable>();
-            if (!(target != null))
+            if (target == null)
             {
                 return;
             }
