@@ -5,10 +5,10 @@ using Xunit;
 public class JuiceTests
 {
     static string Lesson(int recipe) => $"click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe{recipe}\nwait 12\n";
-    const string Glass = "grab glass_cup\nput glass_cup glass_trigger\nrelease glass_cup\n";
+    internal const string Glass = "grab glass_cup\nput glass_cup glass_trigger\nrelease glass_cup\n";
     static string Piece(string name) => $"grab {name}\nput {name} blender_trigger\nwait 1\n";
     static string Bounce(string name) => $"grab {name}\nput {name} blender_trigger\nrelease {name}\nwait 1\n";
-    static string Fruit(string fruit) => Piece(fruit + "_on_stroage_0") + Piece(fruit + "_on_stroage_1") + Piece(fruit + "_on_stroage_2");
+    internal static string Fruit(string fruit) => Piece(fruit + "_on_stroage_0") + Piece(fruit + "_on_stroage_1") + Piece(fruit + "_on_stroage_2");
     const string Pour = "grab blender_cup\nput blender_cup rim\nturn blender_cup 90 0 0\nwait 0.5\n";
 
     /// <summary>The lesson's steps, each waiting out the success voice and the next step's line.</summary>

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,9 +6,6 @@ public class RespawnTests
 {
     static string Lesson(int recipe) => $"click Start\nwait 3\nclick Menu/Solo\nclick Solo/Recipe{recipe}\nwait 10\n";
     const string Cafe = "click Start\nwait 3\nclick Menu/Game\nwait 3\n";
-
-    /// <summary>The three stored tomato pieces put into the blender.</summary>
-    static readonly string TomatoPieces = string.Concat(Enumerable.Range(0, 3).Select(i => $"grab tomato_on_stroage_{i}\nput tomato_on_stroage_{i} blender_trigger\nwait 1\n"));
 
     static string Place(string shown) => Regex.Match(shown, @"@\([^)]*\)").Value;
 
@@ -45,10 +41,9 @@ public class RespawnTests
     [Fact]
     public void TheCupBroughtToTheRestartZoneAtStepSixGoesBackEmpty()
     {
-        const string glass = "grab glass_cup\nput glass_cup glass_trigger\nrelease glass_cup\n";
         using var run = new PlayerRun();
         string o = run.Play(Lesson(2) + "show blender_cup\ngrab blender_cup\nput blender_cup RestartZone\nrelease blender_cup\nwait 1.5\nshow Cook_Juice/blender/blender_cup\n" +
-                            "grab blender_cup\nput blender_cup Cook_Juice/blender\nrelease blender_cup\nwait 1\n" + glass + "wait 7\n" + TomatoPieces +
+                            "grab blender_cup\nput blender_cup Cook_Juice/blender\nrelease blender_cup\nwait 1\n" + JuiceTests.Glass + "wait 7\n" + JuiceTests.Fruit("tomato") +
                             "wait 7\ngrab blender_dial\nwait 1.5\nrelease blender_dial\nwait 10\ngrab blender_cup\nput blender_cup rim\nturn blender_cup 90 0 0\nwait 0.5\n" +
                             "turn blender_cup 0 0 0\nwait 5.5\nshow Voice\nput blender_cup RestartZone\nrelease blender_cup\nwait 1.5\nshow Cook/Cook_Juice/blender\n");
         Assert.NotEqual(Place(PlayerRun.After(o, "show blender_cup", places: true)),
@@ -63,7 +58,7 @@ public class RespawnTests
     public void InTheCafeAFullCupDroppedOnTheFloorComesBackEmpty()
     {
         using var run = new PlayerRun();
-        string o = run.Play(Cafe + "wait 6\n" + TomatoPieces + "grab blender_dial\nrelease blender_dial\nwait 4.5\nshow blender_cup\n" +
+        string o = run.Play(Cafe + "wait 6\n" + JuiceTests.Fruit("tomato") + "grab blender_dial\nrelease blender_dial\nwait 4.5\nshow blender_cup\n" +
                             "grab blender_cup\nput blender_cup Cook/Floor\nrelease blender_cup\nwait 1.5\nshow Cook/Cook_Juice/blender/blender_cup\n");
         string full = PlayerRun.After(o, "show blender_cup", places: true);
         Assert.Contains("water", full);
